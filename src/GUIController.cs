@@ -1,0 +1,68 @@
+using UnityEngine;
+using System;
+public class GUIController : MonoBehaviour
+{
+	public bool showSeedGUI = false;
+	private String days = "1";
+
+	public GUIController()
+	{
+	}
+
+	public virtual void OnGUI()
+	{
+		{
+		// Debug panel fixed at the top-left corner. Each press acts on every object tagged
+		// "GridMapGenerator", so several generators advance together.
+		GUILayout.BeginArea(new Rect(10.0f, 10.0f, 200f, 500f));
+		GUILayout.Label("Pass day: ");
+		days = GUILayout.TextField(days);
+		if (GUILayout.Button("GO!"))
+		{
+			GameObject[] arr = GameObject.FindGameObjectsWithTag("GridMapGenerator");
+			int len = arr.Length;
+			for (int i = 0; i < len; ++i)
+			{
+				FarmMapGeneratorTool item = (FarmMapGeneratorTool)((UnityEngine.GameObject)arr[i]).GetComponent(typeof(FarmMapGeneratorTool));
+				// int.Parse throws on non-numeric text, so a bad entry in the day field aborts the
+				// loop before any generator saves.
+				item.GoFuture(int.Parse(days));
+				item.SaveGridMapData();
+			}
+		}
+		if (GUILayout.Button("Save data"))
+		{
+			GameObject[] arr = GameObject.FindGameObjectsWithTag("GridMapGenerator");
+			int len = arr.Length;
+			for (int i = 0; i < len; ++i)
+			{
+				FarmMapGeneratorTool item = (FarmMapGeneratorTool)((UnityEngine.GameObject)arr[i]).GetComponent(typeof(FarmMapGeneratorTool));
+				item.SaveGridMapData();
+			}
+		}
+		// Reloads the generator scene, discarding anything not saved.
+		if (GUILayout.Button("Reload scece"))
+		{
+			Application.LoadLevel("GridMapGenerator");
+		}
+		GUILayout.EndArea();
+		}
+	}
+
+	/// <summary>
+	/// Both buttons only hide the seed window, whichever seed is picked.
+	/// </summary>
+	public virtual void SeedWindow(int winID)
+	{
+		{
+			if (GUILayout.Button("SeedNo. 1"))
+			{
+				showSeedGUI = false;
+			}
+			if (GUILayout.Button("SeedNo. 2"))
+			{
+				showSeedGUI = false;
+			}
+		}
+	}
+}

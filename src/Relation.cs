@@ -1,0 +1,34 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Relation  {
+	
+	private string Name;
+	private int RelationPoint;
+
+	public Relation(string na, int rePoint){
+		this.Name = na;
+		this.RelationPoint = rePoint;
+	}
+	
+	public virtual string getName ()
+	{
+		return this.Name;
+	}
+
+	public virtual void setName (string Name)
+	{
+		this.Name = Name;
+	}
+
+	public virtual int getRelationPoint ()
+	{
+		return this.RelationPoint;
+	}
+	
+	public virtual void setRelationPoint (int RelationPoint)
+	{
+		this.RelationPoint = RelationPoint;
+	}
+
+}
