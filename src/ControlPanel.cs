@@ -115,7 +115,7 @@ public class ControlPanel : MonoBehaviour
 	{
 		// Tapjoy code
 		TapJoy = ((TapJoyCL)(GameObject.Find("TapJoyListener").GetComponent(typeof(TapJoyCL))));
-		TapJoy.GetPoint(UpdatePoint);
+		TapJoy.GetPoint(new CallableAction(UpdatePoint));
 
 		charGUI = ((CharacterGUIControl)(GameObject.Find("Player").GetComponent(typeof(CharacterGUIControl))));
 		shopItem = ((ShopMall)(GameObject.Find("Shop").GetComponent(typeof(ShopMall))));
@@ -383,7 +383,7 @@ public class ControlPanel : MonoBehaviour
 					// through local decrements, so credits earned in the offer wall appear only
 					// after a claim.
 					if (GUI.Button(claimArea,string.Empty,claimButton))
-					{	TapJoy.GetPoint(UpdatePoint);
+					{	TapJoy.GetPoint(new CallableAction(UpdatePoint));
 					}
 				}
 

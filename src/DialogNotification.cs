@@ -7,6 +7,7 @@ public class DialogNotification : MonoBehaviour {
 	public String dialog;
 	public int priority;
 	
+	public DialogNotification(){}
 	public DialogNotification(String message, int aPriority){
 		dialog = message;
 		priority = aPriority;

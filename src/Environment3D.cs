@@ -6,6 +6,7 @@ public class Environment3D : ItemObject {
 	public GameLibery.BreakType breakType;
 	public GameObject brokeModel;
 	
+	public Environment3D(){}
 	public Environment3D(int imageIndex , GameLibery.BreakType breakType ) : base(imageIndex) {
 		this.breakType = breakType;
 	}

@@ -387,7 +387,7 @@ public class FriendListGUI : MonoBehaviour {
 			getFriendTimer +=Time.deltaTime;
 			// Waits one second after connecting before fetching the user and friends.
 			if(getFriendTimer>=1){
-				FacebookCL.GetMeAndFriends(doFilterFriend);
+				FacebookCL.GetMeAndFriends(new CallableAction(doFilterFriend));
 				waitToGetFriend = false;
 				getFriendTimer = 0;
 			};
@@ -526,18 +526,22 @@ public class FriendListGUI : MonoBehaviour {
 }
 
 /// <summary>
-/// Wraps an Action for APIs that take a Boo callable. Any arguments are ignored and null is
-/// returned.
+/// Wraps an Action for APIs that take a Boo callable. An Action ignores the arguments, an
+/// Action of int gets the first one; null is returned.
 /// </summary>
 internal sealed class CallableAction : Boo.Lang.ICallable {
-	private readonly Action action;
+	private readonly Action<object[]> action;
 	
 	public CallableAction(Action action) {
-		this.action = action;
+		this.action = args => action();
+	}
+	
+	public CallableAction(Action<int> action) {
+		this.action = args => action((int)args[0]);
 	}
 	
 	public object Call(object[] args) {
-		action();
+		action(args);
 		return null;
 	}
 }

@@ -49,6 +49,11 @@ public class GameLibery : MonoBehaviour {
 	
 	public Season season;
 	
+	//DialogBox priorities (higher shows first) of the lost-event and tornado alerts: above the
+	//shop and order texts (1, 2), below the end-of-day question (10)
+	public const int DIALOG_BOUNDS = 5;
+	public const int WINDOW_BOUNDS = 5;
+	
 
 
 	

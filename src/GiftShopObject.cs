@@ -11,6 +11,7 @@ public class GiftItem : MonoBehaviour{
 	public string detailEN;
 
 	
+	public GiftItem(){}
 	public GiftItem(int aID, int aPrice, string aName, string aDetailTH, string aDetailEN)
 	{
 		this.id=aID; this.Name=aName; this.price=aPrice; this.detailTH=aDetailTH; this.detailEN=aDetailEN;

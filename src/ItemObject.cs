@@ -59,4 +59,24 @@ public class ItemObject : MonoBehaviour{
 
 	public virtual void SetIDName(string idName){this.idName=idName;}
 	public virtual string GetIDName(){return this.idName;}
+
+	//Overridden by the bag, shop, warehouse, tool and environment items
+	public virtual GameLibery.ObjectType GetTypes(){return GameLibery.ObjectType.None;}
+	public virtual GameLibery.PlantType GetPlantType(){return GameLibery.PlantType.Perennial;}
+	public virtual int GetAmount(){return 0;}
+	public virtual Texture2D GetImage(){return null;}
+	public virtual Texture2D GetDetailImage(){return null;}
+	public virtual void SetType(GameLibery.ObjectType type){}
+	public virtual void SetPlantType(GameLibery.PlantType type){}
+	public virtual void SetAmount(int amount){}
+	public virtual void ClearData(){}
+	public virtual void SetItem(BagObjectItem item){}
+	public virtual void SetItem(ShopItem item){}
+	public virtual void SetItem(WarehouseItem item){}
+	public virtual void SetAgricultural(Agricultural tool){}
+	public virtual void SetAgricultural(int imageIndex, int lvl, string nam){}
+	public virtual void SetLevel(int lvl){}
+	public virtual int GetLevel(){return 0;}
+	public virtual GameObject AsGameObject(){return null;}
+	public virtual void PlayBroke(){}
 }

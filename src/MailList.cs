@@ -13,6 +13,7 @@ public class MailList: MonoBehaviour {
 	public int effectPoint;
 	public string senderID;
 	
+	public MailList(){}
 	public MailList(string aIndex, string aMessage, string aSender, string aEffect, int aEffectPoint,string aSenderID) {
 		index = aIndex;
 		message = aMessage;

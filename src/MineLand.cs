@@ -46,7 +46,7 @@ public class MineLand : MonoBehaviour {
 	
 	public virtual void InteractWith (string action ){
 		switch(action){
-		case GameLibery.HOE: Dig();
+		case "hoe": Dig();
 			break;
 		}
 	}

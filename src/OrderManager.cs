@@ -142,7 +142,7 @@ public class OrderManager : MonoBehaviour
 		else if (se == "rainy")
 			return GameLibery.Season.Rainy;
 		else
-			return GameLibery.Season.None;
+			return (GameLibery.Season)(-1);
 	}
 	
 	/// <summary>

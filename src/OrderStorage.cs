@@ -54,15 +54,15 @@ public class OrderStorage {
 		return count;
 	}
 	/// <summary>
-	/// Case-insensitive; any other name maps to ERROR.
+	/// Case-insensitive; any other name maps to (Season)(-1), as GameLibery.convertSeason does.
 	/// </summary>
 	public virtual GameLibery.Season convertSeason(string season){
 		switch(season.ToLower()){
-			case "summer":return GameLibery.Season.SUMMER;
-			case "rainy":return GameLibery.Season.RAINY;
-			case "winter":return GameLibery.Season.WINTER;
+			case "summer":return GameLibery.Season.Summer;
+			case "rainy":return GameLibery.Season.Rainy;
+			case "winter":return GameLibery.Season.Winter;
 		}
-		return GameLibery.Season.ERROR;
+		return (GameLibery.Season)(-1);
 	}
 	
 	#region oper

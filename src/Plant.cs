@@ -10,6 +10,7 @@ public class Plant : ItemObject {
 	public PlantType plantType; //Type of plant
 	public Product product; //Product if pack it
 	
+	public Plant(){}
 	/// <summary>
 	/// Unity does not call this for scene objects, so the fields keep inspector values there.
 	/// </summary>

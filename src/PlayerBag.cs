@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameLibery;
+using static GameLibery;
 
 [System.Serializable]
 public class PlayerBag: MonoBehaviour{

@@ -3,6 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class Product : ItemObject{
 	public GameObject brokeModel;
+	public Product(){}
 	/// <summary>
 	/// Floats are truncated toward zero. Sell 2.9 becomes 2.
 	/// </summary>

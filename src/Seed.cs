@@ -11,6 +11,7 @@ public class Seed : ItemObject {
 	public int curPlantTime; //Time to watering
 	public bool isWatering=false; //Trig for update in next day
 	
+	public Seed(){}
 	/// <summary>
 	/// plantDay -1 marks a seed not yet planted.
 	/// </summary>

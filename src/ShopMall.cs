@@ -290,7 +290,7 @@ public class ShopMall : MonoBehaviour {
 							if(GUI.Button(new Rect(buyButtonPos.x ,buyButtonPos.y, buyButtonWidth, buyButtonHeight),"",buttonBuy)){
 								// Setting isBuy hides these panels from the next frame. Update
 								// also moves them off-screen. The amount always starts at 1.
-								buyItem.detail = ReadItemDetailXML.GetDetail ("ItemDetail", shopItemMall.tmpItem.GetName ().ToLower (),1);
+								buyItem.detail = Localization.getString ("ItemDetail", shopItemMall.tmpItem.GetName ().ToLower (),1);
 								buyItem.isBuy = true;
 								buyItem.productAmount = 1;							
 								selectedItem = false;

@@ -104,7 +104,7 @@ public class GameEvent : TimeDate
 		// True when the event's year or season is later than t, or when days are compared in the
 		// same year and season and the event's day is earlier. A later year and season always
 		// counts as past, so this ordering is not a plain date comparison.
-		return year <= t.year ? (GameLibery.IndexOfSeason(season) <= GameLibery.IndexOfSeason(t.season) ? (!ignoreTime && day < t.day ? true : false) : true) : true;
+		return year <= t.getYear() ? (GameLibery.IndexOfSeason(season) <= GameLibery.IndexOfSeason(t.getSeason()) ? (!ignoreTime && day < t.getDay() ? true : false) : true) : true;
 	}
 }
 

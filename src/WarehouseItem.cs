@@ -13,6 +13,8 @@ public class WarehouseItem : ItemObject
     public int amount;
     private bool lr;
 
+    public WarehouseItem(){}
+
     /// <summary>
     /// The block guarded by lr sets the defaults: type None, plant type Perennial, amount 1. The
     /// arguments then overwrite them, so constructors without an amount give a stack of 1.
