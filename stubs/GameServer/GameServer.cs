@@ -1,6 +1,7 @@
 // Stand-in for the game's server behind WWW: data-handler.php runs the posted statement on a
 // SQLite file; api/visit records a visit; api/getuser answers which posted ids have profiles.
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.CompilerServices;
@@ -55,7 +56,8 @@ public static class GameServer
     }
 
     // Runs the statement as given. Its rows come back as {"DataReturn":[{column: value}...]}
-    // when dataBack is "true"; no rows give an empty answer.
+    // when dataBack is "true". No rows give an empty answer, which DataManagerInter.SaveMyProfile
+    // takes as "no profile yet" (it inserts when the answer parses to nothing).
     private static string DataHandler(SqliteConnection db, WWWForm form)
     {
         var rows = Run(db, Field(form, "statement"));
@@ -85,15 +87,13 @@ public static class GameServer
 
     private static string Field(WWWForm form, string name)
     {
-        string value;
-        return form.fields.TryGetValue(name, out value) ? value : null;
+        return Values(form, name).LastOrDefault();
     }
 
-    // Every value posted under name. TODO: WWWForm keeps only the last value of a repeated field.
+    // Every value posted under name.
     private static IEnumerable<string> Values(WWWForm form, string name)
     {
-        string value = Field(form, name);
-        return value == null ? new string[0] : new[] { value };
+        return form.fields.Where(f => f.Key == name).Select(f => f.Value);
     }
 
     // Runs sql with its parameters given as name, value, name, value..., and returns its rows.

@@ -21,7 +21,8 @@ namespace UnityEngine
         public static string loadedLevelName = "";
         public static readonly List<string> openedURLs = new List<string>();
 
-        public static void LoadLevel(string name) { Engine.LoadScene(name); }
+        // Takes effect at the end of the frame, as in Unity.
+        public static void LoadLevel(string name) { Engine.pendingScene = name; }
         public static void OpenURL(string url) { openedURLs.Add(url); }
 
         // Writes a blank PNG (one white pixel).

@@ -19,6 +19,7 @@ namespace UnityEngine
 
         // Set by the host: builds the scene of that name (objects it creates join the scene).
         public static Action<string> sceneBuilder;
+        internal static string pendingScene;
         // Set while a scene is being built: Awake waits until the whole scene stands.
         public static bool loading;
         // What a script threw, as Unity's console shows it; the loop goes on.
@@ -38,6 +39,15 @@ namespace UnityEngine
             foreach (Transform t in go.transform) Prefab(t.gameObject);
             go.asset = true;
             return go;
+        }
+
+        // A fresh start: every object, kept or not, is gone, and nothing waits.
+        public static void Clear()
+        {
+            foreach (var g in objects.Where(g => !g.asset).ToList()) DestroyNow(g);
+            objects.RemoveAll(g => g.destroyed);
+            destroyQueue.Clear(); delayed.Clear(); coroutines.Clear(); pendingAwake.Clear();
+            pendingScene = null;
         }
 
         public static void LoadScene(string name)
@@ -84,6 +94,7 @@ namespace UnityEngine
             foreach (var o in destroyQueue.ToList()) DestroyNow(o);
             destroyQueue.Clear();
             objects.RemoveAll(g => g.destroyed);
+            if (pendingScene != null) { string scene = pendingScene; pendingScene = null; LoadScene(scene); }
         }
 
         public static void Quit()
@@ -118,8 +129,7 @@ namespace UnityEngine
                 if (m == null) continue;
                 object result = null;
                 Guard(() => result = m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg }));
-                if (result is IEnumerator e && target is MonoBehaviour b && method != "Start" && method != "OnGUI") return e;
-                if (result is IEnumerator s && target is MonoBehaviour sb) StartCoroutine(sb, s);
+                if (result is IEnumerator s && method == "Start") StartCoroutine((MonoBehaviour)target, s);
                 return result;
             }
             return null;
@@ -205,7 +215,6 @@ namespace UnityEngine
                             f.SetValue(comp, a2);
                         }
                     }
-            bool wasLoading = loading;
             foreach (var comp in map.Values.OfType<Component>().ToList()) Awaken(comp);
             return original is GameObject ? (Object)copy : map[original];
         }

@@ -7,10 +7,11 @@ namespace UnityEngine
 {
     public class WWWForm
     {
-        public readonly Dictionary<string, string> fields = new Dictionary<string, string>();
+        // Every field in the order posted; a name may repeat.
+        public readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 
-        public void AddField(string fieldName, string value) { fields[fieldName] = value; }
-        public void AddField(string fieldName, int value) { fields[fieldName] = value.ToString(); }
+        public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
+        public void AddField(string fieldName, int value) { AddField(fieldName, value.ToString()); }
     }
 
     public class WWW : IDisposable
