@@ -1614,8 +1614,7 @@ public class CharacterAction : MonoBehaviour
 	/// <summary>
 	/// Waits one second, matching the pickup motion, then puts the item's model over the head at
 	/// 1.5x scale. Forest yam, mushroom and shoot always use the first summer, winter and rainy
-	/// prefab. Other items are matched by name in their library list. A plant only matches the
-	/// first plant prefab. With no match, nothing is shown.
+	/// prefab. Other items are matched by name in their library list. With no match, nothing is shown.
 	/// </summary>
 	public virtual IEnumerator CloneItemFromBag(BagObjectItem item)
 	{
@@ -1672,11 +1671,15 @@ public class CharacterAction : MonoBehaviour
 			}
 			else if (item.objectType == GameLibery.ObjectType.Plant)
 			{
-				if (((UnityEngine.Object)objectLibery.Plants[0]).name.ToLower() == item.Name.ToLower())
+				for (int j = 0; j < objectLibery.Plants.Length; j++)
 				{
-					product = (GameObject)UnityEngine.Object.Instantiate(objectLibery.Plants[0], topHead.position, topHead.rotation);
-					product.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
-					product.transform.parent = topHead;
+					if (((UnityEngine.Object)objectLibery.Plants[j]).name.ToLower() == item.Name.ToLower())
+					{
+						product = (GameObject)UnityEngine.Object.Instantiate(objectLibery.Plants[j], topHead.position, topHead.rotation);
+						product.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+						product.transform.parent = topHead;
+						break;
+					}
 				}
 			}
 		}

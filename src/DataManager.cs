@@ -522,8 +522,10 @@ public class DataManager : MonoBehaviour {
 
     public virtual void SaveShopTool() {
         GameObject st = GameObject.Find("ShopTools");
-        if (st != null)
+        if (st != null) {
             shopTools = (ShopToolsData)st.GetComponent(typeof(ShopToolsData));
+            shopTools.Save();
+        }
         else
             Debug.LogError("No gameobject that name 'ShopTools' found.");
     }

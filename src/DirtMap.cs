@@ -375,7 +375,7 @@ public class DirtMap : MonoBehaviour {
 							CheckAndReportAchievement("th.co.dralano.countrylife.eggplantmaster");
 						break;
 				
-						case "lecttuce":
+						case "lettuce":
 						amount = PlayerPrefs.GetInt("LettuceAmount");
 						PlayerPrefs.SetInt("LettuceAmount",amount + 1);
 						if(PlayerPrefs.GetInt("LettuceAmount") >= SystemLib.harvest)

@@ -91,7 +91,7 @@ public class ForestLibery : MonoBehaviour {
 						
 						SummerProducts[i] = tmp_Obj;
 						
-						SummerStat[i] = statXml.Products[j];
+						SummerStat.Add(statXml.Products[j]);
 						
 						tCon++;
 					}
@@ -124,7 +124,7 @@ public class ForestLibery : MonoBehaviour {
 						WinterProducts[i] = tmp_Obj;
 						
 						
-						WinterStat[i] = statXml.Products[j];
+						WinterStat.Add(statXml.Products[j]);
 						
 						tCon++;
 					}
@@ -156,7 +156,7 @@ public class ForestLibery : MonoBehaviour {
 						
 						
 						
-						RainyStat[i] = statXml.Products[j];
+						RainyStat.Add(statXml.Products[j]);
 						
 						tCon++;
 					}

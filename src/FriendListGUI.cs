@@ -192,6 +192,8 @@ public class FriendListGUI : MonoBehaviour {
 					GUI.Label(new Rect(312,300,400,100),"Loading...",facebookLabel);
 				}else{
 					if(GUI.Button(new Rect(381,260,266,100), "", facebookButton)) {
+						FacebookCL.Init();
+						FacebookCL.Connect(new CallableAction(ConnectFacebookCompleted), new CallableAction(ConnectFacebookFailed));
 					}
 					GUI.Label(new Rect(312,380,400,100),facebookLabelText,facebookLabel);
 				}

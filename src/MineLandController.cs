@@ -70,9 +70,9 @@ public class MineLandController : MonoBehaviour{
         }
 
         //Random Pass Date
-        if(mineLandCollection.lastRandomDate != timeM.getDay()){
+        if(lastRandomDate != timeM.getDay()){
 			RandomLand();
-			mineLandCollection.lastRandomDate = timeM.getDay();
+			lastRandomDate = timeM.getDay();
 		}
 	}
 	

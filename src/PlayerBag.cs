@@ -250,6 +250,16 @@ public class PlayerBag: MonoBehaviour{
 	
 	public virtual void setWindowBag ()
 	{
+		// Slots bought since the bag was built are added empty.
+		for (int i = ItemInBag.Count; i < BagSize; i++) {
+			GameObject newItem = new GameObject ("boi" + i);
+			newItem.transform.parent = transform;
+			ItemInBag.Add ((BagObjectItem)newItem.AddComponent (typeof(BagObjectItem)));
+		}
+		bool[] slots = new bool[BagSize];
+		for (int i = 0; i < BagSize; i++)
+			slots [i] = i >= isEmptySlot.Length || isEmptySlot [i];
+		isEmptySlot = slots;
 		centerX = 0;
 		centerY = 0;
 		WindowWidth = 0.9f*heightRes;

@@ -10,8 +10,10 @@ public class TapJoyCL : MonoBehaviour {
 		// itself.
 		if(GameObject.FindObjectsOfType(this.GetType()).Length>1)
 			GameObject.DestroyImmediate(this.gameObject);
-		else
+		else {
 			GameObject.DontDestroyOnLoad(this.transform.gameObject);
+			Init();
+		}
 	}
 	
 	public virtual void Init() {

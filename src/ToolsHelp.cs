@@ -91,7 +91,7 @@ public class ToolsHelp : MonoBehaviour {
 						GUI.DrawTexture(imgBox, playerTools.Libery.ToolDetailImages[8]);
 				}
 			}else{
-				GUI.DrawTexture(imgBox, playerTools.Libery.SeedDetailImages[playerTools.GetCurrentItemIndex()]);
+				GUI.DrawTexture(imgBox, playerTools.Libery.SeedDetailImages[playerTools.ItemInBag[playerTools.GetCurrentItemIndex()].ImageIndex]);
 			}
 			
 		
