@@ -100,7 +100,7 @@ public class DataManager : MonoBehaviour {
 
 
 
-        NPCMan = new NPCManager();
+        NPCMan = (NPCManager)GetComponent(typeof(NPCManager));
 
 
         // Only one DataManagerInter should exist. ExitSceneOnline looks it up by this name.
