@@ -1,9 +1,12 @@
 // The start: a console program that plays the Unity player. It loads a scene, runs frames, takes
-// typed commands from standard input and prints the screen (what the last OnGUI drew).
+// typed commands from standard input and prints the screen (its GUITextures and what the last
+// OnGUI drew).
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 namespace Host
 {
@@ -61,6 +64,23 @@ namespace Host
             Input.touches = new UnityEngine.Touch[0];
         }
 
+        // The GUITextures on screen, which Unity's GUI layer draws under what OnGUI draws.
+        static IEnumerable<GUIControl> Layer()
+        {
+            return Object.FindObjectsOfType(typeof(GUITexture)).Cast<GUITexture>()
+                .Where(t => t.enabled && t.gameObject.activeInHierarchy && t.color.a > 0 && t.texture != null)
+                .Select(t =>
+                {
+                    Vector3 p = t.transform.position;
+                    Rect r = t.pixelInset;
+                    return new GUIControl
+                    {
+                        kind = "GUITexture", owner = t.name, texture = t.texture.name,
+                        rect = new Rect(p.x * Screen.width + r.x, Screen.height - p.y * Screen.height - r.y - r.height, r.width, r.height),
+                    };
+                });
+        }
+
         // One typed command; answers what it prints.
         public static string Command(string line)
         {
@@ -81,7 +101,7 @@ namespace Host
                     Press(new Vector2(-1, -1), Enumerable.Range(0, n).Select(i => a + (b - a) * (Math.Min(i, n - 2) / (float)(n - 2))).ToArray());
                     return "";
                 case "type": GUILayout.typed = rest; return "";
-                case "screen": return string.Join("", GUI.drawn.Select(c => c + "\n"));
+                case "screen": return string.Join("", Layer().Concat(GUI.drawn).Select(c => c + "\n"));
                 case "where":
                     GameObject g = GameObject.Find(rest);
                     return g == null ? "not found\n" : rest + " at " + g.transform.position + "\n";

@@ -15,7 +15,8 @@ namespace Host
             switch (name)
             {
                 case "MainMenu": Obj("GameDataController", typeof(GameDataController)); break;
-                default: throw new ArgumentException("no scene " + name);
+                case "GamePlay": GamePlay(); break;
+                default: if (!Story(name)) throw new ArgumentException("no scene " + name); break;
             }
         }
 

@@ -46,6 +46,7 @@ public class BeginStoryScene : MonoBehaviour {
 	bool fade;
 	
 	void Start () {
+		Localization.Initialize();
 		// Dialog scaling uses a 768-wide virtual width, while the skip button uses 1024 wide.
 		ratio = Screen.width*1f/768;
 		

@@ -107,6 +107,10 @@ public class DataManager : MonoBehaviour {
         if (GameObject.Find("DataManagerInter") == null)
             Instantiate(dataManagerInter, Vector3.zero, Quaternion.identity);
 
+        // A new game's starting files are written before the loads below read them.
+        if (createNewData)
+            CreatePathDirectory();
+
         // load
         if(useTime)
             LoadTime();
@@ -126,11 +130,6 @@ public class DataManager : MonoBehaviour {
             LoadShopTool();
         if (useMineLand)
             LoadMineLand();
-
-        // This runs after the loads above, so starting files written here are read only on a later
-        // load, not in this Awake.
-        if (createNewData)
-            CreatePathDirectory();
 
         onLoading = false;
     }

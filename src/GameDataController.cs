@@ -14,8 +14,10 @@ public class GameDataController : MonoBehaviour
 		{
 			DataManager.NewGame("GamePlay");
 		}
+		// Goes back into the saved game: GamePlay loads it as it stands.
 		if (GUILayout.Button("Continue"))
 		{
+			Application.LoadLevel("GamePlay");
 		}
 		GUILayout.EndArea();
 		}

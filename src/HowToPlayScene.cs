@@ -56,6 +56,7 @@ public class HowToPlayScene : MonoBehaviour {
 	private List<string> dialog;
 	// Use this for initialization
 	public virtual void Start () {
+		Localization.Initialize();
 		alpha = 1f;
 		ratio = (Screen.height)/768f;
 		// The overlay is drawn with an unshifted matrix and stretched over 1024x1024 virtual

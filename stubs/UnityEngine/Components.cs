@@ -92,7 +92,10 @@ namespace UnityEngine
         public float speed = 1, normalizedTime;
     }
 
-    // No clips: one that is asked for plays for half a second of game time (or on, when looped).
+    public class AnimationClip : Object { }
+
+    // No clips: one that is asked for plays for half a second of game time (or on, when looped),
+    // its state's normalizedTime running with it; the default clip plays on awake when playAutomatically.
     public class Animation : Behaviour
     {
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
@@ -100,10 +103,16 @@ namespace UnityEngine
         float playedAt = -1;
         public bool playAutomatically = true;
         public WrapMode wrapMode;
+        public AnimationClip clip;
 
         public AnimationState this[string name]
         {
-            get { AnimationState s; if (!states.TryGetValue(name, out s)) states[name] = s = new AnimationState(); return s; }
+            get
+            {
+                AnimationState s; if (!states.TryGetValue(name, out s)) states[name] = s = new AnimationState();
+                if (name == playing) s.normalizedTime = (Time.time - playedAt) / 0.5f;
+                return s;
+            }
         }
         public bool Play() { return Play(playing ?? ""); }
         public bool Play(string name) { playing = name; playedAt = Time.time; return true; }
@@ -177,12 +186,13 @@ namespace UnityEngine
             return Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToList();
         }
 
-        // Nearest collider box that the ray enters within the distance (slab test).
+        // Nearest collider box that the ray enters within the distance (slab test). As in Unity,
+        // triggers are hit, and a collider that the ray starts inside is not.
         public static bool Raycast(Ray ray, out RaycastHit hit, float distance)
         {
             hit = new RaycastHit();
             float best = distance;
-            foreach (var c in Colliders().Where(c => !c.isTrigger && !(c is CharacterController)))
+            foreach (var c in Colliders().Where(c => !c.Contains(ray.origin)))
             {
                 Bounds b = c.box;
                 float tmin = 0, tmax = best;

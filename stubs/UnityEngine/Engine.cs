@@ -63,8 +63,10 @@ namespace UnityEngine
         internal static void Awaken(Component c)
         {
             if (loading) { pendingAwake.Add(c); return; }
+            if (c is Animation a && a.playAutomatically && a.clip != null && a.gameObject.activeInHierarchy) a.Play(a.clip.name);
             var b = c as MonoBehaviour;
-            if (b == null || b.awoken || b.destroyed || !b.gameObject.activeInHierarchy) return;
+            // A prefab never wakes; its clones do.
+            if (b == null || b.awoken || b.destroyed || b.gameObject.asset || !b.gameObject.activeInHierarchy) return;
             b.awoken = true;
             Call(b, "Awake", null);
             if (b.enabled) Call(b, "OnEnable", null);

@@ -232,7 +232,7 @@ namespace UnityEngine
         Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
         Vector3 worldPosition;
-        public Quaternion rotation = Quaternion.identity;
+        Quaternion worldRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
 
         public Transform parent
@@ -259,6 +259,16 @@ namespace UnityEngine
         }
 
         public Vector3 position { get { return worldPosition; } set { Move(value - worldPosition); } }
+        public Quaternion rotation
+        {
+            get { return worldRotation; }
+            set
+            {
+                Quaternion r = worldRotation, turn = value * new Quaternion(-r.x, -r.y, -r.z, r.w);
+                worldRotation = value;
+                foreach (var c in children) c.Turn(turn, worldPosition);
+            }
+        }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
@@ -272,6 +282,13 @@ namespace UnityEngine
         {
             worldPosition += delta;
             foreach (var c in children) c.Move(delta);
+        }
+
+        void Turn(Quaternion turn, Vector3 pivot)
+        {
+            worldRotation = turn * worldRotation;
+            worldPosition = pivot + turn * (worldPosition - pivot);
+            foreach (var c in children) c.Turn(turn, pivot);
         }
     }
 }
