@@ -22,11 +22,17 @@ namespace Host
             Player();
             Village();
             Farm();
+            Farming();
+            Ways();
+            Shops();
+            Online();
+            VillageLife();
             var data = Obj("DataManager", typeof(DataManager), typeof(NPCManager), typeof(EndGameAlerter));
             var dm = Get<DataManager>(data);
-            // useMineLand waits for the mine's MineLandController, which the mine adds.
+            // The forest and the mine stand in scenes of their own (host/Away.cs).
             dm.createNewData = dm.useTime = dm.useFarm = dm.useForest = dm.usePlayer = dm.useWarehouse = dm.useShopTool = true;
             dm.dataManagerInter = Asset("DataManagerInter", "Untagged", typeof(DataManagerInter));
+            Days();
         }
 
         // A prefab: kept out of the scene until a script instantiates it.
@@ -83,7 +89,8 @@ namespace Host
             {
                 var plant = Get<Plant3D>(Asset(i == 0 ? n : n + "Plant", "Plant", typeof(Plant3D)));
                 plant.PlantType = GameLibery.PlantType.Annual;
-                plant.season = (GameLibery.Season)(i == 0 ? 0 : (i - 1) / 3);
+                // Three crops a season, in the calendar's order: summer, rainy, winter.
+                plant.season = new[] { GameLibery.Season.Summer, GameLibery.Season.Rainy, GameLibery.Season.Winter }[i == 0 ? 0 : (i - 1) / 3];
                 plant.GrowthModel = i == 0 ? new[] { Model("Grass1") } : new[] { Model(n + "0"), Model(n + "1"), Model(n + "2") };
                 plant.DeathModel = Model(n + "Death");
                 plant.UndeathModel = Model(n + "Undeath");
@@ -122,6 +129,7 @@ namespace Host
         {
             Obj("Time", "TimeManager", Vector3.zero, typeof(Weather), typeof(TimeManager), typeof(TimeBoard));
             Get<TimeBoard>(GameObject.Find("Time")).rainingGUI = Art("Raining", 2);
+            Disasters();
             var dialog = Get<DialogBox>(Obj("DialogBox", typeof(DialogBox), typeof(ReadDialogTextXML), typeof(AlertDialog)));
             dialog.heart = Art("Heart", 5);
             dialog.NPC = Art("NPCFace", 9);
@@ -136,7 +144,7 @@ namespace Host
             friends.friendTouchDetect = Gui("FriendTouch", 0.5f, 0.5f, new Rect(-300, -250, 600, 500), 0);
             Get<PlayerTools>(Obj("PlayerTools", "PlayerTools", Vector3.zero, typeof(PlayerTools))).BagSize = 15;
             Get<PlayerBag>(Obj("PlayerBag", "PlayerBag", Vector3.zero, typeof(PlayerBag))).BagSize = 5;
-            Get<Warehouse>(Obj("Warehouse", "Warehouse", Vector3.zero, typeof(Warehouse), typeof(PlayerWarehouse), typeof(SellingItem))).BagSize = 20;
+            Get<Warehouse>(Obj("Warehouse", "Warehouse", Vector3.zero, typeof(Warehouse), typeof(PlayerWarehouse), typeof(SellingItem))).BagSize = 40;
             Get<ShopItemMall>(Obj("Shop", typeof(ShopMall), typeof(ShopItemMall), typeof(BuyingItem))).BagSize = 20;
             Get<ShopToolsData>(Obj("ShopTools", typeof(ShopTools), typeof(ShopToolsData), typeof(BuyingTools))).BagSize = 10;
             // The gift list loads before GiftShop first reads it.

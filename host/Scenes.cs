@@ -16,6 +16,9 @@ namespace Host
             {
                 case "MainMenu": Obj("GameDataController", typeof(GameDataController)); break;
                 case "GamePlay": GamePlay(); break;
+                case "Forest": case "Mine": Away(name); break;
+                case "FriendGamePlay": FriendGamePlay(); break;
+                case "GridMapGenerator": GridMapGenerator(); break;
                 default: if (!Story(name)) throw new ArgumentException("no scene " + name); break;
             }
         }

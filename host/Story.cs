@@ -1,4 +1,5 @@
-// The story scenes: the opening story, the tutorial and the story player.
+// The story scenes (the opening story, the tutorial and the story player) and the objects of the
+// days in GamePlay.
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -34,6 +35,19 @@ namespace Host
                 default: return false;
             }
             return true;
+        }
+
+        // GamePlay's objects for the days: the story checker beside DataManager, the box behind the
+        // time, the rain that the filter shows (found by name only while it falls) and the
+        // fireflies of the night.
+        static void Days()
+        {
+            GameObject.Find("DataManager").AddComponent<StoryEventChecker>();
+            Obj("TimeBox", typeof(BoxTimeController));
+            var filter = Get<FilterControl>(Obj("RainFilter", typeof(Renderer), typeof(FilterControl)));
+            filter.rain = Obj("Rain", typeof(ParticleEmitter));
+            Get<Renderer>(filter.gameObject).material = filter.mattRainFilter;
+            Get<FireFlyControl>(Obj("FireFly", typeof(FireFlyControl))).fireFly = Enumerable.Range(0, 3).Select(i => Obj("FireFly" + i, typeof(ParticleEmitter))).ToArray();
         }
 
         // The script T on g, its GUIStyles given blank backgrounds named after them, so that the

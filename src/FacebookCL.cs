@@ -246,10 +246,10 @@ public class FacebookCL : MonoBehaviour
         Debug.Log("reauthorizationSucceededEvent");
         FacebookManager.reauthorizationFailedEvent -= reauthorizationFailedEvent;
         FacebookManager.reauthorizationSucceededEvent -= reauthorizationSucceededEvent;
-        callBackSucceeded.Call(new object[0]);
-        // LogInFB is set only after publish permission is granted. IsReadyToPost and the day-14
-        // bonus both depend on this key.
+        // LogInFB is set only after publish permission is granted, before the callback, whose
+        // first post IsReadyToPost allows by this key. The day-14 bonus also depends on it.
         PlayerPrefs.SetInt("LogInFB", 1);
+        callBackSucceeded.Call(new object[0]);
     }
 
     //////Reauthorization Failed/////////////

@@ -283,12 +283,12 @@ public class Factory : MonoBehaviour {
 
 
 	/// <summary>
-	/// Rebuilds the dialog text once while the panel is closed; setText is cleared whenever the
-	/// panel closes, so the text is refreshed before each reopen.
+	/// Rebuilds the dialog text once when the panel opens; setText is cleared whenever the panel
+	/// closes, so each reopen shows the stock of that moment.
 	/// </summary>
 	public virtual void Update(){
           
-		if(!dialogEnabled && !setText){
+		if(dialogEnabled && !setText){
 			if(!order.playerOrder.isSendFacOrder){
                 if (order.playerOrder.hasFactoryOrder())
                 {

@@ -228,18 +228,19 @@ public class FarmMapGeneratorTool : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A wet tile (DirtMode.Dirt) waters the seed or plant on it before the days pass, then dries
-	/// back to farm soil.
+	/// A wet tile (DirtMode.Dirt) waters the plant on it, or the seed in its season, before the days
+	/// pass, then dries back to farm soil.
 	/// </summary>
 	public virtual void GoFuture(int day){
 		if(dirts == null || day <= 0)
 			return;
+		string season = ((TimeManager)GameObject.FindGameObjectWithTag("TimeManager").GetComponent(typeof(TimeManager))).getSeason();
 		foreach(DirtMap dirt in dirts){
 			bool wet = dirt.mode == GameLibery.DirtMode.Dirt;
 			GameObject obj = dirt.CurrentObject;
 			if(obj != null && dirt.objectType == GameLibery.ObjectType.Seed){
 				Seed seed = (Seed)obj.GetComponent(typeof(Seed));
-				if(wet)
+				if(wet && seed.canPlant(season))
 					seed.Watering();
 				seed.GoFutureUpdate(day);
 			}else if(obj != null && dirt.objectType == GameLibery.ObjectType.Plant){
@@ -255,7 +256,8 @@ public class FarmMapGeneratorTool : MonoBehaviour {
 
 	/// <summary>
 	/// GoFuture on the saved files of every farm, for when no farm is in the scene. Plants follow
-	/// Plant3D.GoFutureUpdate; a watered seed gains one step and becomes its tree at the next load.
+	/// Plant3D.GoFutureUpdate; a watered seed in its season gains one step and becomes its tree at
+	/// the next load.
 	/// </summary>
 	public static void GoFutureUnCreate(int day){
 		if(day <= 0)
@@ -271,7 +273,7 @@ public class FarmMapGeneratorTool : MonoBehaviour {
 			foreach(DirtXmlObject dirt in dirtXml.Dirts){
 				bool wet = dirt.DirtMode == GameLibery.DirtMode.Dirt;
 				SeedXmlObject seed = dirt.ObjectType == GameLibery.ObjectType.Seed ? seedXml.GetSeedAt(dirt.IndexX, dirt.IndexY) : null;
-				if(seed != null && wet)
+				if(seed != null && wet && seed.canPlant(season))
 					seed.curPlantTime++;
 				PlantXmlObject plant = dirt.ObjectType == GameLibery.ObjectType.Plant ? plantXml.GetPlantAt(dirt.IndexX, dirt.IndexY) : null;
 				if(plant != null && !plant.isDeath && plant.canPlant(season)

@@ -108,14 +108,14 @@ public class ForestMapRandomizer : MonoBehaviour{
 		try { 
 			forestCollection = ForestMapXmlCollection.LoadForestMap(storePath);
 			if(forestCollection != null){
-				// Saved items are matched to plots by position, so the saved count must not exceed
-				// forestDirts.Count.
+				// Saved items are matched to plots by their saved index, as a plot destroyed by Born
+				// is left out of the save.
 				for(int i = 0;i<forestCollection.Size();i++){
 					ForestMapXmlObject forestObject = forestCollection.GetItem(i);
-					forestDirts[i].index = forestObject.index;
-					forestDirts[i].objectIndex = forestObject.objectIndex;
-					forestDirts[i].doRandom(forestObject.isRandom);
-					forestDirts[i].SetLastRandomDate( forestObject.GetLastRandomDate());
+					forestDirts[forestObject.index].index = forestObject.index;
+					forestDirts[forestObject.index].objectIndex = forestObject.objectIndex;
+					forestDirts[forestObject.index].doRandom(forestObject.isRandom);
+					forestDirts[forestObject.index].SetLastRandomDate( forestObject.GetLastRandomDate());
 				}
 				isLoaded = true;
 				Debug.Log ("Load forest");

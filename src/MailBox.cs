@@ -321,6 +321,7 @@ public partial class MailBox : MonoBehaviour
 			npcData.LoadNPC(aNPC);
 			aNPC.relationPoint = aNPC.relationPoint + aMail.effectPoint;
 			npcData.SaveRelation(aNPC);
+			foreach (GameObject g in GameObject.FindGameObjectsWithTag("NPC")) npcData.getRelation((NPC)g.GetComponent(typeof(NPC)));
 		}
 		if (aMail.effect == "decrease-relation") {
 			NPC aNPC = new NPC();
@@ -328,6 +329,7 @@ public partial class MailBox : MonoBehaviour
 			npcData.LoadNPC(aNPC);
 			aNPC.relationPoint = aNPC.relationPoint - aMail.effectPoint;
 			npcData.SaveRelation(aNPC);
+			foreach (GameObject g in GameObject.FindGameObjectsWithTag("NPC")) npcData.getRelation((NPC)g.GetComponent(typeof(NPC)));
 		}
 		if (aMail.effect == "increase-money") {
 			playerTools.money = playerTools.money + aMail.effectPoint;

@@ -15,8 +15,8 @@ public class NPC : MonoBehaviour
 	public List<int> heartValues = new List<int>();
 	public int maxHeartValue;
 	public bool isMeet;
-	public TimeDate lastGiveDate;
-	public TimeDate lastNPCGiveDate;
+	public TimeDate lastGiveDate = new TimeDate();
+	public TimeDate lastNPCGiveDate = new TimeDate();
 	public GameObject npcItem;
 	
 	private Quaternion startRotation;

@@ -286,6 +286,8 @@ public class NPCManager : MonoBehaviour {
 				else npcNode.ChildNodes[2].InnerText = "0";
 			}
 			xmlDoc.Save (DataPath.RelationPath);
+			// The villagers in the scene take the lowered points.
+			foreach (GameObject g in GameObject.FindGameObjectsWithTag ("NPC")) getRelation ((NPC)g.GetComponent (typeof(NPC)));
 		}catch(System.Exception e){
 			Debug.Log("Not find any npc relation.");
 		}

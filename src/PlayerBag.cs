@@ -331,6 +331,8 @@ public class PlayerBag: MonoBehaviour{
 		
 		if ( bagXml != null) {
 			BagSize = bagXml.bagSize;
+			// The slots are made again for the saved size, which a bought bag has raised.
+			SetLoadAttribute ();
 			for(int i = 0; i < BagSize; ++i) {
 				GameObject newItem = new GameObject ("boi" + i);
 				newItem.transform.parent = transform;

@@ -216,7 +216,7 @@ public class PlayerWarehouse : UnityEngine.MonoBehaviour
 			}
 		}
 		// Bag rows step by boxWidth only, with no extra gap.
-		for (int j = 0; j < playerBag.BagSize; j++)
+		for (int j = 0; j < BAG_SIZE; j++)
 		{
 			boxBagPosition[j] = new UnityEngine.Vector2(curBoxBagPosition.x, curBoxBagPosition.y);
 			if ((j + 1) % 5 != 0)

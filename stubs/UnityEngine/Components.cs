@@ -58,16 +58,23 @@ namespace UnityEngine
     {
         public bool isGrounded { get { return true; } }
 
-        // Moves the transform; entering a trigger's box calls OnTriggerEnter on both sides.
+        // Moves the transform; entering a trigger's box calls OnTriggerEnter on both sides, moving
+        // within it OnTriggerStay, and leaving it OnTriggerExit.
         public void Move(Vector3 motion)
         {
-            var before = Physics.Colliders().Where(c => c.isTrigger && c != this && c.Contains(transform.position)).ToList();
+            var before = Triggers();
             transform.position += motion;
-            foreach (var c in Physics.Colliders().Where(c => c.isTrigger && c != this && c.Contains(transform.position) && !before.Contains(c)).ToList())
-            {
-                gameObject.SendMessage("OnTriggerEnter", c);
-                c.gameObject.SendMessage("OnTriggerEnter", this);
-            }
+            var after = Triggers();
+            foreach (var c in after) Send(before.Contains(c) ? "OnTriggerStay" : "OnTriggerEnter", c);
+            foreach (var c in before.Where(c => !after.Contains(c))) Send("OnTriggerExit", c);
+        }
+
+        List<Collider> Triggers() { return Physics.Colliders().Where(c => c.isTrigger && c != this && c.Contains(transform.position)).ToList(); }
+
+        void Send(string message, Collider c)
+        {
+            gameObject.SendMessage(message, c);
+            c.gameObject.SendMessage(message, this);
         }
     }
 

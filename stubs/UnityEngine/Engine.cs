@@ -89,8 +89,9 @@ namespace UnityEngine
             foreach (var c in coroutines.ToList()) Step(c);
             foreach (var b in Behaviours().ToList()) if (b.enabled && !b.destroyed) Call(b, "LateUpdate", null);
             GUI.BeginFrame();
+            // Each script's OnGUI starts with the identity GUI.matrix, as in Unity.
             foreach (var b in Behaviours().OrderByDescending(b => GUI.depthOf(b)).ToList())
-                if (b.enabled && !b.destroyed) { GUI.current = b; Call(b, "OnGUI", null); }
+                if (b.enabled && !b.destroyed) { GUI.current = b; GUI.matrix = Matrix4x4.identity; Call(b, "OnGUI", null); }
             GUI.EndFrame();
             Input.EndFrame();
             foreach (var o in destroyQueue.ToList()) DestroyNow(o);
@@ -235,7 +236,9 @@ namespace UnityEngine
             foreach (var c in source.components.Where(c => !(c is Transform)))
             {
                 var cc = (Component)Activator.CreateInstance(c.GetType(), true);
-                foreach (var f in AllFields(c.GetType())) f.SetValue(cc, f.GetValue(c));
+                // Like Unity's serializer, the clone gets its own copy of each list.
+                foreach (var f in AllFields(c.GetType()))
+                    f.SetValue(cc, f.GetValue(c) is IList l && l.GetType().IsGenericType ? Activator.CreateInstance(l.GetType(), l) : f.GetValue(c));
                 cc.destroyed = false;
                 cc.attach(copy);
                 if (cc is MonoBehaviour mb) { mb.awoken = false; mb.started = false; }
