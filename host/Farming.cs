@@ -21,10 +21,11 @@ namespace Host
             // it and lets go of the last tile.
             Obj("Ground", "Untagged", new Vector3(0, -0.6f, 0), typeof(BoxCollider)).transform.localScale = new Vector3(100, 1, 100);
             // What is left of lumber or stone that the axe or hammer breaks.
-            foreach (GameObject e in Get<ObjectLibery>(GameObject.Find("ObjectLibery")).Environments) Get<Environment3D>(e).brokeModel = Model(e.name + "Broken");
+            var lib = Get<ObjectLibery>(GameObject.Find("ObjectLibery"));
+            foreach (GameObject e in lib.Environments) Get<Environment3D>(e).brokeModel = Model(e.name + "Broken");
             // The dog house plays its clip once it stands on a tile; the dog, bought with it, walks
             // round the farm's corners.
-            GameObject house = Get<ObjectLibery>(GameObject.Find("ObjectLibery")).Environments[3], model = house.transform.GetChild(0).gameObject;
+            GameObject house = lib.Environments[3], model = house.transform.GetChild(0).gameObject;
             model.AddComponent<Animation>();
             var anim = house.AddComponent<DogHouseAnimation>();
             anim.dogAndHouse = model;
@@ -35,6 +36,8 @@ namespace Host
                 .Select(p => Obj("DogWay", "Untagged", p).transform).ToArray();
         }
 
+        // The farm (its saved files) with GUIController's days, save and reload, and a corn plant
+        // beside it for PlantGrowthGUI's day.
         static void GridMapGenerator()
         {
             Libraries();
