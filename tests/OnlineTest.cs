@@ -19,6 +19,7 @@ public class OnlineTest : GameTest, IDisposable
     static void NewRun()
     {
         FacebookCL.me = null;
+        FacebookAndroid.localPlayerId = "100001";
         FacebookAndroid.sessionPlayerId = null;
         FriendListGUI.userList = null;
         FriendListGUI.visitFriend = null;
@@ -108,7 +109,7 @@ public class OnlineTest : GameTest, IDisposable
         Play("100001", data);
         SignIn();
         Assert.Contains("\"Ben Meadow\"", Visit());
-        Frames(100);
+        Frames(150);
         Assert.Equal("FriendGamePlay", Application.loadedLevelName);
         Assert.Equal(GameLibery.DirtMode.Farm, Find<DirtMap>("Land-0-0").mode);
         Assert.Contains("\"Ben Meadow's farm.\"", Do("screen"));

@@ -43,8 +43,8 @@ public class VillageLifeTest : GameTest, IDisposable
     string A() { return Tap("949 693"); }
     void Next() { Tap("890 690"); Frames(60); }
 
-    // Bag item i into the hand: the bag button, then its slot.
-    void Hold(int i) { Tap("839 573"); Frames(30); Tap(311 + 97 * i + " 280"); Frames(60); }
+    // The bag's first item into the hand: the bag button, then its slot.
+    void Hold() { Tap("839 573"); Frames(30); Tap("311 280"); Frames(60); }
 
     void Sleep()
     {
@@ -191,12 +191,12 @@ public class VillageLifeTest : GameTest, IDisposable
         Next();
         Find<PlayerBag>("PlayerBag").AddItem(Corn);
         Find<PlayerBag>("PlayerBag").AddItem(Corn);
-        Hold(0);
+        Hold();
         string screen = A0();
         Assert.Contains("Corn! My favourite. Thank you so much!", screen);
         Assert.Contains("[Heart1] <DialogBox>", screen);
         Next();
-        Hold(0);
+        Hold();
         Assert.Contains("You already gave me something today.", A0());
         Next();
         Assert.Contains("<Relation>5</Relation>", File.ReadAllText(Xml("NPCRelation")));
@@ -207,7 +207,7 @@ public class VillageLifeTest : GameTest, IDisposable
         Next();
         Sleep();
         Assert.Contains("<Relation>4</Relation>", File.ReadAllText(Xml("NPCRelation")));
-        Hold(0);
+        Hold();
         Assert.Contains("Corn! My favourite.", A0());
         Assert.Contains("<Relation>9</Relation>", File.ReadAllText(Xml("NPCRelation")));
     }
@@ -222,7 +222,7 @@ public class VillageLifeTest : GameTest, IDisposable
         PlayerPrefs.SetInt("NPCRelation2", 1);
         PlayerPrefs.SetInt("NPCRelation3", 1);
         Find<PlayerBag>("PlayerBag").AddItem(Corn);
-        Hold(0);
+        Hold();
         A0();
         Next();
         Assert.Contains("<Relation>20</Relation>", File.ReadAllText(Xml("NPCRelation")));

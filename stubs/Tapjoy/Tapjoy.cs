@@ -22,7 +22,7 @@ public static class TapjoyAndroid
 
     public static void getTapPoints() { TapjoyAndroidManager.UpdatePoints(points); }
 
-    public static void showOffers() { offersShown++; }
+    public static void showOffers() { offersShown++; UnityEngine.Debug.Log("Tapjoy: the offer wall"); }
 
     public static void showFullScreenAd() { fullScreenAdsShown++; }
 
