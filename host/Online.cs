@@ -7,8 +7,13 @@ namespace Host
     public static partial class Scenes
     {
         // The visit: the GamePlay scene, whose scripts, while DataManager.IsViewFriend is set, build
-        // the farm and the tool shop from the friend's profile that DataManagerInter downloaded.
-        static void FriendGamePlay() { GamePlay(); }
+        // the farm and the tool shop from the friend's profile that DataManagerInter downloaded;
+        // without the warps, so that the way out is the way home.
+        static void FriendGamePlay()
+        {
+            GamePlay();
+            foreach (WarpPoint warp in Object.FindObjectsOfType(typeof(WarpPoint))) Object.DestroyImmediate(warp.gameObject);
+        }
 
         static void Online()
         {
