@@ -177,13 +177,6 @@ namespace UnityEngine
 
         public Vector3 ScreenToWorldPoint(Vector3 p) { Ray r = ScreenPointToRay(p); return r.GetPoint(p.z); }
 
-        public Vector3 WorldToScreenPoint(Vector3 w)
-        {
-            Vector3 local = new Quaternion(-transform.rotation.x, -transform.rotation.y, -transform.rotation.z, transform.rotation.w) * (w - transform.position);
-            float h = (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
-            float x = local.x / local.z / (h * Screen.width / Screen.height), y = local.y / local.z / h;
-            return new Vector3((x + 1) / 2 * Screen.width, (y + 1) / 2 * Screen.height, local.z);
-        }
     }
 
     public static class Physics

@@ -27,8 +27,6 @@ namespace UnityEngine
         public string name = "";
         public GUIStyleState normal = new GUIStyleState();
         public RectOffset padding = new RectOffset();
-        public GUIStyle() { }
-        public GUIStyle(GUIStyle other) { name = other.name; normal = other.normal; padding = other.padding; }
     }
 
     public class GUISkin : Object

@@ -212,12 +212,6 @@ namespace UnityEngine
         {
             return StartCoroutine((IEnumerator)Engine.Call(this, methodName, value));
         }
-        public void StopCoroutine(string methodName)
-        {
-            foreach (var c in Engine.coroutines.Where(c => c.owner == this && c.stack.Last().GetType().Name.Contains("<" + methodName + ">")))
-                c.done = true;
-        }
-        public void StopAllCoroutines() { foreach (var c in Engine.coroutines.Where(c => c.owner == this)) c.done = true; }
 
         public void Invoke(string methodName, float time)
         {

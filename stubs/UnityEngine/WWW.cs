@@ -14,7 +14,7 @@ namespace UnityEngine
         public void AddField(string fieldName, int value) { AddField(fieldName, value.ToString()); }
     }
 
-    public class WWW : IDisposable
+    public class WWW
     {
         // Each stand-in server registers here; it answers true when it served the request
         // (setting text, bytes or error).
@@ -36,13 +36,11 @@ namespace UnityEngine
         }
 
         public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
 
         public Texture2D texture
         {
             get { return new Texture2D(1, 1) { name = url }; }
         }
 
-        public void Dispose() { }
     }
 }
