@@ -30,3 +30,17 @@ public class DialogTest : GameTest
 
     class Shown : StoryDialogBox { public string Text { get { return dialog; } } }
 }
+
+public class LocalizationTest : GameTest
+{
+    // A text is found by its section, name (in any case) and id; a missing name or id answers null.
+    [Fact]
+    public void FindsATextAndAnswersNullForAMissingOne()
+    {
+        Application.dataPath = System.AppContext.BaseDirectory;
+        Localization.Initialize();
+        Assert.Equal("Rainy", Localization.getString("season", "RAINY", 1));
+        Assert.Null(Localization.getString("season", "spring", 1));
+        Assert.Null(Localization.getString("season", "summer", 2));
+    }
+}
