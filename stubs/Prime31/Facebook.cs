@@ -179,8 +179,8 @@ namespace Prime31
 
         // The graph addresses fetched through WWW: http://graph.facebook.com/ID answers the
         // JSON text {"id", "name"}; ID/picture answers the bytes of a one-pixel PNG.
-    #pragma warning disable CA2255 // registering with WWW when the stand-ins load is the point
-    [ModuleInitializer]
+#pragma warning disable CA2255 // registering with WWW when the stand-ins load is the point
+        [ModuleInitializer]
         internal static void Register()
         {
             WWW.servers.Add((www, form) =>
