@@ -106,9 +106,9 @@ public class DataManagerInter : MonoBehaviour
 		updateField.Add("PlayerBag",xmlDoc.OuterXml);
 		xmlDoc.Load(DataPath.PlayerOrderPath);
 		updateField.Add("PlayerOrders",xmlDoc.OuterXml);
+		updateField.Add("Randomizer",String.Empty);
 		if(File.Exists(DataPath.ForestPath + "Randomizer-0.xml"))
 		{
-			updateField.Add("Randomizer",String.Empty);
 			xmlDoc.Load(DataPath.ForestPath + "Randomizer-0.xml");
 			updateField["Randomizer"] += "{Randomizer-0["+ xmlDoc.OuterXml + "]},";
 			xmlDoc.Load(DataPath.FarmPath + "Randomizer-1.xml");

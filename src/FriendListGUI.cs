@@ -193,7 +193,8 @@ public class FriendListGUI : MonoBehaviour {
 				}else{
 					if(GUI.Button(new Rect(381,260,266,100), "", facebookButton)) {
 						FacebookCL.Init();
-						FacebookCL.Connect(new CallableAction(ConnectFacebookCompleted), new CallableAction(ConnectFacebookFailed));
+						if(!FacebookCL.Connect(new CallableAction(ConnectFacebookCompleted), new CallableAction(ConnectFacebookFailed)))
+							ConnectFacebookFailed();
 					}
 					GUI.Label(new Rect(312,380,400,100),facebookLabelText,facebookLabel);
 				}

@@ -40,18 +40,13 @@ public class OnlineTest : GameTest, IDisposable
         return new WWW("http://game-backend.example/data-handler.php", form).text;
     }
 
-    // A new player in a folder of his own, who has been to the forest once (so that all the files
-    // of a profile are there), on his farm.
+    // A new player in a folder of his own, who has never been to the forest, on his farm.
     void Play(string player, string folder)
     {
         NewRun();
         Engine.Clear();
         FacebookAndroid.localPlayerId = player;
         Application.persistentDataPath = folder;
-        Start("Forest");
-        Frames(1);
-        Engine.Quit();
-        Engine.Clear();
         Start("GamePlay");
         Frames(100);
     }
@@ -87,9 +82,14 @@ public class OnlineTest : GameTest, IDisposable
     [Fact]
     public void SignInAlertsAFailureThenSetsLogInFBAndPostsTheStart()
     {
-        FacebookAndroid.localPlayerId = "999";
         Start("GamePlay");
         Frames(100);
+        Application.internetReachability = NetworkReachability.NotReachable;
+        try { SignIn(); } finally { Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; }
+        Assert.Equal("Could not connect to Facebook.", Alerts());
+        Assert.False(PlayerPrefs.HasKey("LogInFB"));
+        Frames(150);
+        FacebookAndroid.localPlayerId = "999";
         SignIn();
         Assert.Equal("Could not connect to Facebook.", Alerts());
         Assert.False(PlayerPrefs.HasKey("LogInFB"));
