@@ -132,6 +132,14 @@ public partial class MailBox : MonoBehaviour
 				}
 			}
 			
+			// A gift letter that came today and is unread is queued again in a new session too.
+			if (addMailGift == false) {
+				for (int i = 1; i <= 8; i++)
+					if (PlayerPrefs.HasKey ("addMailGift" + i) && !PlayerPrefs.HasKey ("readMailGift" + i))
+						AddGiftMail (i);
+				addMailGift = true;
+			}
+			
 			setText = true;
 		}
 		

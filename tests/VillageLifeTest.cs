@@ -299,6 +299,13 @@ public class VillageLifeTest : GameTest, IDisposable
         Assert.Contains("Thank you for the flowers!", screen);
         Assert.Contains("\"A letter about your gift\" [MailBox.senderStyle]", screen);
         Assert.False(PlayerPrefs.HasKey("giftItem"));
+        Continue(() => { });
+        Face(0, 0, 3, -3);
+        Assert.Contains("Thank you for the flowers!", A());
+        Tap("817 79");
+        Assert.NotNull(GameObject.Find("Box"));
+        Continue(() => { });
+        Assert.NotNull(GameObject.Find("Box"));
     }
 
     [Fact]
