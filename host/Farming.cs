@@ -8,7 +8,7 @@ namespace Host
 {
     public static partial class Scenes
     {
-        // The lost events and the tornados, which TimeManager rolls at the start of a day.
+        // The lost events and the tornados, which TimeBoard rolls when the good-night text is closed.
         static void Disasters()
         {
             var disasters = Obj("LostEventCreator", typeof(LostEventCreator), typeof(TornadoGenerator));

@@ -142,6 +142,11 @@ public class TimeBoard : MonoBehaviour
                 fadeOut = false;
                 fadeIn = true;
                 setStartNewDay(true);
+                // The new day's disasters roll once the good-night text is closed, as a shown
+                // dialog holds the tornado back. They share one cooldown, so a lost event does too.
+                time.lostEventCreator.TryLostEvent();
+                foreach (GameObject farm in GameObject.FindGameObjectsWithTag("GridMapGenerator"))
+                    ((TornadoGenerator)time.lostEventCreator.GetComponent(typeof(TornadoGenerator))).TryTornado(farm);
                 // Clearing setText makes LateUpdate reread season and year for the new day.
                 setText = false;
             }

@@ -159,12 +159,6 @@ public class TimeManager : MonoBehaviour
                 else if (seas == "Rainy") weather.RandomChanceOfRain(50);
                 else if (seas == "Winter") weather.RandomChanceOfRain(15);
 
-                // A new day is when the disasters roll. They share one cooldown, so a lost event
-                // holds the tornado back.
-                lostEventCreator.TryLostEvent();
-                foreach (GameObject farm in GameObject.FindGameObjectsWithTag("GridMapGenerator"))
-                    ((TornadoGenerator)lostEventCreator.GetComponent(typeof(TornadoGenerator))).TryTornado(farm);
-
                 // On day 14 of every season, a player logged in to Facebook gets one GoldenEgg.
                 if (day == 14 && PlayerPrefs.HasKey("LogInFB"))
                 {

@@ -42,7 +42,7 @@ public class FarmingTest : GameTest
         Stand(0, -2, 180); Do("tap 949 693"); Frames(5); Do("tap 725 688"); Frames(55);
         var dialog = Find<DialogBox>("DialogBox");
         string shown = "";
-        for (int i = 0; i < 5 && dialog.dialogEnabled; i++) { shown += dialog.GetTextDialog() + "\n"; Do("tap 860 688"); Frames(2); }
+        for (int i = 0; i < 5 && dialog.dialogEnabled; i++) { shown += dialog.GetTextDialog() + "\n"; Do("tap 860 688"); Frames(60); }
         Frames(55);
         // A story of the new day plays through its one button, then the farm comes back.
         for (int i = 0; i < 5 && Application.loadedLevelName == "StoryPlayer"; i++)
@@ -195,36 +195,41 @@ public class FarmingTest : GameTest
         Assert.Contains("\"Corn seeds. Sow them in Summer", screen);
     }
 
-    [Fact]
-    public void ALostEventAtTheStartOfADayTakesTheCropsOfAnUnguardedFarm()
+    // The night's disasters at these chances, each taking all the crops it hits.
+    static void Chances(int lost, int tornado)
     {
-        NewGame(); Sow(0, 0, 1); Sow(1, 0, 1);
-        Assert.DoesNotContain("crops", Sleep());
-        foreach (LostEvent e in Find<LostEventCreator>("LostEventCreator").lostEvents) { e.occurChance = 100; e.setDestoryRange(100, 100); }
-        Assert.Contains("some of your crops", Sleep());
+        foreach (LostEvent e in Find<LostEventCreator>("LostEventCreator").lostEvents) { e.occurChance = lost; e.setDestoryRange(100, 100); }
+        foreach (Tornado t in Find<TornadoGenerator>("LostEventCreator").tornados) { t.chance = tornado; t.setDestoryRange(100, 100); }
+    }
+
+    // The second morning: the first night, with no disaster, brings the listed story.
+    void SecondDay() { NewGame(); Chances(0, 0); Sleep(); }
+
+    [Fact]
+    public void ALostEventOfTheNightTakesTheCropsOfAnUnguardedFarm_AndHoldsTheTornadoBack()
+    {
+        SecondDay(); Sow(0, 0, 1); Sow(1, 0, 1);
+        Chances(100, 100);
+        string shown = Sleep();
+        Assert.Contains("some of your crops", shown);
+        Assert.DoesNotContain("storm", shown);
         Assert.True(Empty(0, 0));
         Assert.True(Empty(1, 0));
-        Assert.Equal(4, Find<TimeManager>("Time").GetLostEventCooldown());
+        Assert.Equal(5, Find<TimeManager>("Time").GetLostEventCooldown());
     }
 
     [Fact]
-    public void DisastersSpareAGuardedFarm_AndWaitOutTheirCooldown()
+    public void AGuardedFarmIsSparedTheLostEventNotTheNightsTornado_WhichTurnsItToDirtAndWaitsOutItsCooldown()
     {
-        NewGame();
-        var creator = Find<LostEventCreator>("LostEventCreator");
-        var tornado = Find<TornadoGenerator>("LostEventCreator");
-        foreach (LostEvent e in creator.lostEvents) { e.occurChance = 100; e.setDestoryRange(100, 100); }
-        foreach (Tornado t in tornado.tornados) { t.chance = 100; t.setDestoryRange(100, 100); }
-        Sow(0, 0, 1);
+        SecondDay(); Sow(0, 0, 1);
         Land(5, 5).ReplaceObject(Lib.Environments[2], null); Land(5, 6).ReplaceObject(Lib.Environments[3], null); Frames(1);
-        Assert.False(creator.TryLostEvent());
-        Assert.False(Empty(0, 0));
-        Assert.True(tornado.TryTornado(GameObject.Find("Farm")));
-        Frames(1);
+        Chances(100, 100);
+        Assert.Contains("A summer storm swept over your farm", Sleep());
         Assert.True(Empty(0, 0));
+        Assert.Equal(GameLibery.DirtMode.Dirt, Land(0, 0).mode);
         Assert.Equal(10, Find<TimeManager>("Time").GetLostEventCooldown());
         Sow(1, 0, 1);
-        Assert.False(tornado.TryTornado(GameObject.Find("Farm")));
+        Assert.DoesNotContain("crops", Sleep());
         Assert.False(Empty(1, 0));
     }
 
