@@ -2,7 +2,6 @@
 // the printed screen), the titles that the windows load, the gift mail list that a bought gift
 // queues, and the decorations on the farm that the tool shop sells.
 using System;
-using System.Reflection;
 using UnityEngine;
 
 namespace Host
@@ -14,9 +13,7 @@ namespace Host
             Type[] windows = { typeof(ShopMall), typeof(ShopItemMall), typeof(BuyingItem), typeof(ShopTools), typeof(BuyingTools), typeof(GiftShop),
                 typeof(BuyingGift), typeof(PlayerWarehouse), typeof(SellingItem), typeof(PlayerBag), typeof(PlayerTools) };
             foreach (Component c in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
-                if (Array.IndexOf(windows, c.GetType()) >= 0)
-                    foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-                        if (f.GetValue(c) is GUIStyle s) s.normal.background = new Texture2D(1, 1) { name = c.GetType().Name + "." + f.Name };
+                if (Array.IndexOf(windows, c.GetType()) >= 0) Styled(c);
             foreach (string title in new[] { "ShopSeedTitle", "ShopToolsTitle", "WarehouseTitle", "GiftShopTitle" })
             {
                 var t = Get<GUITexture>(Asset(title, "Untagged", typeof(GUITexture)));

@@ -52,9 +52,10 @@ namespace Host
 
         // The script T on g, its GUIStyles given blank backgrounds named after them, so that the
         // screen tells its buttons apart.
-        static T Styled<T>(GameObject g) where T : Component
+        static T Styled<T>(GameObject g) where T : Component { return Styled(g.GetComponent<T>()); }
+
+        static T Styled<T>(T c) where T : Component
         {
-            T c = g.GetComponent<T>();
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
                 if (f.GetValue(c) is GUIStyle s) s.normal.background = new Texture2D(1, 1) { name = c.GetType().Name + "." + f.Name };
             return c;

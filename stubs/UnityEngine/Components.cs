@@ -176,7 +176,6 @@ namespace UnityEngine
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 p) { Ray r = ScreenPointToRay(p); return r.GetPoint(p.z); }
-
     }
 
     public static class Physics
