@@ -496,7 +496,7 @@ public class CharacterAction : MonoBehaviour
 		// Button handling is skipped while two or more fingers touch the screen.
 		if (Input.touchCount < 2)
 		{
-			if (controller.getButton_A_up && !CheckAnimation() && !playerTools.showTools && !playerBag.showTools && !cooperative.dialogEnabled && !factory.dialogEnabled && !mail.isEnabled)
+			if (controller.getButton_A_up && !CheckAnimation() && !playerTools.showTools && !playerBag.showTools && !cooperative.dialogEnabled && !factory.dialogEnabled && (mail == null || !mail.isEnabled))
 			{
 				usedTools();
 			}

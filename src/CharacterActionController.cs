@@ -127,7 +127,7 @@ public class CharacterActionController : MonoBehaviour
     {
         // Any open menu, shop, dialog, info panel or friend view slides all four buttons off
         // screen.
-        if (warehouse.showTools || (shopping.showTools) || (shopTools.showTools) || playerTools.showTools || playerBag.showTools || dialogBox.dialogEnabled || cooperative.dialogEnabled || factory.dialogEnabled || mail.isEnabled || toolsHelp.isEnabled || info.isShowInfo || giftShop.isEnabled || controlPanel.showFriendList || DataManager.IsViewFriend)
+        if (warehouse.showTools || (shopping.showTools) || (shopTools.showTools) || playerTools.showTools || playerBag.showTools || dialogBox.dialogEnabled || cooperative.dialogEnabled || factory.dialogEnabled || (mail != null && mail.isEnabled) || toolsHelp.isEnabled || info.isShowInfo || giftShop.isEnabled || controlPanel.showFriendList || DataManager.IsViewFriend)
         {
             // Moves a fraction deltaTime * 6 of the remaining gap each frame. At 60 fps that is
             // 0.1, so the buttons ease out instead of jumping.
@@ -263,7 +263,7 @@ public class CharacterActionController : MonoBehaviour
 
                 if (!playerTools.showTools && !playerBag.showTools && !warehouse.showTools && !shopping.showTools 
                     && !shopTools.showTools && !dialogBox.dialogEnabled && !cooperative.dialogEnabled 
-                    && !factory.dialogEnabled && !deactivateZone && !mail.isEnabled && !toolsHelp.isEnabled && !giftShop.isEnabled)
+                    && !factory.dialogEnabled && !deactivateZone && (mail == null || !mail.isEnabled) && !toolsHelp.isEnabled && !giftShop.isEnabled)
                 {
                     // Places the joystick image's corner 50 * ratio pixels left of and below the
                     // touch. With ratio 2 that is 100 px, so the image surrounds the finger.
@@ -286,7 +286,7 @@ public class CharacterActionController : MonoBehaviour
 
                 if (!playerTools.showTools && !playerBag.showTools && !warehouse.showTools && !shopping.showTools 
                     && !shopTools.showTools && !dialogBox.dialogEnabled && !cooperative.dialogEnabled 
-                    && !factory.dialogEnabled && !deactivateZone && !mail.isEnabled && !toolsHelp.isEnabled && !giftShop.isEnabled)
+                    && !factory.dialogEnabled && !deactivateZone && (mail == null || !mail.isEnabled) && !toolsHelp.isEnabled && !giftShop.isEnabled)
                 {
                     float a_joystick_x = inputPosition.x - 50 * ratio;
                     Rect joy = joystickZone.pixelInset;
@@ -551,7 +551,7 @@ public class CharacterActionController : MonoBehaviour
 
                     if (!playerTools.showTools && !playerBag.showTools && !warehouse.showTools && !shopping.showTools 
                        && !shopTools.showTools && !dialogBox.dialogEnabled && !cooperative.dialogEnabled 
-                       && !factory.dialogEnabled && !deactivateZone && !mail.isEnabled && !toolsHelp.isEnabled && !giftShop.isEnabled)
+                       && !factory.dialogEnabled && !deactivateZone && (mail == null || !mail.isEnabled) && !toolsHelp.isEnabled && !giftShop.isEnabled)
                     {
                         float a_joystick_x = inputPosition.x - 50 * ratio;
                         Rect joy = joystickZone.pixelInset;
@@ -572,7 +572,7 @@ public class CharacterActionController : MonoBehaviour
 
                     if (!playerTools.showTools && !playerBag.showTools && !warehouse.showTools && !shopping.showTools 
                        && !shopTools.showTools && !dialogBox.dialogEnabled && !cooperative.dialogEnabled 
-                       && !factory.dialogEnabled && !deactivateZone && !mail.isEnabled && !toolsHelp.isEnabled && !giftShop.isEnabled)
+                       && !factory.dialogEnabled && !deactivateZone && (mail == null || !mail.isEnabled) && !toolsHelp.isEnabled && !giftShop.isEnabled)
                     {
                         float a_joystick_x = inputPosition.x - 50 * ratio;
                         Rect joy = joystickZone.pixelInset;

@@ -86,8 +86,7 @@ public class CharacterMotor : UnityEngine.MonoBehaviour
 		giftShop = (GiftShop) UnityEngine.GameObject.Find("GiftShop").GetComponent(typeof(GiftShop));
 		controller = (UnityEngine.CharacterController) GetComponent(typeof(UnityEngine.CharacterController));
 		UnityEngine.GameObject tmp;
-		// Only the mailbox lookup is tolerant of absence. Update still dereferences mail
-		// unconditionally.
+		// Only the mailbox lookup is tolerant of absence; without one, mail stays null.
 		tmp = UnityEngine.GameObject.FindWithTag("MailBox");
 		if (tmp != null)
 		{
@@ -103,7 +102,7 @@ public class CharacterMotor : UnityEngine.MonoBehaviour
 		CharacterGUIControl gui;
 		if (!cannotControl)
 		{
-			if (controller.isGrounded && !time.changeDay && !warehouse.showTools && !shopping.showTools && !shopTools.showTools && !dialogBox.dialogEnabled && !cooperative.dialogEnabled && !factory.dialogEnabled && !mail.isEnabled && !toolsHelp.isEnabled && !giftShop.isEnabled)
+			if (controller.isGrounded && !time.changeDay && !warehouse.showTools && !shopping.showTools && !shopTools.showTools && !dialogBox.dialogEnabled && !cooperative.dialogEnabled && !factory.dialogEnabled && (mail == null || !mail.isEnabled) && !toolsHelp.isEnabled && !giftShop.isEnabled)
 			{
 				bool isPressed;
 				// A dead zone of 0.35 on either axis. Movement is ignored during a multi-touch
@@ -150,7 +149,7 @@ public class CharacterMotor : UnityEngine.MonoBehaviour
 					moveDirection = UnityEngine.Vector3.zero;
 					walk = false;
 					run = false;
-					if (!joystick.getButton_A_down && !joystick.getButton_A && !joystick.getButton_A_up && !joystick.getButton_B_down && !joystick.getButton_B && !joystick.getButton_B_up && !joystick.getButtonTool_down && !joystick.getButtonTool && !joystick.getButtonTool_up && !joystick.getButtonBag_down && !joystick.getButtonBag && !joystick.getButtonBag_up && !playerTools.showTools && !playerBag.showTools && !warehouse.showTools && !shopping.showTools && !shopTools.showTools && !dialogBox.dialogEnabled && !cooperative.dialogEnabled && !factory.dialogEnabled && !mail.isEnabled && !toolsHelp.isEnabled && !giftShop.isEnabled)
+					if (!joystick.getButton_A_down && !joystick.getButton_A && !joystick.getButton_A_up && !joystick.getButton_B_down && !joystick.getButton_B && !joystick.getButton_B_up && !joystick.getButtonTool_down && !joystick.getButtonTool && !joystick.getButtonTool_up && !joystick.getButtonBag_down && !joystick.getButtonBag && !joystick.getButtonBag_up && !playerTools.showTools && !playerBag.showTools && !warehouse.showTools && !shopping.showTools && !shopTools.showTools && !dialogBox.dialogEnabled && !cooperative.dialogEnabled && !factory.dialogEnabled && (mail == null || !mail.isEnabled) && !toolsHelp.isEnabled && !giftShop.isEnabled)
 					{
 						// canRotate is set true each idle frame and cleared after one turn, so a
 						// touch rotates the player at most once per frame.
@@ -263,7 +262,7 @@ public class CharacterMotor : UnityEngine.MonoBehaviour
 
 	public virtual void TouchToRotate(UnityEngine.Vector2 fingerPos)
 	{
-		if (!joystick.getButton_A_down && !joystick.getButton_A && !joystick.getButton_A_up && !joystick.getButton_B_down && !joystick.getButton_B && !joystick.getButton_B_up && !joystick.getButtonTool && !joystick.getButtonTool_down && !joystick.getButtonTool_up && !joystick.getButtonBag && !joystick.getButtonBag_down && !joystick.getButtonBag_up && !joystick.deactivateZone && !playerTools.showTools && !playerBag.showTools && !shopping.showTools && !shopTools.showTools && !dialogBox.dialogEnabled && !cooperative.dialogEnabled && !factory.dialogEnabled && !characterAction.CheckAnimation() && !characterAction.getAskSkipDay() && !mail.isEnabled && !toolsHelp.isEnabled && !giftShop.isEnabled)
+		if (!joystick.getButton_A_down && !joystick.getButton_A && !joystick.getButton_A_up && !joystick.getButton_B_down && !joystick.getButton_B && !joystick.getButton_B_up && !joystick.getButtonTool && !joystick.getButtonTool_down && !joystick.getButtonTool_up && !joystick.getButtonBag && !joystick.getButtonBag_down && !joystick.getButtonBag_up && !joystick.deactivateZone && !playerTools.showTools && !playerBag.showTools && !shopping.showTools && !shopTools.showTools && !dialogBox.dialogEnabled && !cooperative.dialogEnabled && !factory.dialogEnabled && !characterAction.CheckAnimation() && !characterAction.getAskSkipDay() && (mail == null || !mail.isEnabled) && !toolsHelp.isEnabled && !giftShop.isEnabled)
 		{
 			// Touch is normalised around the screen centre to the range -1 to 1 on each axis, then
 			// fed through the same angle formula as the joystick. A tap on the right edge at mid

@@ -218,7 +218,7 @@ public class TimeManager : MonoBehaviour
             if (time < DAYTIME)
             {
                 if (!warehouse.showTools && !shopping.showTools && !shopTools.showTools && !cooperative.dialogEnabled
-                    && !factory.dialogEnabled && !mail.isEnabled && !toolsHelp.isEnabled && !giftShop.isEnabled)
+                    && !factory.dialogEnabled && (mail == null || !mail.isEnabled) && !toolsHelp.isEnabled && !giftShop.isEnabled)
                     time += Time.deltaTime;
                 if (weather.getRaining())
                     weather.setWetGround = true;
@@ -287,14 +287,16 @@ public class TimeManager : MonoBehaviour
                 day = (day % 30) + 1;
                 time = 0;
                 startEndTime = 0;
-                mail.addMailEvent = false;
-                mail.addMailRandom = false;
-                mail.addMailGift = false;
+                if (mail != null)
+                {
+                    mail.addMailEvent = false;
+                    mail.addMailRandom = false;
+                    mail.addMailGift = false;
+                    mail.setText = false;
+                    mail.ClearMail();
+                }
                 weather.setWetGround = false;
-                mail.setText = false;
                 openSound = false;
-
-                mail.ClearMail();
 
                 // On the first day of each new season, the end-game alert is given the year so it
                 // can check it.

@@ -90,6 +90,24 @@ public class AwayTest : GameTest
         Assert.Equal(new[] { "Yam" }, Bag());
     });
 
+    // The scripts look the mailbox up by its tag and let it be absent: without one the player
+    // still walks and picks up, and the clock runs.
+    [Fact]
+    public void AForestWithoutAMailboxIsWalkedAndItsFindPicked() => Unthrown(() =>
+    {
+        Start("GamePlay");
+        Frames(1);
+        Engine.Quit();
+        Engine.Clear();
+        Start("Forest");
+        GameObject.FindWithTag("MailBox").tag = "Untagged";
+        Frames(50);
+        Do(Up + 20);
+        Do(A);
+        Frames(100);
+        Assert.Equal(new[] { "Yam" }, Bag());
+    });
+
     [Fact]
     public void AReturningMinePlotGivesAFindAndADugOneNothingMore() => Unthrown(() =>
     {
