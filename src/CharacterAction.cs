@@ -1522,7 +1522,7 @@ public class CharacterAction : MonoBehaviour
 		{
 			if (isToolsMode)
 			{
-				toolsTypeIcon.texture = toolsType[playerTools.GetCurrentTool()];
+				toolsTypeIcon.texture = toolsType[(playerTools.GetCurrentTool() != -1) ? playerTools.GetCurrentTool() : 0];
 			}
 			else
 			{

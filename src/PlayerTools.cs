@@ -56,7 +56,7 @@ public class PlayerTools : MonoBehaviour {
 	
 	public int BagSize;
 	
-	float ratio = Screen.height / (768.0f);
+	float ratio;
 	float widthRes = 1024f;
 	float heightRes = 768f;
 	float centerX = 0;
@@ -210,6 +210,7 @@ public class PlayerTools : MonoBehaviour {
 	public void  OnGUI (){
 		
 		//Matrix Control
+		ratio = Screen.height / (768.0f);
 		GUI.matrix = Matrix4x4.TRS (new Vector3(Screen.width/2, Screen.height/2, 0), Quaternion.identity, new Vector3 (ratio, ratio, 1));
 		
 	
@@ -416,14 +417,25 @@ public class PlayerTools : MonoBehaviour {
 		for(var i=0; i<ItemInBag.Count; i++)
 		{
 			if(ItemInBag[i].Name == Bname)
+			{
 				ItemInBag.RemoveAt(i);
+				
+				if(i == CurrentItemIndex)
+				{
+					CurrentToolItem = null;
+					CurrentItemIndex = -1;
+				}
+				else if(i < CurrentItemIndex)
+					CurrentItemIndex--;
+				tmpIndex[1] = hoverItem[1] = CurrentItemIndex;
+			}
 		}
 	}
 
 	public bool  AddTool ( BagObjectItem item, int itemAmout  ){
 		
 		
-		if( ItemInBag.Count < BagSize)
+		if( ItemInBag.Count < BagSize || ItemInBag.Exists(b => b.GetName() == item.Name))
 		{
 			
 			bool should_be_break = false;
@@ -489,7 +501,7 @@ public class PlayerTools : MonoBehaviour {
 		{
 			//SET SELECT TOOL
 			SetCurrectTool(tmpIndex[0]);
-		}else{
+		}else if(tmpIndex[1] != -1){
 			//SET SELECT ITEM
 			SetCurrectItem(tmpIndex[1]);
 		}
@@ -639,8 +651,9 @@ public class PlayerTools : MonoBehaviour {
 			}
 			
 			return false;
-		}catch(Exception)
+		}catch(Exception e)
 		{
+			Debug.LogError(e.Message);
 			return false;
 		}
 		

@@ -83,14 +83,14 @@ public class ToolsHelp : MonoBehaviour {
 			if(playerTools.isToolsMode)
 			{
 				if(playerTools.GetCurrentTool() < 7)
-					GUI.DrawTexture(imgBox, playerTools.Libery.ToolDetailImages[playerTools.GetCurrentTool()]);
+					GUI.DrawTexture(imgBox, playerTools.Libery.ToolDetailImages[(playerTools.GetCurrentTool() != -1) ? playerTools.GetCurrentTool() : 0]);
 				else{
 					if( ((ItemObject)playerTools.GetCurrentToolObject()).GetName() == "Scarecrow")
 						GUI.DrawTexture(imgBox, playerTools.Libery.ToolDetailImages[7]);
 					if( ((ItemObject)playerTools.GetCurrentToolObject()).GetName() == "DogHouse")
 						GUI.DrawTexture(imgBox, playerTools.Libery.ToolDetailImages[8]);
 				}
-			}else{
+			}else if(playerTools.GetCurrentItemIndex() != -1){
 				GUI.DrawTexture(imgBox, playerTools.Libery.SeedDetailImages[playerTools.ItemInBag[playerTools.GetCurrentItemIndex()].ImageIndex]);
 			}
 			
