@@ -20,7 +20,7 @@ public class Interactable : MonoBehaviour {
 	
 	public virtual void Awake(){
 		// Without a color property startColor keeps its default.
-		if(renderer.material.HasProperty("color"))
+		if(renderer.material.HasProperty("_Color"))
 			this.startColor = renderer.material.color;
 		hoverColor = ((PlayerInteraction)GameObject.Find("PlayerInteract").GetComponent(typeof(PlayerInteraction))).hoverColor;
 		this.oldMatName=renderer.material.name;

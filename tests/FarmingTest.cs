@@ -70,6 +70,15 @@ public class FarmingTest : GameTest
     }
 
     [Fact]
+    public void AFacedTileLightsUp_AndTakesBackItsOwnColourWhenLeft()
+    {
+        NewGame(); Face(0, 0); Pick(4); A();
+        Assert.Equal(Color.yellow, Land(0, 0).renderer.material.color);
+        Stand(0, 0, 180);
+        Assert.Equal(Color.white, Land(0, 0).renderer.material.color);
+    }
+
+    [Fact]
     public void TheCanWetsTilledSoilForACharge_TheWellFillsIt()
     {
         NewGame(); Face(0, 0); Pick(4); A();

@@ -27,7 +27,7 @@ namespace UnityEngine
         public Color color = Color.white;
         public Vector2 mainTextureOffset;
         public Texture mainTexture;
-        public bool HasProperty(string property) { return property == "color" || property == "_Color"; }
+        public bool HasProperty(string property) { return property == "_Color"; }
         public void SetTextureOffset(string property, Vector2 offset) { mainTextureOffset = offset; }
     }
 
