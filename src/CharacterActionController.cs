@@ -591,10 +591,7 @@ public class CharacterActionController : MonoBehaviour
         }
         else if (input)
         {
-            // Advances tapTime by each frame's duration while held, so it changes together with
-            // Time.time.
-            tapTime += Time.deltaTime;
-
+            // The tap window lasts 0.2 s from the press's tapTime.
             if((Time.time - tapTime) > 0.2f)
                 isOneTap = false;
 

@@ -57,6 +57,8 @@ public class CharacterMotor : UnityEngine.MonoBehaviour
 
 	bool canRotate;
 
+	bool isPressed;
+
 	UnityEngine.GUITexture fadescreen;
 
 	bool cannotControl;
@@ -104,7 +106,6 @@ public class CharacterMotor : UnityEngine.MonoBehaviour
 		{
 			if (controller.isGrounded && !time.changeDay && !warehouse.showTools && !shopping.showTools && !shopTools.showTools && !dialogBox.dialogEnabled && !cooperative.dialogEnabled && !factory.dialogEnabled && (mail == null || !mail.isEnabled) && !toolsHelp.isEnabled && !giftShop.isEnabled)
 			{
-				bool isPressed;
 				// A dead zone of 0.35 on either axis. Movement is ignored during a multi-touch
 				// gesture, a playing action animation, the skip-day prompt, or while tools or the
 				// bag are open.
@@ -167,7 +168,6 @@ public class CharacterMotor : UnityEngine.MonoBehaviour
 							touchesCount = touches.Length;
 							for (; i < touchesCount; i++)
 							{
-								isPressed = false;
 								// Touches on DeactivateZone, or on DeactivateZone2 while the
 								// status panel is open, are left to the UI and never turn the
 								// player.
@@ -175,9 +175,8 @@ public class CharacterMotor : UnityEngine.MonoBehaviour
 								{
 									if (!gui.GetShowInfo() || !deactivateArea2.HitTest(touches[i].position))
 									{
-										// isPressed is reset for every touch at the top of the
-										// loop, so a turn needs Began and Moved on the same touch
-										// in the same frame.
+										// isPressed lasts from a touch's Began to its Ended, so
+										// its Moved frames after that turn the player.
 										if (touches[i].phase == UnityEngine.TouchPhase.Began)
 										{
 											isPressed = true;
