@@ -7,7 +7,7 @@ public class ColliderOverlapFixer : MonoBehaviour {
 	
 	void Start () {
 		// Acts only on children of Grass objects; otherwise it disables itself.
-		if(transform.parent.tag!="Grass")
+		if(transform.parent == null || transform.parent.tag!="Grass")
 		GetComponent<ColliderOverlapFixer>().enabled=false;
 		else
 		{

@@ -24,9 +24,8 @@ public class ItemObject : MonoBehaviour{
 	}
 
 	public virtual void Awake(){
-		// The gameObject name only replaces idName when idName already holds non-blank text; a
-		// blank idName stays blank.
-		if( (idName != null) && (idName.Trim() != string.Empty) ){
+		// A blank idName falls back to the gameObject name; an assigned idName is kept.
+		if( (idName == null) || (idName.Trim() == string.Empty) ){
 			this.idName = this.gameObject.name;
 			// Instantiated copies carry a "(Clone)" suffix, which is stripped so clones share the
 			// prefab's id.

@@ -7,6 +7,8 @@ public class ParticleHit : MonoBehaviour
         public virtual void LateUpdate()
         {
                 var particles = particleEmitter.particles;
+                if(particles.Length == 0)
+                        return;
                 print((("Particle" + 1) + "energy is") + particles[0].energy);
 
                 // Energy above the emitter's maximum is treated as a particle that has struck a

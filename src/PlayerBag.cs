@@ -41,12 +41,7 @@ public class PlayerBag: MonoBehaviour{
 	// Character Action
 	CharacterAction charAct;
 
-	/// <summary>
-	/// Scale from the 768-pixel reference height, e.g. a 1080-pixel screen gives 1080/768 =
-	/// 1.40625.
-	/// </summary>
 	public PlayerBag(){
-		ratio = Screen.height/768.0f;
 		widthRes = 1024;
 		heightRes = 768;
 	}
@@ -82,7 +77,9 @@ public class PlayerBag: MonoBehaviour{
 	public virtual void OnGUI ()
 	{
 		// Origin at screen centre, scaled by ratio. All rects are in 1024x768 reference units
-		// around (0,0), which is why centerX/centerY are 0 and positions are negative.
+		// around (0,0), which is why centerX/centerY are 0 and positions are negative. The scale
+		// is from the 768-pixel reference height, e.g. a 1080-pixel screen gives 1.40625.
+		ratio = Screen.height/768.0f;
 		GUI.matrix = Matrix4x4.TRS (new Vector3 (Screen.width / 2, Screen.height / 2, 0), Quaternion.identity, new Vector3 (ratio, ratio, 1));
 		
 

@@ -16,7 +16,7 @@ public class Product : ItemObject{
 		if(this.brokeModel != null){
 			// Only breaks when the parent is a ForestLand; otherwise nothing happens and nothing
 			// is logged.
-			if(this.transform.parent.name.Contains("ForestLand")){
+			if(this.transform.parent != null && this.transform.parent.name.Contains("ForestLand")){
 				AniFadeOutAndDestory af = (AniFadeOutAndDestory) ((GameObject) GameObject.Instantiate(brokeModel,this.transform.position,Quaternion.identity)).GetComponent(typeof(AniFadeOutAndDestory));
 				
 				af.Play(true);
