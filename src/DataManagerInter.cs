@@ -29,7 +29,10 @@ public class DataManagerInter : MonoBehaviour
 		yield return w;
 		xmlSource = new Dictionary<string,string>();
 		IDictionary result = MiniJSONDecode.Json.Deserialize(w.text) as IDictionary;
-		IList rows = result["DataReturn"] as IList;
+		IList rows = result != null ? result["DataReturn"] as IList : null;
+		// With no profile to read, the callback is not called; the caller's timeout ends the visit.
+		if(rows == null)
+			yield break;
 		foreach(object o in rows)
 		{
 			IDictionary row = (IDictionary) o;
@@ -57,8 +60,8 @@ public class DataManagerInter : MonoBehaviour
 		foreach(KeyValuePair<string,string> xml in xmlSource)
 		{
 			doc.LoadXml(xml.Value);
-			doc.Save(DataPath.FriendXmlStorePath + xml.Key + ".xml");
-			dataPath.Add(xml.Key,DataPath.FriendXmlStorePath + xml.Key + ".xml");
+			doc.Save(DataPath.FriendXmlStorePath + Path.GetFileName(xml.Key) + ".xml");
+			dataPath.Add(xml.Key,DataPath.FriendXmlStorePath + Path.GetFileName(xml.Key) + ".xml");
 		}
 	}
 	private void CreatePlayerData()
@@ -131,11 +134,18 @@ public class DataManagerInter : MonoBehaviour
 		WWW w = new WWW(webURL,form);
 		yield return w;
 		IDictionary result = MiniJSONDecode.Json.Deserialize(w.text) as IDictionary;
+		form = new WWWForm();
 		try
 		{
 			if(result["DataReturn"] != null)
 			{
 				form.AddField("statement",CreateUpdateStatement("user_profiles",FacebookCL.me.fbid,updateField));
+				form.AddField("dataBack","true");
+				form.AddField("countColumn","false");
+			}
+			else
+			{
+				form.AddField("statement",CreateInsertStatement("user_profiles",FacebookCL.me.fbid,updateField));
 				form.AddField("dataBack","true");
 				form.AddField("countColumn","false");
 			}
@@ -165,7 +175,7 @@ public class DataManagerInter : MonoBehaviour
 	}
 	public virtual string CreateInsertStatement(string table, string fbid, Dictionary<string, string> insertField)
 	{
-		string myCommand = "INSERT INTO " + table + " VALUES( '" + EscapeSql(fbid) + "'," ;
+		string myCommand = "INSERT INTO " + table + " (fbid, " + String.Join(", ", new List<string>(insertField.Keys).ToArray()) + ") VALUES( '" + EscapeSql(fbid) + "'," ;
 		int i = 1;
 		foreach(KeyValuePair<string,string> field in insertField)
 		{
@@ -210,7 +220,8 @@ public class DataManagerInter : MonoBehaviour
 		WWW w = new WWW(webURL,form);
 		yield return w;
 		IDictionary result = MiniJSONDecode.Json.Deserialize(w.text) as IDictionary;
-		IList rows = result["DataReturn"] as IList;
+		IList rows = result != null ? result["DataReturn"] as IList : null;
+		if(rows != null)
 		foreach(object o in rows)
 		{
 			IDictionary row = (IDictionary) o;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Prime31;
@@ -122,6 +123,20 @@ public class OnlineTest : GameTest, IDisposable
         Assert.Equal(GameLibery.DirtMode.Grass, Find<DirtMap>("Land-0-0").mode);
     }
 
+    // A save from before the mine: the first upload inserts the profile without it.
+    [Fact]
+    public void AFirstUploadWithoutAMineInsertsTheProfile()
+    {
+        Play("100002", data);
+        File.Delete(Path.Combine(data, "Resources/XML/MineLand.xml"));
+        SignIn();
+        Do("tap 900 100");
+        Do("drag 300 500 200 500 220");
+        Frames(60);
+        Assert.Equal("Forest", Application.loadedLevelName);
+        Assert.Contains("{\"n\":1}", Sql("SELECT count(*) AS n FROM user_profiles WHERE fbid = '100002' AND MineLand IS NULL"));
+    }
+
     [Fact]
     public void ASecondUploadUpdatesTheProfile()
     {
@@ -141,8 +156,16 @@ public class OnlineTest : GameTest, IDisposable
         Play("100001", data);
         SignIn();
         GameServer.databasePath = data;
-        Visit();
-        Frames(1520);
+        var thrown = new List<Exception>();
+        Action<Exception> log = Engine.onException;
+        Engine.onException = thrown.Add;
+        try
+        {
+            Visit();
+            Frames(1520);
+        }
+        finally { Engine.onException = log; }
+        Assert.Empty(thrown);
         Assert.Equal("GamePlay", Application.loadedLevelName);
         Assert.Equal("The request timed out. Please try again.", Alerts());
         Assert.False(DataManager.IsViewFriend);
