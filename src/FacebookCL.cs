@@ -98,7 +98,7 @@ public class FacebookCL : MonoBehaviour
     public static void GetMeAndFriends(Boo.Lang.ICallable callback)
     {
         // The callback is stored after the request is sent. It is called only after both the "me"
-        // and the friends requests have finished.
+        // and the friends requests have finished, or the "me" request has failed.
         GetMe();
 
         meAndFriendCallback = callback;
@@ -268,6 +268,12 @@ public class FacebookCL : MonoBehaviour
     }
     private static void MeHandler(string error, object data)
     {
+        // A failed "me" request skips the friends request and finishes with no friends.
+        if (error != null)
+        {
+            FriendsHandler(error, null);
+            return;
+        }
         Dictionary<string, object> me = data as Dictionary<string, object>;
         string name = me["name"] as string;
         string id = me["id"] as string;
@@ -281,15 +287,18 @@ public class FacebookCL : MonoBehaviour
     private static void FriendsHandler(string error, object data)
     {
         // The list is rebuilt from scratch on every response, so calling this again does not
-        // create duplicates.
+        // create duplicates. A failed request leaves it empty.
         friends.Clear();
-        IDictionary dict = MiniJSONDecode.Json.Deserialize(data.ToString()) as IDictionary;
-        IList dataList = dict["data"] as IList;
-        foreach (IDictionary userInfo in dataList)
+        if (error == null)
         {
-            string name = userInfo["name"] as string;
-            string id = userInfo["id"] as string;
-            friends.Add(new FacebookUser(null, name, id));
+            IDictionary dict = MiniJSONDecode.Json.Deserialize(data.ToString()) as IDictionary;
+            IList dataList = dict["data"] as IList;
+            foreach (IDictionary userInfo in dataList)
+            {
+                string name = userInfo["name"] as string;
+                string id = userInfo["id"] as string;
+                friends.Add(new FacebookUser(null, name, id));
+            }
         }
         meAndFriendCallback.Call(new object[0]);
         // The ready flag is set after the callback has run.

@@ -159,8 +159,10 @@ public class FriendListGUI : MonoBehaviour {
 			yield return w;
 			
 			var result = MiniJSONDecode.Json.Deserialize(w.text) as IDictionary;
-			var rows = result["data"] as IList;
+			// A failed request leaves the list empty.
+			var rows = result != null ? result["data"] as IList : null;
 			userList = new List<FacebookUser>();
+			if (rows != null)
 			foreach (IDictionary row in rows) {
 				userList.Add(new FacebookUser(null,row["name"] as string,row["fbid"] as string));
 		    }
@@ -438,6 +440,8 @@ public class FriendListGUI : MonoBehaviour {
 			if(Input.touches[0].phase == TouchPhase.Ended || Input.touches[0].phase == TouchPhase.Canceled){
 				plusTouchValue =0;
 				firstTouchPos = Vector2.zero;
+			}else if(Input.touches[0].phase == TouchPhase.Stationary){
+				plusTouchValue =0;
 			}
 		}
 		
@@ -496,7 +500,9 @@ public class FriendListGUI : MonoBehaviour {
 	}
 	
 	public virtual void OnSaveMyProfileComplete () {
-		StartCoroutine(dmi.LoadProfile(visitFriend.fbid,new CallableAction(OnLoadFriendComplete)));
+		// The list may have been closed after a timeout, which clears the friend.
+		if(visitFriend != null)
+			StartCoroutine(dmi.LoadProfile(visitFriend.fbid,new CallableAction(OnLoadFriendComplete)));
 	}
 	
 	public virtual void OnLoadFriendComplete(){

@@ -171,6 +171,45 @@ public class OnlineTest : GameTest, IDisposable
         Assert.False(DataManager.IsViewFriend);
     }
 
+    // The session expires before the "me" request; then, afresh, the game's server does not
+    // answer which friends play.
+    [Fact]
+    public void AFailedFriendsRequestEndsTheLoadingWithNoFriends()
+    {
+        Start("GamePlay");
+        Frames(100);
+        Friends();
+        Do("tap 500 300");
+        Frames(10);
+        FacebookAndroid.sessionPlayerId = null;
+        Frames(100);
+        Friends();
+        Assert.Contains("\"None of your friends plays yet.\"", Do("screen"));
+        Play("100001", Path.Combine(data, "again"));
+        GameServer.databasePath = data;
+        SignIn();
+        Friends();
+        Assert.Contains("\"None of your friends plays yet.\"", Do("screen"));
+    }
+
+    // A touch that drags the list and then holds still stops scrolling it.
+    [Fact]
+    public void TheFriendsListStopsWhenTheDragHoldsStill()
+    {
+        Ben();
+        Play("100001", data);
+        SignIn();
+        Friends();
+        Assert.Contains("Label (352,180 500x100) \"Ben Meadow\"", Do("screen"));
+        Input.touches = new[] { new Touch { position = new Vector2(512, 384), phase = TouchPhase.Began } };
+        Frames(1);
+        Input.touches = new[] { new Touch { position = new Vector2(512, 434), phase = TouchPhase.Moved } };
+        Frames(50);
+        Input.touches = new[] { new Touch { position = new Vector2(512, 434), phase = TouchPhase.Ended } };
+        Frames(1);
+        Assert.Contains("Label (352,170 500x100) \"Ben Meadow\"", Do("screen"));
+    }
+
     [Fact]
     public void TheScreenshotAndAnAchievementArePostedOnlyWhenSignedIn()
     {
