@@ -66,9 +66,7 @@ public class EventMailBox : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Returns the effect attribute of the letter's effect node, such as "increase-money"; unlike
-	/// getString this stops at the first events block even when its random value does not match,
-	/// because reached is set before that test.
+	/// Returns the effect attribute of the letter's effect node, such as "increase-money".
 	/// </summary>
 	public static string getEffectEvent (string random, string id)
 	{
@@ -77,8 +75,8 @@ public class EventMailBox : MonoBehaviour
 		
 		for (int i = 0; i < root.ChildNodes.Count; i++) {
 			if (root.ChildNodes [i].Name.ToLower () == "events") {
-				reached = true;
 				if (root.ChildNodes [i].Name != "#comment" && root.ChildNodes [i].Attributes ["random"].Value.ToLower () == random.ToLower ()) {
+					reached = true;
 					for (int j = 0; j < root.ChildNodes [i].ChildNodes.Count; j++) {
 						if (root.ChildNodes [i].ChildNodes [j].Attributes ["id"].Value == id) {
 							for (int k = 0; k < root.ChildNodes [i].ChildNodes [j].ChildNodes.Count; k++) {
@@ -113,8 +111,8 @@ public class EventMailBox : MonoBehaviour
 		
 		for (int i = 0; i < root.ChildNodes.Count; i++) {
 			if (root.ChildNodes [i].Name.ToLower () == "events") {
-				reached = true;
 				if (root.ChildNodes [i].Name != "#comment" && root.ChildNodes [i].Attributes ["random"].Value.ToLower () == random.ToLower ()) {
+					reached = true;
 					for (int j = 0; j < root.ChildNodes [i].ChildNodes.Count; j++) {
 						if (root.ChildNodes [i].ChildNodes [j].Attributes ["id"].Value == id) {
 							for (int k = 0; k < root.ChildNodes [i].ChildNodes [j].ChildNodes.Count; k++) {
@@ -146,8 +144,8 @@ public class EventMailBox : MonoBehaviour
 		
 		for (int i = 0; i < root.ChildNodes.Count; i++) {
 			if (root.ChildNodes [i].Name.ToLower () == "events") {
-				reached = true;
 				if (root.ChildNodes [i].Name != "#comment" && root.ChildNodes [i].Attributes ["random"].Value.ToLower () == random.ToLower ()) {
+					reached = true;
 					for (int j = 0; j < root.ChildNodes [i].ChildNodes.Count; j++) {
 						if (root.ChildNodes [i].ChildNodes [j].Attributes ["id"].Value == id) {
 							for (int k = 0; k < root.ChildNodes [i].ChildNodes [j].ChildNodes.Count; k++) {
@@ -178,8 +176,8 @@ public class EventMailBox : MonoBehaviour
 		
 		for (int i = 0; i < root.ChildNodes.Count; i++) {
 			if (root.ChildNodes [i].Name.ToLower () == "events") {
-				reached = true;
 				if (root.ChildNodes [i].Name != "#comment" && root.ChildNodes [i].Attributes ["random"].Value.ToLower () == random.ToLower ()) {
+					reached = true;
 					for (int j = 0; j < root.ChildNodes [i].ChildNodes.Count; j++) {
 						if (root.ChildNodes [i].ChildNodes [j].Attributes ["id"].Value == id) {
 							for (int k = 0; k < root.ChildNodes [i].ChildNodes [j].ChildNodes.Count; k++) {
@@ -211,8 +209,8 @@ public class EventMailBox : MonoBehaviour
 		
 		for (int i = 0; i < root.ChildNodes.Count; i++) {
 			if (root.ChildNodes [i].Name.ToLower () == "events") {
-				reached = true;
 				if (root.ChildNodes [i].Name != "#comment" && root.ChildNodes [i].Attributes ["random"].Value.ToLower () == "no") {
+					reached = true;
 					for (int j = 0; j < root.ChildNodes [i].ChildNodes.Count; j++) {
 						if (root.ChildNodes [i].ChildNodes [j].Attributes ["id"].Value == date) {
 							return true;

@@ -15,7 +15,10 @@ public class VillageLifeTest : GameTest, IDisposable
     static int Money { get { return Find<PlayerTools>("PlayerTools").money; } }
     static GameObject Corn { get { return Find<ObjectLibery>("ObjectLibery").Products[1]; } }
 
-    void Menu(string button) { Start("MainMenu"); Frames(1); Do("click " + button); Frames(100); }
+    // The folder of the game's Resources, where a test gives the game a copy of its own.
+    string game;
+
+    void Menu(string button) { Start("MainMenu"); Frames(1); if (game != null) Application.dataPath = game; Do("click " + button); Frames(100); }
 
     void Edit(string file, string find, string replace) { File.WriteAllText(Xml(file), File.ReadAllText(Xml(file)).Replace(find, replace)); }
 
@@ -277,9 +280,19 @@ public class VillageLifeTest : GameTest, IDisposable
         Assert.Contains("\"600\" <CharacterGUIControl>", Tap("859 205"));
     }
 
+    // The mail file with a comment between its dated and its random letters.
     [Fact]
-    public void ALetterRaisesTheHeartOfAVillagerNotYetMet()
+    public void ALetterRaisesTheHeartOfAVillagerNotYetMet_PastACommentInTheMailFile()
     {
+        game = Path.Combine(data, "game");
+        foreach (string f in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources"), "*", SearchOption.AllDirectories))
+        {
+            string to = Path.Combine(game, Path.GetRelativePath(AppContext.BaseDirectory, f));
+            Directory.CreateDirectory(Path.GetDirectoryName(to));
+            File.Copy(f, to);
+        }
+        string mail = Path.Combine(game, "Resources/XML/GameSetting/Lang/MailBox_TH.xml");
+        File.WriteAllText(mail, File.ReadAllText(mail).Replace("<events random=\"yes\">", "<!-- the random letters -->\n\t<events random=\"yes\">"));
         LetterDay(12);
         Assert.Contains("<Relation>3</Relation>", File.ReadAllText(Xml("NPCRelation")));
         Assert.Equal(3, GameObject.FindGameObjectsWithTag("NPC")[2].GetComponent<NPC>().relationPoint);
