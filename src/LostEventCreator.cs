@@ -25,8 +25,7 @@ public class LostEventCreator : MonoBehaviour {
 	
 	/// <summary>
 	/// Rolls one random event while the shared cooldown is zero. Each farm without the event's
-	/// solve object is damaged; the cooldown and dialog are set only if the last such farm reported
-	/// damage.
+	/// solve object is damaged; the cooldown and dialog are set if any such farm reported damage.
 	/// </summary>
 	public virtual bool TryLostEvent(){
 	    if (canChance()) {
@@ -39,9 +38,7 @@ public class LostEventCreator : MonoBehaviour {
 	            for (int i = 0; i < farms.Length; i++) {
 	                FarmMapGeneratorTool fmg = (FarmMapGeneratorTool)farms[i].GetComponent(typeof(FarmMapGeneratorTool));
 	                if (!fmg.hasBlockOfLost(tryLostEvent.solveObjectName)) {
-	                    // Overwritten for each farm, so only the last unprotected farm's result
-	                    // decides the return value.
-	                    notBlockItemInFarm = fmg.DestroyFarm(currentLostEvent.GetDestoryPercent());
+	                    notBlockItemInFarm |= fmg.DestroyFarm(currentLostEvent.GetDestoryPercent());
 	                }
 	            }
 

@@ -8,6 +8,7 @@ public class TornadoGenerator : MonoBehaviour {
 	private TimeManager timeM;
 	private DialogBox dialogBox;
 	public string tornadoText;
+	private int tornadoHint;
 	public List<Tornado> tornados;
 	
 	public TornadoGenerator(){
@@ -38,6 +39,7 @@ public class TornadoGenerator : MonoBehaviour {
 						tmp.SwitchAllTo(GameLibery.DirtMode.Farm, GameLibery.DirtMode.Dirt);
 						tmp.DestroyFarm(tornados[i].GetDestoryPercent());
 						timeM.SetLostEventCooldown(tornados[i].tornadoDelay);
+						tornadoText = Localization.getString("tornado",currentSeason,tornadoHint);
 						dialogBox.SetTextOnDialog(tornadoText,GameLibery.WINDOW_BOUNDS);
 						dialogBox.dialogEnabled = true;
 						return true;
@@ -66,8 +68,9 @@ public class TornadoGenerator : MonoBehaviour {
 			System.Xml.XmlNode tornadosNode = lostEventNode.ChildNodes[index];
 			if(tornadosNode.Name == "Tornados"){
 				// Expects child 0 to hold the hint number and child 1 to hold the tornado list.
-				// The text uses the season at load time.
-				tornadoText = Localization.getString("tornado",curSeason,int.Parse(tornadosNode.ChildNodes[0].InnerText));
+				// The text names the season at load time until TryTornado names the tornado's own.
+				tornadoHint = int.Parse(tornadosNode.ChildNodes[0].InnerText);
+				tornadoText = Localization.getString("tornado",curSeason,tornadoHint);
 				for(int i = 0; i<tornadosNode.ChildNodes[1].ChildNodes.Count; i++){
 					Tornado tornado = new Tornado();
 					System.Xml.XmlNode tornadoNode = tornadosNode.ChildNodes[1].ChildNodes[i];
