@@ -378,9 +378,9 @@ public class TimeManager : MonoBehaviour
     public virtual string getClockMinute()
     {
         string timer = null;
-        if ((time % 30) >= 0 && (time % 30) < 10)
+        if ((time % 30) >= 0 && (time % 30) < 15)
             timer = "00";
-        else if ((time % 30) >= 10 && (time % 20) < 30)
+        else if ((time % 30) >= 15 && (time % 30) < 30)
             timer = "30";
         return timer;
     }
