@@ -77,8 +77,8 @@ public partial class MailBox : MonoBehaviour
 		// Mail is chosen once per instance; setText is set at the end so later frames skip this
 		// block.
 		if (setText == false) {
-			// Day 5, season 2, year 1 gives "521"; with no separators, day 12 season 1 and day 1
-			// season 21 would both give "1211".
+			// Day 5, season 2, year 2012 gives "522012"; the season has one digit and the year
+			// four, so no two dates give the same id.
 			string strID = timeManager.getDay () + "" + timeManager.getSeasonInt () + "" + timeManager.getYear ();
 			
 			if (EventMailBox.checkMailEvent (strID) == true) {
@@ -313,8 +313,8 @@ public partial class MailBox : MonoBehaviour
 		mailObj = new MailList (aIndex, aMessage, aSender,aEffect,aEffectPoint,aSenderID);
 		// The queued letter and the one passed to TookEffect are separate but equal objects.
 		listMail.Add (new MailList (aIndex, aMessage, aSender,aEffect,aEffectPoint,aSenderID));
-		// Effects apply only while GetMailEffect is unsaved, so after the first letter ever, no
-		// later letter changes any value.
+		// Effects apply only while GetMailEffect is unsaved: the day's first letter takes effect, and
+		// none queued again that day; TimeManager deletes the key at each day's start.
 		if (!PlayerPrefs.HasKey ("GetMailEffect")) {
 			PlayerPrefs.SetInt ("GetMailEffect", 1);
 			TookEffect (mailObj);

@@ -89,8 +89,8 @@ public class TimeBoard : MonoBehaviour
             setText = true;
         }
 
-        // Only requests the fade-out here; TimeManager's end-day flag is cleared later, when the
-        // fade-in completes.
+        // Only requests the fade-out here; the day-start block that setStartDay runs clears
+        // TimeManager's end-day flag the next frame.
         if (time.getEndDay())
         {
             endDay = true;
