@@ -40,11 +40,13 @@ public class ForestDirtMap : MonoBehaviour {
 			if(lastRandomDate != timeM.getDay()){
 				lastRandomDate = timeM.getDay();
 				objectIndex = randomProductIndex();
-				
-				CurrentObject = (GameObject) Object.Instantiate(forestLibery.GetProduct(season, objectIndex),transform.position,Quaternion.identity);
-				CurrentObject.name = CurrentObject.name.Replace("(Clone)",string.Empty);
-				InsertProduct(CurrentObject);
-				doRandom(false);
+				// A season without products grows nothing; the plot rolls again the next day.
+				if(objectIndex != -1){
+					CurrentObject = (GameObject) Object.Instantiate(forestLibery.GetProduct(season, objectIndex),transform.position,Quaternion.identity);
+					CurrentObject.name = CurrentObject.name.Replace("(Clone)",string.Empty);
+					InsertProduct(CurrentObject);
+					doRandom(false);
+				}
 			}
 		}
 		else{
@@ -94,7 +96,7 @@ public class ForestDirtMap : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// An empty seasonal list gives 0, and an unknown season gives -1.
+	/// An empty seasonal list or an unknown season gives -1.
 	/// </summary>
 	public virtual int randomProductIndex(){
 		string tempType = season.ToString();
@@ -102,17 +104,17 @@ public class ForestDirtMap : MonoBehaviour {
 		case "Summer":
 			
 			if(forestLibery.SummerProducts.Length == 0)
-				return 0;
+				return -1;
 			return Random.Range(0 , forestLibery.SummerProducts.Length );
 		case "Winter":
 			
 			if(forestLibery.WinterProducts.Length == 0)
-				return 0;
+				return -1;
 			return Random.Range(0 , forestLibery.WinterProducts.Length );
 		case "Rainy":
 			
 			if(forestLibery.RainyProducts.Length == 0)
-				return 0;
+				return -1;
 			return Random.Range(0 , forestLibery.RainyProducts.Length );
 		}
 		return -1;

@@ -40,9 +40,8 @@ public class MineLandController : MonoBehaviour{
 	
 	private MineLand[] Shuffle(MineLand[] arrayx){
 		for (int i = arrayx.Length - 1; i > 0; i--) {
-			// Fisher–Yates shuffle. Range(0f,1f) can return 1, which would make n = i+1 and
-			// overrun the array.
-			int n = (int) (Random.Range(0f, 1f) * (i + 1));
+			// Fisher–Yates shuffle; the int Range leaves out its maximum, so n is at most i.
+			int n = Random.Range(0, i + 1);
 			MineLand temp = arrayx[i];
 			arrayx[i] = arrayx[n];
 			arrayx[n] = temp;

@@ -154,6 +154,22 @@ public class AwayTest : GameTest
         Assert.Empty(Directory.GetFiles(Path.Combine(data, "Resources/XML"), "Randomizer-*"));
     }
 
+    // A season without finds grows nothing on the plots, which roll again the next day.
+    [Fact]
+    public void ASeasonWithoutFindsLeavesThePlotsEmptyUntilTheNextDay() => Unthrown(() =>
+    {
+        Start("GamePlay");
+        Frames(1);
+        Engine.Quit();
+        Engine.Clear();
+        Start("Forest");
+        Find<ForestLibery>("ForestLibery").SummerProducts = new GameObject[0];
+        Frames(50);
+        Assert.All(Find<ForestMapRandomizer>("Randomizer0").forestDirts, d => Assert.False(d.hasProduct()));
+        Again("Forest", true);
+        Assert.All(Find<ForestMapRandomizer>("Randomizer0").forestDirts, d => Assert.Equal("Yam", d.GetProduct().name));
+    });
+
     // Dug plots stay dug, with nothing to give, for the rest of the day; a new day fills them
     // and two of them give a find.
     [Fact]
