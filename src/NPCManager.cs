@@ -72,13 +72,14 @@ public class NPCManager : MonoBehaviour {
 			}
 		}
 		catch(System.Exception ex){
-			//  -- In the case no NPCRelation.xml found --
-			// Have a exception because of being not found any xml file.
+			//  -- In the case no NPCRelation.xml found, or it cannot be read --
+			// An empty file is made only when there is none, so a saved one keeps every relation.
 			// retart all variable
 			
 			xmlDoc = new XmlDocument();
 			xmlDoc.LoadXml("<NPCRelation></NPCRelation>");
-			xmlDoc.Save(DataPath.RelationPath);
+			if(!System.IO.File.Exists(DataPath.RelationPath))
+				xmlDoc.Save(DataPath.RelationPath);
 			npc.setRelationPoint (0);
 			npc.setLastGiveDate (new TimeDate ());
 			npc.setLastNPCGiveDate (new TimeDate());
@@ -132,11 +133,11 @@ public class NPCManager : MonoBehaviour {
 			newNode.SetAttribute("name", npc.aName);
 
 			// lastgiveDate Node
-			TimeDate date = TimeMg.AsTimeDate();
+			TimeDate date = npc.getLastGiveDate();
 			Debug.Log(date.toString());
 			XmlElement lastGiveDateNode = xmlDoc.CreateElement("LastGiveDate");
 			lastGiveDateNode.SetAttribute("day", date.getDay().ToString());
-			lastGiveDateNode.SetAttribute("season", date.getSeason ().ToString());
+			lastGiveDateNode.SetAttribute("season", date.getSeason());
 			lastGiveDateNode.SetAttribute("year", date.getYear().ToString());
 			
 			date = npc.getLastNPCGiveDate();

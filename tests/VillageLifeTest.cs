@@ -237,6 +237,18 @@ public class VillageLifeTest : GameTest, IDisposable
         Assert.Equal(1, Find<PlayerBag>("PlayerBag").itemCount);
     }
 
+    // A villager whose saved relation cannot be read starts from nothing; the others keep theirs.
+    [Fact]
+    public void AnUnreadableRelationLeavesTheOtherVillagersRelations()
+    {
+        Menu("New Game");
+        Func<string, string, string> entry = (npc, points) => "<NPC name=\"" + npc + "\"><LastGiveDate day=\"0\" season=\"\" year=\"0\" />"
+            + "<lastNPCGiveDate day=\"0\" season=\"\" year=\"0\" /><Relation>" + points + "</Relation><IsMeet>True</IsMeet></NPC>";
+        Continue(() => Edit("NPCRelation", "</NPCRelation>", entry("NPC001", "7") + entry("NPC002", "") + "</NPCRelation>"));
+        Assert.Equal(7, GameObject.FindGameObjectsWithTag("NPC").Select(g => g.GetComponent<NPC>()).Single(n => n.aName == "NPC001").relationPoint);
+        Assert.Contains("<Relation>7</Relation>", File.ReadAllText(Xml("NPCRelation")));
+    }
+
     [Fact]
     public void TheDaysLetterIsReadAtTheMailbox()
     {
