@@ -57,7 +57,7 @@ public class DirtMap : MonoBehaviour {
 				transform.collider.isTrigger = false;
 			}
 			else if(objectType == GameLibery.ObjectType.Environment){
-				CurrentObject = Libery.Environments[objectIndex];
+				CurrentObject = IsSpecial ? Libery.Specials[objectIndex] : Libery.Environments[objectIndex];
 				transform.collider.isTrigger = false;
 			}
 			else if(objectType == GameLibery.ObjectType.Seed){

@@ -17,16 +17,16 @@ public class GUIController : MonoBehaviour
 		GUILayout.BeginArea(new Rect(10.0f, 10.0f, 200f, 500f));
 		GUILayout.Label("Pass day: ");
 		days = GUILayout.TextField(days);
-		if (GUILayout.Button("GO!"))
+		int passDays;
+		// A day field that is not a number leaves the farm as it is.
+		if (GUILayout.Button("GO!") && int.TryParse(days, out passDays))
 		{
 			GameObject[] arr = GameObject.FindGameObjectsWithTag("GridMapGenerator");
 			int len = arr.Length;
 			for (int i = 0; i < len; ++i)
 			{
 				FarmMapGeneratorTool item = (FarmMapGeneratorTool)((UnityEngine.GameObject)arr[i]).GetComponent(typeof(FarmMapGeneratorTool));
-				// int.Parse throws on non-numeric text, so a bad entry in the day field aborts the
-				// loop before any generator saves.
-				item.GoFuture(int.Parse(days));
+				item.GoFuture(passDays);
 				item.SaveGridMapData();
 			}
 		}

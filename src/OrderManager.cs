@@ -147,7 +147,7 @@ public class OrderManager : MonoBehaviour
 	
 	/// <summary>
 	/// Saves before checking, so the day change is kept even when checkOrder throws and the
-	/// exception is swallowed.
+	/// exception is logged.
 	/// </summary>
 	public virtual void GoFuture (int day) {
 		playerOrder.GoFuture (day);
@@ -155,8 +155,8 @@ public class OrderManager : MonoBehaviour
 		try{
 		checkOrder();
 		}
-		catch(System.Exception) {
-			
+		catch(System.Exception e) {
+			Debug.LogError(e);
 		}
 	}	
 	

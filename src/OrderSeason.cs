@@ -28,11 +28,11 @@ public class OrderSeason{
 		return this.orders[ran];
 	}
 	/// <summary>
-	/// Re-rolls until a different order is drawn. With one order equal to banOrder this never ends.
+	/// Re-rolls until a different order is drawn; a single order is returned even if it is banOrder.
 	/// </summary>
 	public virtual Order getSomeOrder(Order banOrder){
 		int ran = Random.Range(0, this.orders.Count);
-		if(banOrder == this.orders[ran])//Ban
+		if(banOrder == this.orders[ran] && this.orders.Count > 1)//Ban
 			return getSomeOrder(banOrder);
 		return this.orders[ran];
 	}

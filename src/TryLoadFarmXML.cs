@@ -73,7 +73,7 @@ public class TryLoadFarmXML : MonoBehaviour
         var setData = string.Empty;
         char split = ","[0];
 
-        var tmpAsset = Resources.Load(documentPath + "DirtGen-44.xml") as TextAsset;
+        var tmpAsset = Resources.Load(documentPath + "DirtGen-44") as TextAsset;
         setData += "{DirtGen-44[" + tmpAsset.text + "]}" + split;
 
         tmpAsset = Resources.Load(documentPath + "Plant-44") as TextAsset;
