@@ -31,9 +31,8 @@ public class AlertDialog : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(3);
 		if(textAlert.Count>0){
-			// Any timer expiring hides the alert even if more texts are queued, and after Clear
-			// this check skips the removal.
-			showAlert = false;
+			// The next queued text, if any, shows in its place.
+			showAlert = textAlert.Count>1;
 			textAlert.RemoveAt(0);
 		}
 	}
@@ -41,11 +40,13 @@ public class AlertDialog : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(yieldTime);
 		if(textAlert.Count>0){
-			showAlert = false;
+			showAlert = textAlert.Count>1;
 			textAlert.RemoveAt(0);
 		}
 	}
 	public void Clear(){
+		// The cleared texts' timers go too, so none of them removes a later text.
+		StopAllCoroutines();
 		showAlert = false;
 		textAlert.Clear();
 	}

@@ -256,6 +256,13 @@ public class OnlineTest : GameTest, IDisposable
         Do("tap 310 320");
         Assert.Equal(1, TapjoyAndroid.points);
         Assert.Equal(1, Find<Warehouse>("Warehouse").getItem("Corn").amount);
+        // A second buy while the first alert shows: its alert shows on once the first one's time is up.
+        Frames(30);
+        Purchase();
+        Do("tap 310 320");
+        Frames(80);
+        Assert.Equal("Corn has been added to your warehouse.", Alerts());
+        Assert.Contains("\"Corn has been added to your warehouse.\" <AlertDialog>", Do("screen"));
     }
 
     [Fact]

@@ -213,6 +213,8 @@ namespace UnityEngine
             return StartCoroutine((IEnumerator)Engine.Call(this, methodName, value));
         }
 
+        public void StopAllCoroutines() { foreach (var c in Engine.coroutines.Where(c => c.owner == this)) c.done = true; }
+
         public void Invoke(string methodName, float time)
         {
             Engine.delayed.Add(new KeyValuePair<float, Action>(Time.time + time, () => { if (this != null) Engine.Call(this, methodName, null); }));
