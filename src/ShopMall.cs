@@ -112,9 +112,10 @@ public class ShopMall : MonoBehaviour {
 		inventoryWidth = 460.8f;
 		inventoryHeight = 460.8f;	
 		
-		// This works out to 424 units right of the screen centre. It is drawn under a matrix that
-		// moves the origin to mid-screen and scales by Screen.width/1024, not by ratio.
-		moneyBox.x = 1024/2-200+112;
+		// This works out to 312 units right of the screen centre, ending 10 short of the right
+		// edge. It is drawn under a matrix that moves the origin to mid-screen and scales by
+		// Screen.width/1024, not by ratio.
+		moneyBox.x = 1024/2-200;
 		moneyBox.y = 10;
 		moneyBox.width = 190f;
 		moneyBox.height = 40f;

@@ -115,9 +115,9 @@ public class ShopTools : MonoBehaviour {
 		inventoryWidth = 460.8f;
 		inventoryHeight = 460.8f;
 		
-		// This is 424 units right of centre, under a matrix scaled by Screen.width/1024 rather
-		// than ratio.
-		moneyBox.x = 1024/2-200+112;
+		// This is 312 units right of centre, so the box ends 10 short of the right edge, under a
+		// matrix scaled by Screen.width/1024 rather than ratio.
+		moneyBox.x = 1024/2-200;
 		moneyBox.y = 10;
 		moneyBox.width = 190f;
 		moneyBox.height = 40f;

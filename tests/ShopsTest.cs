@@ -58,6 +58,7 @@ public class ShopsTest : GameTest
     {
         Play();
         Enter(true, SeedShop);
+        Assert.Contains("Box (824,10 190x40) \"500\" [ShopMall.moneyStyle]", Screen());
         Tap("Seed1");
         Tap("ShopMall.buttonBuy");
         Frames(60);
@@ -96,6 +97,7 @@ public class ShopsTest : GameTest
         Play();
         Tools.money = 2000;
         Enter(true, ToolShop);
+        Assert.Contains("Box (824,10 190x40) \"2000\" [ShopTools.moneyStyle]", Screen());
         BuyTool("Tool9");
         BuyTool("Tool7");
         BuyTool("Tool10");
