@@ -26,10 +26,9 @@ public class GiftShop : MonoBehaviour {
 	public bool isEnabled = false;
 	
 	/// <summary>
-	/// This value is recomputed in Start; the two must agree, and both scale against a 768-pixel
-	/// height.
+	/// Set in Start, scaling against a 768-pixel height.
 	/// </summary>
-	private float ratio = Screen.height/768f;
+	private float ratio;
 	
 	private const float widthRes = 1024;
 	private const float heightRes = 768;
@@ -189,10 +188,10 @@ public class GiftShop : MonoBehaviour {
 			}
 		}
 		
-		// Reported once the gift list is empty, i.e. every gift has been bought; this is checked
-		// every frame until it is marked completed.
+		// Reported once the loaded gift list is empty, i.e. every gift has been bought; this is
+		// checked every frame until it is marked completed.
 		if(!achievementChecker.CheckAchievementWasCompleted("th.co.dralano.countrylife.lovelycouple")){
-				if(giftObject.listItem.Count <= 0){
+				if(giftObject.isLoad && giftObject.listItem.Count <= 0){
 					achievementChecker.ReportedAchievement("th.co.dralano.countrylife.lovelycouple");
 				}
 		}

@@ -31,7 +31,8 @@ public class GiftShopObject : MonoBehaviour{
 	public string nDetailEN;
 	public GiftItem giftItem;
 	public List<GiftItem> listItem;
-	private bool isLoad;
+	[System.NonSerialized]
+	public bool isLoad;
 
 	public GiftShopObject(){
 		listItem = new List<GiftItem>();
