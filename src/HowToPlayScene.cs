@@ -373,7 +373,8 @@ public class HowToPlayScene : MonoBehaviour {
 
 	/// <summary>
 	/// Sub-page captions work like page 1. After the last one, page is set to 2 so that once
-	/// subPage returns to -1, the scene shows the sub-page menu with the "page2" captions queued.
+	/// subPage returns to -1, the scene shows the sub-page menu, which shows no captions, so none
+	/// are queued for it.
 	/// </summary>
 	public virtual void subPageDialogGraph(){
         if (dialog.Count > 0) {
@@ -386,7 +387,7 @@ public class HowToPlayScene : MonoBehaviour {
                     fadeout = true;
                     page = 2;
                     dialog.RemoveAt(0);
-                    StartCoroutine(setSubPage(-1, "page2"));
+                    StartCoroutine(setSubPage(-1, ""));
                 } else {
                     haveClick = true;
                     dialog.RemoveAt(0);
