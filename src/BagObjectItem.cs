@@ -168,8 +168,7 @@ public class BagObjectItem : ItemObject
 				break;
 			}
 		} else {
-			// Special items return the small SpecialImages icon here, not SpecialDetailImages.
-			texture = this.Libery.SpecialImages [ImageIndex];
+			texture = this.Libery.SpecialDetailImages [ImageIndex];
 		}
 		return texture;
 	}

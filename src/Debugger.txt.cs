@@ -20,12 +20,12 @@ public class DebuggerTxt : MonoBehaviour
 
 	
 	/// <summary>
-	/// A new call replaces the text and duration but does not reset curShowTime, so elapsed time
-	/// from an earlier message still counts.
+	/// A new call replaces the text and duration and starts the time afresh.
 	/// </summary>
 	public static void ShowTxt (string txt, float time) {
 		Txt = txt;
 		showTime = time;
+		curShowTime = 0;
 		isShow = true;
 	}
 

@@ -324,11 +324,13 @@ public class Warehouse : MonoBehaviour
     }
 
     /// <summary>
-    /// Builds one child object per slot, all marked empty. ItemInWarehouse length equals the
-    /// BagSize current at this call.
+    /// Builds one child object per slot, all marked empty, in place of any built before.
+    /// ItemInWarehouse length equals the BagSize current at this call.
     /// </summary>
     public virtual void SetLoadAttribute()
     {
+        foreach (WarehouseItem slot in this.ItemInWarehouse)
+            Destroy(slot.gameObject);
         this.ItemInWarehouse = new List<WarehouseItem>();
         this.isEmptySlot = new bool[this.BagSize];
         for (int i = 0; i < this.BagSize; i++)
@@ -369,13 +371,14 @@ public class Warehouse : MonoBehaviour
     {
         try
         {
+            // The saved size is read first, so the slots are built for it.
+            WarehouseXmlCollection saved = new WarehouseXmlCollection().ReadWarehouseData(DataPath.WarehousePath);
+            BagSize = saved.bagSize;
             this.SetLoadAttribute();
-            bagXml = bagXml.ReadWarehouseData(storePath);
-            BagSize = bagXml.bagSize;
-            selectSlot = bagXml.selectSlot;
-            var theCount = bagXml.itemCount;
+            selectSlot = saved.selectSlot;
+            var theCount = saved.itemCount;
             for (int i = 0; i < theCount; i++)
-                this.AddTool(new WarehouseItem(bagXml.BagItems[i]));
+                this.AddTool(new WarehouseItem(saved.BagItems[i]));
             isLoaded = true;
         }
         catch (Exception)
