@@ -111,7 +111,6 @@ public class PlayerTools : MonoBehaviour {
 		toolHelp = new ToolHelp();
 		toolHelp.Load();
 		
-		ratio = Screen.height / (768.0f);
 		centerX = 0;
 		centerY = 0;
 
