@@ -90,10 +90,8 @@ public static class DataPath
 				{
 				System.IO.Directory.CreateDirectory(Application.persistentDataPath + "/Resources/XML");
 			
-				// This checks and creates under Application.dataPath, not persistentDataPath, so
-				// FriendXMLHeader's folder is not created here.
-				if(!System.IO.Directory.Exists(Application.dataPath + "/Resources/XML/FriendXML/"))
-					System.IO.Directory.CreateDirectory(Application.dataPath + "/Resources/XML/FriendXML/");
+				if(!System.IO.Directory.Exists(Application.persistentDataPath + "/Resources/XML/FriendXML/"))
+					System.IO.Directory.CreateDirectory(Application.persistentDataPath + "/Resources/XML/FriendXML/");
 				}
 			}
 		FriendXMLHeader = Application.persistentDataPath + "/Resources/XML/FriendXML/";

@@ -17,6 +17,7 @@ public class GamePlayTest : GameTest
         Menu("New Game");
         foreach (string file in new[] { "ShopToolDataPath", "TimeManager", "PlayerBag", "PlayerTools", "WarehouseItem", "PlayerOrders", "MineLand" })
             Assert.True(File.Exists(Path.Combine(data, "Resources/XML", file + ".xml")), file);
+        Assert.True(Directory.Exists(Path.Combine(data, "Resources/XML/FriendXML")));
         var tools = Find<PlayerTools>("PlayerTools");
         Assert.Equal(500, tools.money);
         Assert.Equal(7, tools.ToolsInBag.Count);
