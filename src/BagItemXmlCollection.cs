@@ -66,6 +66,9 @@ public class BagItemXmlCollection
 		}catch (IOException) {
 			Debug.Log ("Bag data file not found at \""+path+"\"");
 			return null;
+		}finally {
+			if(stream != null)
+				stream.Close();
 		}
 	}
 			

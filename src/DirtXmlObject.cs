@@ -70,7 +70,7 @@ public class DirtXmlCollection
 		}
 		
 		/// <summary>
-		/// Returns null when the file is missing, so callers must handle null.
+		/// Returns null when the file is missing or malformed, so callers must handle null.
 		/// </summary>
 		public	static DirtXmlCollection ReadDirtsData(string path) {
 			XmlSerializer serializer = new XmlSerializer(typeof(DirtXmlCollection));
@@ -88,6 +88,11 @@ public class DirtXmlCollection
 			}catch (IOException) {
 				Debug.Log ("Dirt data file not found at \""+path+"\"");
 				return null;
+			}catch (InvalidOperationException) {
+				return null;
+			}finally {
+				if(stream != null)
+					stream.Close();
 			}
 		}
 		

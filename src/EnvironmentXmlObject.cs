@@ -57,6 +57,9 @@ public class EnvironmentXmlCollection
 		}catch (IOException) {
 			Debug.Log ("Environment data file not found at \""+path+"\"");
 			return null;
+		}finally {
+			if(stream != null)
+				stream.Close();
 		}
 	}
 	

@@ -73,8 +73,11 @@ using UnityEngine;
 					Debug.Log (("File not found at \"" + path) + "\"");
 				}
 				textWriter = new StreamWriter(path);
-				serializer.Serialize(textWriter, this);
-				textWriter.Close();
+				try {
+					serializer.Serialize(textWriter, this);
+				} finally {
+					textWriter.Close();
+				}
 				return true;
 			}catch(Exception e){
 				Debug.LogError(e);
@@ -107,6 +110,9 @@ using UnityEngine;
 				} catch (IOException e) {
 					Debug.Log (("File not found at \"" + path) + "\"");
 					return null;
+				} finally {
+					if(stream != null)
+						stream.Close();
 				}
 			}catch(Exception e){
 				Debug.LogError(e);

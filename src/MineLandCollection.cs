@@ -65,6 +65,9 @@ using UnityEngine;
 			} catch (IOException e) {
 				Debug.Log((("Plant data file not found at \"" + path) + "\""));
 				return null;
+			} finally {
+				if(stream != null)
+					stream.Close();
 			}
 
 		}

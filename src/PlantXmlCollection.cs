@@ -66,6 +66,9 @@ using UnityEngine;
 					Debug.Log((("Plant data file not found at \"" + path) + "\""));
 
 					return null;
+				} finally {
+					if(stream != null)
+						stream.Close();
 				}
 		}
 

@@ -281,6 +281,9 @@ public class PlayerOrder{
 			return po;
 		}catch(IOException){
 			Debug.Log("Plant data file not found at \""+path+"\"");
+		}finally{
+			if(stream != null)
+				stream.Close();
 		}
 		// Returns a new instance; this object is left unchanged. Null means the file could not be
 		// read.

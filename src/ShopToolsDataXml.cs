@@ -66,5 +66,10 @@ public class ShopToolsDataXml
             Debug.Log("Shop data file not found at \"" + path + "\"");
             return null;
         }
+        finally
+        {
+            if (stream != null)
+                stream.Close();
+        }
     }
 }

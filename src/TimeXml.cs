@@ -52,6 +52,9 @@ using System.IO;
 				} catch (IOException e) {
 					Debug.Log (("Plant data file not found at \"" + path) + "\"");
 					return null;
+				} finally {
+					if(stream != null)
+						stream.Close();
 				}
 		}
 

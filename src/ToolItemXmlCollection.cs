@@ -69,6 +69,9 @@ using UnityEngine;
 				} catch (IOException	e) {
 					Debug.Log (("Tool data file not found at \"" + path) + "\"");
 					return null;
+				} finally {
+					if(stream != null)
+						stream.Close();
 				}
 		}
 

@@ -56,6 +56,9 @@ using UnityEngine;
 				} catch (IOException e) {
 					Debug.Log (("Warehouse data file not found at \"" + path) + "\"");
 					return null;
+				} finally {
+					if(stream != null)
+						stream.Close();
 				}
 		}
 

@@ -1,4 +1,8 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using UnityEngine;
 using Xunit;
 
 public class SaveFileTest : GameTest
@@ -17,5 +21,33 @@ public class SaveFileTest : GameTest
         Assert.Equal(GameLibery.DirtMode.Farm, read.GetDirtAt(1, 2).DirtMode);
         Assert.Null(read.GetDirtAt(0, 0));
         Assert.Null(DirtXmlCollection.ReadDirtsData(Path.Combine(data, "missing.xml")));
+    }
+
+    // Whether the game holds the file open.
+    static bool Held(string file) { return Directory.GetFiles("/proc/self/fd").Any(fd => new FileInfo(fd).LinkTarget == file); }
+
+    [Fact]
+    public void TruncatedFarmAndForestFilesLoadAsEmptyAndAreClosed()
+    {
+        string xml = Path.Combine(data, "Resources/XML/");
+        Start("GamePlay");
+        Frames(1);
+        GameObject.Find("PlayerTools").GetComponent<PlayerTools>().AdjustMoney(250);
+        Engine.Quit();
+        Engine.Clear();
+        File.WriteAllText(xml + "DirtGen-44.xml", File.ReadAllText(xml + "DirtGen-44.xml").Substring(0, 200));
+        File.WriteAllText(xml + "Randomizer-0.xml", "<ForestMapXml RandomizerID=\"0\"><RandomLands><RandomLand>");
+        var thrown = new List<Exception>();
+        Action<Exception> log = Engine.onException;
+        Engine.onException = thrown.Add;
+        try { Start("GamePlay"); }
+        finally { Engine.onException = log; }
+        Assert.Empty(thrown);
+        Assert.Equal(GameLibery.DirtMode.Grass, GameObject.Find("Land-0-0").GetComponent<DirtMap>().mode);
+        Assert.Equal(750, GameObject.Find("PlayerTools").GetComponent<PlayerTools>().money);
+        Assert.False(Held(xml + "DirtGen-44.xml"));
+        Engine.Clear();
+        Start("Forest");
+        Assert.False(Held(xml + "Randomizer-0.xml"));
     }
 }
