@@ -40,7 +40,7 @@ public class SaveFileTest : GameTest
         var thrown = new List<Exception>();
         Action<Exception> log = Engine.onException;
         Engine.onException = thrown.Add;
-        try { Start("GamePlay"); }
+        try { Start("GamePlay"); Frames(1); }
         finally { Engine.onException = log; }
         Assert.Empty(thrown);
         Assert.Equal(GameLibery.DirtMode.Grass, GameObject.Find("Land-0-0").GetComponent<DirtMap>().mode);
@@ -48,6 +48,7 @@ public class SaveFileTest : GameTest
         Assert.False(Held(xml + "DirtGen-44.xml"));
         Engine.Clear();
         Start("Forest");
+        Frames(1);
         Assert.False(Held(xml + "Randomizer-0.xml"));
     }
 }
