@@ -49,8 +49,10 @@ public class VillageLifeTest : GameTest, IDisposable
     // The bag's first item into the hand: the bag button, then its slot.
     void Hold() { Tap("839 573"); Frames(30); Tap("311 280"); Frames(60); }
 
+    // A night with no tornado, whose text would stand before the villager's.
     void Sleep()
     {
+        foreach (Tornado t in Find<TornadoGenerator>("LostEventCreator").tornados) t.chance = 0;
         Face(0, -2, 0, -6);
         A();
         Tap("725 688");
