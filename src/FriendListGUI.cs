@@ -213,26 +213,26 @@ public class FriendListGUI : MonoBehaviour {
 				
 				// Only the first visible row and up to three rows after it are drawn, at 100 units
 				// per row. The clamp keeps the first index within 0 to Count-1.
-				int fscrollBr = (int)(scrollPosition.y/100);
-				if (fscrollBr<0){
-					fscrollBr = 0;
-				}else if(fscrollBr>userList.Count - 1){
-					fscrollBr = userList.Count - 1;
+				int firstRow = (int)(scrollPosition.y/100);
+				if (firstRow<0){
+					firstRow = 0;
+				}else if(firstRow>userList.Count - 1){
+					firstRow = userList.Count - 1;
 				}
 				
-				GUI.Label(new Rect(0,0,590,(fscrollBr * 100) - ((fscrollBr <= 0)? 0 : -50) ),"");
+				GUI.Label(new Rect(0,0,590,(firstRow * 100) - ((firstRow <= 0)? 0 : -50) ),"");
 				
 				
-				Rect posY = new Rect(0,(fscrollBr * 100),550,100);
-				int countZero;
-				for (countZero = fscrollBr; countZero < userList.Count && countZero < fscrollBr + 4 ; countZero++){
-					DrawUser(countZero, userList[countZero], posY);
-					posY.y += 100;
+				Rect rowRect = new Rect(0,(firstRow * 100),550,100);
+				int row;
+				for (row = firstRow; row < userList.Count && row < firstRow + 4 ; row++){
+					DrawUser(row, userList[row], rowRect);
+					rowRect.y += 100;
 				}
 				// The spacer below keeps the full content height. With 10 users and first row 3,
 				// it is (10-3-4)*100 = 300.
-				var endOffset = userList.Count - fscrollBr - 4;
-				GUI.Label(new Rect(0,(fscrollBr + 4) * 100,590,((endOffset <=0)? 0 : endOffset) * 100),"");
+				var endOffset = userList.Count - firstRow - 4;
+				GUI.Label(new Rect(0,(firstRow + 4) * 100,590,((endOffset <=0)? 0 : endOffset) * 100),"");
 				
 				GUI.EndScrollView();
 				
