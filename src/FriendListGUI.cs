@@ -48,7 +48,7 @@ public class FriendListGUI : MonoBehaviour {
 	private String facebookLabelText;
 	private String noFriendLabel;
 	
-	private CharacterGUIControl characterGUIcon;
+	private CharacterGUIControl characterGUIControl;
 	private ControlPanel controlPanel;
 	
 	private GUITexture fadescreen;
@@ -87,7 +87,7 @@ public class FriendListGUI : MonoBehaviour {
 	
 	public virtual void Awake(){
 		GameObject player = GameObject.Find("Player");
-		characterGUIcon = (CharacterGUIControl)player.GetComponent(typeof(CharacterGUIControl));
+		characterGUIControl = (CharacterGUIControl)player.GetComponent(typeof(CharacterGUIControl));
 		controlPanel = (ControlPanel)player.GetComponent(typeof(ControlPanel));
 		
 		dataManager = (DataManager)GameObject.Find("DataManager").GetComponent(typeof(DataManager));
@@ -248,7 +248,7 @@ public class FriendListGUI : MonoBehaviour {
 	
 	public virtual void Show (bool show) {
 		if(show) {
-			characterGUIcon.isShowInfo = false;
+			characterGUIControl.isShowInfo = false;
 			controlPanel.showFriendList = true;
 			isEnabled = true;
 			
@@ -257,7 +257,7 @@ public class FriendListGUI : MonoBehaviour {
 			firstTouchPos = Vector2.zero;
 			
 		}else{
-				characterGUIcon.isShowInfo = false;
+				characterGUIControl.isShowInfo = false;
 				controlPanel.showFriendList = false;
 				isEnabled = false;
 			plusTouchValue = 0;
@@ -266,7 +266,7 @@ public class FriendListGUI : MonoBehaviour {
 	}
 	
 	public virtual void HideAllGUI(bool hide){
-		characterGUIcon.active = !hide;
+		characterGUIControl.active = !hide;
 		isEnabled = !hide;
 		controlPanel.active = !hide;
 	}
