@@ -325,10 +325,10 @@ public class FriendListGUI : MonoBehaviour {
 	
 	public virtual void DrawUserDetail (FacebookUser user, Rect pos) {
 				GUI.DrawTexture(pos,nameLabelBG);
-				var p = pos;
-				p.x += 25;
-				p.width = 400;
-				p.height = 100;
+				var nameRect = pos;
+				nameRect.x += 25;
+				nameRect.width = 400;
+				nameRect.height = 100;
 				
 				// The name is changed in place. The newline check stops the same name being
 				// wrapped again on every frame.
@@ -342,7 +342,7 @@ public class FriendListGUI : MonoBehaviour {
 					}
 				}
 				
-				GUI.Label(p,user.name + "'s farm.",labelNameStyle);
+				GUI.Label(nameRect,user.name + "'s farm.",labelNameStyle);
 	}
 	
 	public virtual void DrawUser (int index, FacebookUser user, Rect pos) {
@@ -369,10 +369,10 @@ public class FriendListGUI : MonoBehaviour {
 			}else GUI.DrawTexture(pic,user.display);
 			
 			
-			var s = pos;
-			s.x += 140;
-			s.width = 500;
-			s.height = 100;
+			var nameRect = pos;
+			nameRect.x += 140;
+			nameRect.width = 500;
+			nameRect.height = 100;
 			
 			if(user.name.Length>25 && user.name.IndexOf("\n") == -1){
 				if(user.name.IndexOf(" ")!=-1){
@@ -383,7 +383,7 @@ public class FriendListGUI : MonoBehaviour {
 				
 			}
 			
-			GUI.Label(s,user.name,labelNameStyle);
+			GUI.Label(nameRect,user.name,labelNameStyle);
 	}
 	
 	public virtual void Update () {
