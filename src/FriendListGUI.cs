@@ -279,18 +279,18 @@ public class FriendListGUI : MonoBehaviour {
 		if(File.Exists(DataPath.FriendMetPath)){
 			StreamReader strRead = new StreamReader(DataPath.FriendMetPath);
 			String keepFriends = strRead.ReadToEnd();
-			var keepSplitFriends = keepFriends.Split(","[0]);
-			bool isMeetOrNot = false;
+			var keepSplitFriends = keepFriends.Split(',');
+			bool alreadyMet = false;
 			int countFriends;
 			for (countFriends = 0; countFriends < keepSplitFriends.Length; countFriends++){
 				if(keepSplitFriends[countFriends] == user.fbid){
-					isMeetOrNot = true;
+					alreadyMet = true;
 					break;
 				}
 			}
 			strRead.Close();
 			
-			if(!isMeetOrNot){
+			if(!alreadyMet){
 				
 				File.Delete(DataPath.FriendMetPath);
 				
