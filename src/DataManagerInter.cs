@@ -175,7 +175,7 @@ public class DataManagerInter : MonoBehaviour
 	}
 	public virtual string CreateInsertStatement(string table, string fbid, Dictionary<string, string> insertField)
 	{
-		string myCommand = "INSERT INTO " + table + " (fbid, " + String.Join(", ", new List<string>(insertField.Keys).ToArray()) + ") VALUES( '" + EscapeSql(fbid) + "'," ;
+		string myCommand = "INSERT INTO " + table + " (fbid, " + String.Join(", ", insertField.Keys) + ") VALUES( '" + EscapeSql(fbid) + "'," ;
 		int i = 1;
 		foreach(KeyValuePair<string,string> field in insertField)
 		{
