@@ -200,7 +200,7 @@ public class CharacterAction : MonoBehaviour
 		dialogXML = (ReadDialogTextXML)GameObject.Find("DialogBox").GetComponent(typeof(ReadDialogTextXML));
 		toolsHelp = (ToolsHelp)gameObject.GetComponent(typeof(ToolsHelp));
 		GameObject mailBoxObject = GameObject.FindWithTag("MailBox");
-		chaController = (CharacterController)((Component)this).GetComponent(typeof(CharacterController));
+		chaController = (CharacterController)GetComponent(typeof(CharacterController));
 		if (mailBoxObject != null)
 		{
 			mail = (MailBox)mailBoxObject.GetComponent(typeof(MailBox));
@@ -255,11 +255,11 @@ public class CharacterAction : MonoBehaviour
 				}
 				else
 				{
-					if (((ItemObject)playerTools.GetCurrentToolObject()).GetName() == "Scarecrow")
+					if (playerTools.GetCurrentToolObject().GetName() == "Scarecrow")
 					{
 						toolsTypeIcon.texture = toolsType[7];
 					}
-					if (((ItemObject)playerTools.GetCurrentToolObject()).GetName() == "DogHouse")
+					if (playerTools.GetCurrentToolObject().GetName() == "DogHouse")
 					{
 						toolsTypeIcon.texture = toolsType[8];
 					}
@@ -354,7 +354,7 @@ public class CharacterAction : MonoBehaviour
 						}
 						else
 						{
-							Debug.Log((object)"Show stop!!");
+							Debug.Log("Show stop!!");
 							character.animation.Play("showStop");
 						}
 					}
@@ -398,14 +398,14 @@ public class CharacterAction : MonoBehaviour
 			float x = house.position.x;
 			// transform.position returns a struct copy. Only x and z are copied from the house,
 			// and the copy is written back; the player's height is kept.
-			Vector3 position = ((Component)this).transform.position;
+			Vector3 position = transform.position;
 			float num = (position.x = x);
-			Vector3 vector = (((Component)this).transform.position = position);
+			Vector3 vector = (transform.position = position);
 			float z = house.position.z;
-			Vector3 position2 = ((Component)this).transform.position;
+			Vector3 position2 = transform.position;
 			float num2 = (position2.z = z);
-			Vector3 vector2 = (((Component)this).transform.position = position2);
-			((Component)this).transform.rotation = house.rotation;
+			Vector3 vector2 = (transform.position = position2);
+			transform.rotation = house.rotation;
 			setNewCameraTransform = true;
 			if (PlayerPrefs.HasKey("giftItem"))
 			{
@@ -441,14 +441,14 @@ public class CharacterAction : MonoBehaviour
 				}
 				else
 				{
-					if (((ItemObject)playerTools.GetCurrentToolObject()).GetName() == "DogHouse")
+					if (playerTools.GetCurrentToolObject().GetName() == "DogHouse")
 					{
 						toolsTypeIcon.texture = toolsType[8];
 						quaternion.z += 45f;
 						quaternion.y -= 15f;
 						cloneTools(GetIndexOfTool(playerTools.GetCurrentToolObject().Name), showToolsTime, quaternion);
 					}
-					if (((ItemObject)playerTools.GetCurrentToolObject()).GetName() == "Scarecrow")
+					if (playerTools.GetCurrentToolObject().GetName() == "Scarecrow")
 					{
 						toolsTypeIcon.texture = toolsType[7];
 						cloneTools(GetIndexOfTool(playerTools.GetCurrentToolObject().Name), showToolsTime);
@@ -646,14 +646,14 @@ public class CharacterAction : MonoBehaviour
 			if (Application.loadedLevelName == "GamePlay")
 			{
 				float x2 = house.position.x;
-				Vector3 position3 = ((Component)this).transform.position;
+				Vector3 position3 = transform.position;
 				float num3 = (position3.x = x2);
-				Vector3 vector3 = (((Component)this).transform.position = position3);
+				Vector3 vector3 = (transform.position = position3);
 				float z2 = house.position.z;
-				Vector3 position4 = ((Component)this).transform.position;
+				Vector3 position4 = transform.position;
 				float num4 = (position4.z = z2);
-				Vector3 vector4 = (((Component)this).transform.position = position4);
-				((Component)this).transform.rotation = house.rotation;
+				Vector3 vector4 = (transform.position = position4);
+				transform.rotation = house.rotation;
 				setNewCameraTransform = true;
 				if (PlayerPrefs.HasKey("giftItem"))
 				{
@@ -692,7 +692,7 @@ public class CharacterAction : MonoBehaviour
 	public virtual IEnumerator Action(string animation, float delay)
 	{
 		character.animation.Play(animation);
-		yield return (object)new WaitForSeconds(delay);
+		yield return new WaitForSeconds(delay);
 		action = true;
 	}
 
@@ -708,16 +708,16 @@ public class CharacterAction : MonoBehaviour
 		if (text == "Product")
 		{
 			Product productComponent = (item.GetComponent("Product") as Product);
-			bagObjectItem = new BagObjectItem(productComponent.ImageIndex, GameLibery.ObjectType.Product, ((UnityEngine.Object)item).name);
-			((ItemObject)bagObjectItem).SetPriceSell(((ItemObject)productComponent).GetPrice(), ((ItemObject)productComponent).GetSell());
-			((ItemObject)bagObjectItem).setSpecial(((ItemObject)productComponent).IsSpecial());
+			bagObjectItem = new BagObjectItem(productComponent.ImageIndex, GameLibery.ObjectType.Product, item.name);
+			bagObjectItem.SetPriceSell(productComponent.GetPrice(), productComponent.GetSell());
+			bagObjectItem.setSpecial(productComponent.IsSpecial());
 		}
 		else if (text == "Environment")
 		{
 			Environment3D environment3D = (item.GetComponent("Environment3D") as Environment3D);
-			bagObjectItem = new BagObjectItem(environment3D.ImageIndex, GameLibery.ObjectType.Environment, ((UnityEngine.Object)item).name);
-			((ItemObject)bagObjectItem).SetPriceSell(((ItemObject)environment3D).GetPrice(), ((ItemObject)environment3D).GetSell());
-			((ItemObject)bagObjectItem).setSpecial(((ItemObject)environment3D).IsSpecial());
+			bagObjectItem = new BagObjectItem(environment3D.ImageIndex, GameLibery.ObjectType.Environment, item.name);
+			bagObjectItem.SetPriceSell(environment3D.GetPrice(), environment3D.GetSell());
+			bagObjectItem.setSpecial(environment3D.IsSpecial());
 		}
 		playerBag.tmpItem = bagObjectItem;
 		// The chained assignment sets hoverItem, tmpSelectSlot and selectSlot all to -1, so the
@@ -771,7 +771,7 @@ public class CharacterAction : MonoBehaviour
 			return;
 		}
 		GameObject gameObject = null;
-		if (((UnityEngine.Object)toolsObject[toolType]).name.ToLower().Contains("doghouse"))
+		if (toolsObject[toolType].name.ToLower().Contains("doghouse"))
 		{
 			try
 			{
@@ -784,7 +784,7 @@ public class CharacterAction : MonoBehaviour
 			}
 		}
 		gameObject = (GameObject)UnityEngine.Object.Instantiate(toolsObject[toolType], hand.position, rotation);
-		((UnityEngine.Object)gameObject).name = ((UnityEngine.Object)gameObject).name.Replace("(Clone)", string.Empty);
+		gameObject.name = gameObject.name.Replace("(Clone)", string.Empty);
 		gameObject.transform.parent = hand;
 		ToolsCloneTime toolsCloneTime = (ToolsCloneTime)gameObject.AddComponent(typeof(ToolsCloneTime));
 		toolsCloneTime.time = clonrTime;
@@ -800,9 +800,9 @@ public class CharacterAction : MonoBehaviour
 	{
 		if (selectedTools)
 		{
-			if ((UnityEngine.Object)interaction.InteractObject != (UnityEngine.Object)null)
+			if (interaction.InteractObject != null)
 			{
-				if (((UnityEngine.Object)interaction.InteractObject).name.Contains("ForestLand"))
+				if (interaction.InteractObject.name.Contains("ForestLand"))
 				{
 					ForestDirtMap forestDirtMap = (ForestDirtMap)interaction.InteractObject.GetComponent(typeof(ForestDirtMap));
 					if (forestDirtMap.hasProduct() && playerTools.isToolsMode)
@@ -836,7 +836,7 @@ public class CharacterAction : MonoBehaviour
 						}
 					}
 				}
-				else if (((UnityEngine.Object)interaction.InteractObject).name.Contains("MineLand"))
+				else if (interaction.InteractObject.name.Contains("MineLand"))
 				{
 					MineLand mineLand = (MineLand)interaction.InteractObject.GetComponent(typeof(MineLand));
 					if (!mineLand.IsDig() && playerTools.isToolsMode)
@@ -856,7 +856,7 @@ public class CharacterAction : MonoBehaviour
 						}
 					}
 				}
-				else if (((UnityEngine.Object)interaction.InteractObject).name.Contains("Land"))
+				else if (interaction.InteractObject.name.Contains("Land"))
 				{
 					DirtMap dirtMap = (DirtMap)interaction.InteractObject.GetComponent("DirtMap");
 					if (playerTools.isToolsMode)
@@ -864,7 +864,7 @@ public class CharacterAction : MonoBehaviour
 						int currentTool3 = playerTools.GetCurrentTool();
 						if (currentTool3 == 0)
 						{
-							if ((UnityEngine.Object)dirtMap.CurrentObject != (UnityEngine.Object)null && (dirtMap.CurrentObject.tag == "Environment" || dirtMap.isRelatePlant()) && !dirtMap.isDeathPlant())
+							if (dirtMap.CurrentObject != null && (dirtMap.CurrentObject.tag == "Environment" || dirtMap.isRelatePlant()) && !dirtMap.isDeathPlant())
 							{
 								if (playerBag.itemCount < playerBag.BagSize)
 								{
@@ -877,7 +877,7 @@ public class CharacterAction : MonoBehaviour
 									soundManager.Play(sound, toolsSound[10]);
 								}
 							}
-							else if ((UnityEngine.Object)dirtMap.CurrentObject != (UnityEngine.Object)null && (((UnityEngine.Object)dirtMap.CurrentObject).name.ToLower() == "scarecrow" || ((UnityEngine.Object)dirtMap.CurrentObject).name.ToLower() == "doghouse"))
+							else if (dirtMap.CurrentObject != null && (dirtMap.CurrentObject.name.ToLower() == "scarecrow" || dirtMap.CurrentObject.name.ToLower() == "doghouse"))
 							{
 								tools = "getTool";
 								StartCoroutine_Auto(Action(anim[0], delayHandTime));
@@ -900,7 +900,7 @@ public class CharacterAction : MonoBehaviour
 										{
 											if (currentTool3 != 6)
 											{
-												if ((UnityEngine.Object)dirtMap.CurrentObject == (UnityEngine.Object)null)
+												if (dirtMap.CurrentObject == null)
 												{
 													Agricultural currentToolObject = (Agricultural)playerTools.GetCurrentToolObject();
 													tools = currentToolObject.Name.ToLower();
@@ -924,7 +924,7 @@ public class CharacterAction : MonoBehaviour
 											}
 											else if (dirtMap.mode == GameLibery.DirtMode.Dirt || dirtMap.mode == GameLibery.DirtMode.Farm)
 											{
-												if ((UnityEngine.Object)dirtMap.CurrentObject == (UnityEngine.Object)null)
+												if (dirtMap.CurrentObject == null)
 												{
 													tools = "shovel";
 													StartCoroutine_Auto(Action(anim[9], delayShovelTime));
@@ -965,7 +965,7 @@ public class CharacterAction : MonoBehaviour
 											soundManager.Play(sound, toolsSound[10]);
 										}
 									}
-									else if ((UnityEngine.Object)dirtMap.CurrentObject == (UnityEngine.Object)null && dirtMap.mode == GameLibery.DirtMode.Grass)
+									else if (dirtMap.CurrentObject == null && dirtMap.mode == GameLibery.DirtMode.Grass)
 									{
 										tools = "hoe";
 										StartCoroutine_Auto(Action(anim[1], delayHoeTime));
@@ -978,7 +978,7 @@ public class CharacterAction : MonoBehaviour
 										soundManager.Play(sound, toolsSound[10]);
 									}
 								}
-								else if ((UnityEngine.Object)dirtMap.CurrentObject != (UnityEngine.Object)null && dirtMap.objectType == GameLibery.ObjectType.Plant)
+								else if (dirtMap.CurrentObject != null && dirtMap.objectType == GameLibery.ObjectType.Plant)
 								{
 									tools = "sickle";
 									StartCoroutine_Auto(Action(anim[2], delaySickleTime));
@@ -991,7 +991,7 @@ public class CharacterAction : MonoBehaviour
 									soundManager.Play(sound, toolsSound[10]);
 								}
 							}
-							else if ((UnityEngine.Object)dirtMap.CurrentObject != (UnityEngine.Object)null && ((UnityEngine.Object)dirtMap.CurrentObject).name == "Stone")
+							else if (dirtMap.CurrentObject != null && dirtMap.CurrentObject.name == "Stone")
 							{
 								tools = "hammer";
 								StartCoroutine_Auto(Action(anim[1], delayHammerTime));
@@ -1004,7 +1004,7 @@ public class CharacterAction : MonoBehaviour
 								soundManager.Play(sound, toolsSound[10]);
 							}
 						}
-						else if ((UnityEngine.Object)dirtMap.CurrentObject != (UnityEngine.Object)null && ((UnityEngine.Object)dirtMap.CurrentObject).name == "Lumber")
+						else if (dirtMap.CurrentObject != null && dirtMap.CurrentObject.name == "Lumber")
 						{
 							tools = "axe";
 							StartCoroutine_Auto(Action(anim[1], delayAxeTime));
@@ -1019,10 +1019,10 @@ public class CharacterAction : MonoBehaviour
 					}
 					else if (playerTools.GetCurrentItem().GetTypes() == GameLibery.ObjectType.Seed)
 					{
-						if ((dirtMap.mode == GameLibery.DirtMode.Dirt || dirtMap.mode == GameLibery.DirtMode.Farm) && (UnityEngine.Object)dirtMap.CurrentObject == (UnityEngine.Object)null)
+						if ((dirtMap.mode == GameLibery.DirtMode.Dirt || dirtMap.mode == GameLibery.DirtMode.Farm) && dirtMap.CurrentObject == null)
 						{
 							seedType = playerTools.GetCurrentItem().GetPlantType();
-							seedIndex = ((ItemObject)playerTools.GetCurrentItem()).GetIndex();
+							seedIndex = playerTools.GetCurrentItem().GetIndex();
 							tools = "seed";
 							StartCoroutine_Auto(Action(anim[5], delaySeedTime));
 							soundManager.Play(sound, toolsSound[5]);
@@ -1061,12 +1061,12 @@ public class CharacterAction : MonoBehaviour
 			// An item dropped on empty grass becomes a placed object. Special items are tagged
 			// "break" and environment items "drop". environmentIndex and IsSpecial describe what
 			// to place.
-			if ((UnityEngine.Object)interaction.InteractObject != (UnityEngine.Object)null && interaction.InteractObject.tag == "Grass")
+			if (interaction.InteractObject != null && interaction.InteractObject.tag == "Grass")
 			{
 				DirtMap dirtMap2 = (DirtMap)interaction.InteractObject.GetComponent("DirtMap");
-				if ((UnityEngine.Object)dirtMap2.CurrentObject == (UnityEngine.Object)null)
+				if (dirtMap2.CurrentObject == null)
 				{
-					if (((ItemObject)playerBag.GetCurrentTool()).IsSpecial())
+					if (playerBag.GetCurrentTool().IsSpecial())
 					{
 						tools = "break";
 					}
@@ -1074,9 +1074,9 @@ public class CharacterAction : MonoBehaviour
 					{
 						tools = "drop";
 					}
-					BagObjectItem bagObjectItem = (BagObjectItem)((Component)playerBag.GetCurrentTool()).GetComponent(typeof(BagObjectItem));
-					IsSpecial = ((ItemObject)bagObjectItem).IsSpecial();
-					environmentIndex = ((ItemObject)bagObjectItem).GetIndex();
+					BagObjectItem bagObjectItem = (BagObjectItem)playerBag.GetCurrentTool().GetComponent(typeof(BagObjectItem));
+					IsSpecial = bagObjectItem.IsSpecial();
+					environmentIndex = bagObjectItem.GetIndex();
 					StartCoroutine_Auto(Action(anim[8], delayItemTime));
 					selectedTools = true;
 					PlayerPrefs.SetInt("selectedTools", 1);
@@ -1124,27 +1124,27 @@ public class CharacterAction : MonoBehaviour
 
 	public virtual void OnRaycast()
 	{
-		Vector3 forward = ((Component)this).transform.TransformDirection(Vector3.forward);
+		Vector3 forward = transform.TransformDirection(Vector3.forward);
 		RaycastHit hitInfo = default(RaycastHit);
 		// Layer mask for the ray. 4 is bit 2 (1 << 2), so ~4 hits every layer except layer 2,
 		// Unity's built-in Ignore Raycast layer.
 		int num = 4;
 		num = ~num;
-		Debug.DrawRay(((Component)this).transform.position, forward * 5, Color.red);
+		Debug.DrawRay(transform.position, forward * 5, Color.red);
 		// Looks up to 5 units straight ahead of the player. Everything the player can interact
 		// with by facing it (well water, shops, help signs, mailbox, NPCs) is found by the
 		// collider name this ray hits.
-		if (Physics.Raycast(((Component)this).transform.position, forward, out hitInfo, 5f, num))
+		if (Physics.Raycast(transform.position, forward, out hitInfo, 5f, num))
 		{
 			// Facing the well with tool 5 shows the water icon. Pressing A here refills the water
 			// count to 30.
-			if (((UnityEngine.Object)hitInfo.transform).name == "Water" && playerTools.GetCurrentTool() == 5)
+			if (hitInfo.transform.name == "Water" && playerTools.GetCurrentTool() == 5)
 			{
 				toolsTypeIcon.texture = toolsType[12];
 				onWater = true;
 				if (controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
 				{
-					Debug.Log((object)"Get a Water!!");
+					Debug.Log("Get a Water!!");
 					// Each watering in usedTools uses one of these 30 charges. With no charges
 					// left, watering only plays the "empty" sound.
 					setWater(30);
@@ -1158,88 +1158,88 @@ public class CharacterAction : MonoBehaviour
 			// instead.
 			if (playerBag.GetCurrentTool() == null && !CheckAnimation())
 			{
-				if (((UnityEngine.Object)hitInfo.transform).name == "TimeSkip" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
+				if (hitInfo.transform.name == "TimeSkip" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
 				{
 					EnableSkipDayGUI();
 				}
-				if (((UnityEngine.Object)hitInfo.transform).name == "WarehouseCollider" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
+				if (hitInfo.transform.name == "WarehouseCollider" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
 				{
 					EnableStoreGUI();
 				}
-				if (((UnityEngine.Object)hitInfo.transform).name == "ShoppingMall" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
+				if (hitInfo.transform.name == "ShoppingMall" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
 				{
 					EnabledShopGUI();
 				}
-				if (((UnityEngine.Object)hitInfo.transform).name == "ShoppingTools" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
+				if (hitInfo.transform.name == "ShoppingTools" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
 				{
 					EnabledShopToolsGUI();
 				}
-				if (((UnityEngine.Object)hitInfo.transform).name == "FactoryHouse" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
+				if (hitInfo.transform.name == "FactoryHouse" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
 				{
 					EnabledFactory();
 				}
-				if (((UnityEngine.Object)hitInfo.transform).name == "CooperativeHouse" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
+				if (hitInfo.transform.name == "CooperativeHouse" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
 				{
 					EnabledCooperative();
 				}
-				if (((UnityEngine.Object)hitInfo.transform).name == "GiftShopHouse" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
+				if (hitInfo.transform.name == "GiftShopHouse" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
 				{
 					EnabledGiftShop();
 				}
-				if (((UnityEngine.Object)hitInfo.transform).name == "ShopToolsHelp" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
+				if (hitInfo.transform.name == "ShopToolsHelp" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
 				{
 					dialogBox.SetTextOnDialog(dialogXML.tTool, 1);
 					dialogBox.dialogEnabled = true;
 				}
-				if (((UnityEngine.Object)hitInfo.transform).name == "ShopSeedHelp" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
+				if (hitInfo.transform.name == "ShopSeedHelp" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
 				{
 					dialogBox.SetTextOnDialog(dialogXML.tSeed, 1);
 					dialogBox.dialogEnabled = true;
 				}
-				if (((UnityEngine.Object)hitInfo.transform).name == "FactoryHelp" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
+				if (hitInfo.transform.name == "FactoryHelp" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
 				{
 					dialogBox.SetTextOnDialog(dialogXML.tFact, 1);
 					dialogBox.dialogEnabled = true;
 				}
-				if (((UnityEngine.Object)hitInfo.transform).name == "CooperativeHelp" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
+				if (hitInfo.transform.name == "CooperativeHelp" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
 				{
 					dialogBox.SetTextOnDialog(dialogXML.tCoop, 1);
 					dialogBox.dialogEnabled = true;
 				}
-				if (((UnityEngine.Object)hitInfo.transform).name == "HelpWarehouse" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
+				if (hitInfo.transform.name == "HelpWarehouse" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
 				{
 					dialogBox.SetTextOnDialog(dialogXML.tWare, 1);
 					dialogBox.dialogEnabled = true;
 				}
-				if (((UnityEngine.Object)hitInfo.transform).name == "HelpHouse" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
+				if (hitInfo.transform.name == "HelpHouse" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
 				{
 					dialogBox.SetTextOnDialog(dialogXML.tHome, 1);
 					dialogBox.dialogEnabled = true;
 				}
-				if (((UnityEngine.Object)hitInfo.transform).name == "HelpWater" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools && !cooperative.dialogEnabled && !factory.dialogEnabled)
+				if (hitInfo.transform.name == "HelpWater" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools && !cooperative.dialogEnabled && !factory.dialogEnabled)
 				{
 					dialogBox.SetTextOnDialog(dialogXML.tWell, 1);
 					dialogBox.dialogEnabled = true;
 				}
-				if (((UnityEngine.Object)hitInfo.transform).name == "HelpMine" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools && !cooperative.dialogEnabled && !factory.dialogEnabled)
+				if (hitInfo.transform.name == "HelpMine" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools && !cooperative.dialogEnabled && !factory.dialogEnabled)
 				{
 					dialogBox.SetTextOnDialog(dialogXML.tMine, 1);
 					dialogBox.dialogEnabled = true;
 				}
-				if (((UnityEngine.Object)hitInfo.transform).name == "GiftShopHelp" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools && !cooperative.dialogEnabled && !factory.dialogEnabled)
+				if (hitInfo.transform.name == "GiftShopHelp" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools && !cooperative.dialogEnabled && !factory.dialogEnabled)
 				{
 					dialogBox.SetTextOnDialog(dialogXML.tGift, 1);
 					dialogBox.dialogEnabled = true;
 				}
-				if (((UnityEngine.Object)hitInfo.transform).name == "MailBox" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools && !cooperative.dialogEnabled && !factory.dialogEnabled)
+				if (hitInfo.transform.name == "MailBox" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools && !cooperative.dialogEnabled && !factory.dialogEnabled)
 				{
 					mail.isEnabled = true;
 				}
-				if (((UnityEngine.Object)hitInfo.transform).name == "NPC" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
+				if (hitInfo.transform.name == "NPC" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
 				{
 					// An NPC gives an item only when it is willing and the bag has a free slot.
 					// Otherwise the NPC only talks. The dialog is opened either way.
-					NPC nPC = (NPC)((Component)hitInfo.transform).GetComponent(typeof(NPC));
+					NPC nPC = (NPC)hitInfo.transform.GetComponent(typeof(NPC));
 					if (nPC.canGiveYouItem() && playerBag.itemCount < playerBag.BagSize)
 					{
 						dialogBox.SetTextOnDialog(nPC.getGiveItemText(), 1);
@@ -1257,9 +1257,9 @@ public class CharacterAction : MonoBehaviour
 					SetNPCGraphic(nPC.aName);
 					dialogBox.SetHeartLevel(nPC.getRelationPoint());
 				}
-				if (((UnityEngine.Object)hitInfo.transform).name == "Tida" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
+				if (hitInfo.transform.name == "Tida" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
 				{
-					NPC nPC2 = (NPC)((Component)hitInfo.transform).GetComponent(typeof(NPC));
+					NPC nPC2 = (NPC)hitInfo.transform.GetComponent(typeof(NPC));
 					dialogBox.SetTextOnDialog(nPC2.responseTalkTida(), 1);
 					dialogBox.dialogEnabled = true;
 					dialogBox.SetShowHeartLevel(false);
@@ -1269,7 +1269,7 @@ public class CharacterAction : MonoBehaviour
 				}
 				// onShop stays set while the ray is on one of these objects. When the ray later
 				// misses, this flag makes the code reset the A-button icon.
-				if (((UnityEngine.Object)hitInfo.transform).name == "TimeSkip" || ((UnityEngine.Object)hitInfo.transform).name == "WarehouseCollider" || ((UnityEngine.Object)hitInfo.transform).name == "ShoppingMall" || ((UnityEngine.Object)hitInfo.transform).name == "ShoppingTools" || ((UnityEngine.Object)hitInfo.transform).name == "FactoryHouse" || ((UnityEngine.Object)hitInfo.transform).name == "CooperativeHouse" || ((UnityEngine.Object)hitInfo.transform).name == "GiftShopHouse")
+				if (hitInfo.transform.name == "TimeSkip" || hitInfo.transform.name == "WarehouseCollider" || hitInfo.transform.name == "ShoppingMall" || hitInfo.transform.name == "ShoppingTools" || hitInfo.transform.name == "FactoryHouse" || hitInfo.transform.name == "CooperativeHouse" || hitInfo.transform.name == "GiftShopHouse")
 				{
 					if (!playerBag.showTools && !playerTools.showTools)
 					{
@@ -1279,7 +1279,7 @@ public class CharacterAction : MonoBehaviour
 				}
 				// Any collider whose name contains "Help" counts here, not only the named help
 				// signs above.
-				if (((UnityEngine.Object)hitInfo.transform).name.Contains("Help"))
+				if (hitInfo.transform.name.Contains("Help"))
 				{
 					if (!playerBag.showTools && !playerTools.showTools)
 					{
@@ -1287,7 +1287,7 @@ public class CharacterAction : MonoBehaviour
 					}
 					onShop = true;
 				}
-				if (((UnityEngine.Object)hitInfo.transform).name == "MailBox")
+				if (hitInfo.transform.name == "MailBox")
 				{
 					if (!playerBag.showTools && !playerTools.showTools)
 					{
@@ -1295,14 +1295,14 @@ public class CharacterAction : MonoBehaviour
 					}
 					onShop = true;
 				}
-				if (((UnityEngine.Object)hitInfo.transform).name == "Box" && !playerBag.showTools && !playerTools.showTools)
+				if (hitInfo.transform.name == "Box" && !playerBag.showTools && !playerTools.showTools)
 				{
 					setButtonAction();
 				}
 			}
-			else if (playerBag.GetCurrentTool() != null && !CheckAnimation() && ((UnityEngine.Object)hitInfo.transform).name == "NPC" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
+			else if (playerBag.GetCurrentTool() != null && !CheckAnimation() && hitInfo.transform.name == "NPC" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
 			{
-				NPC nPC3 = (NPC)((Component)hitInfo.transform).GetComponent(typeof(NPC));
+				NPC nPC3 = (NPC)hitInfo.transform.GetComponent(typeof(NPC));
 				if (nPC3.isMeet)
 				{
 					// An accepted gift removes the selected bag item and switches back to tools. A
@@ -1311,7 +1311,7 @@ public class CharacterAction : MonoBehaviour
 					{
 						StartCoroutine_Auto(Action(anim[8], delayItemTime));
 						StartCoroutine_Auto(ThrowItemFromHand());
-						dialogBox.SetTextOnDialog(nPC3.responseThank(((ItemObject)playerBag.GetCurrentTool()).GetName()), 1);
+						dialogBox.SetTextOnDialog(nPC3.responseThank(playerBag.GetCurrentTool().GetName()), 1);
 						playerBag.RemoveSelectItem();
 						selectedTools = true;
 						PlayerPrefs.SetInt("selectedTools", 1);
@@ -1337,7 +1337,7 @@ public class CharacterAction : MonoBehaviour
 			}
 			// The icon shows a gift symbol only for a met NPC while the player holds an item.
 			// isTalkNPC makes the next ray miss reset the icon.
-			if (((UnityEngine.Object)hitInfo.transform).name == "NPC" || ((UnityEngine.Object)hitInfo.transform).name == "Tida")
+			if (hitInfo.transform.name == "NPC" || hitInfo.transform.name == "Tida")
 			{
 				if (!playerBag.showTools && !playerTools.showTools)
 				{
@@ -1347,7 +1347,7 @@ public class CharacterAction : MonoBehaviour
 					}
 					else
 					{
-						NPC nPC4 = (NPC)((Component)hitInfo.transform).GetComponent(typeof(NPC));
+						NPC nPC4 = (NPC)hitInfo.transform.GetComponent(typeof(NPC));
 						if (nPC4.isMeet)
 						{
 							toolsTypeIcon.texture = toolsType[14];
@@ -1555,9 +1555,9 @@ public class CharacterAction : MonoBehaviour
 		GameObject result;
 		while (true)
 		{
-			if (i < ((Array)toolsObject).Length)
+			if (i < toolsObject.Length)
 			{
-				if (toolsObject[i] != null && ((UnityEngine.Object)toolsObject[i]).name.ToLower() == toolName.ToLower())
+				if (toolsObject[i] != null && toolsObject[i].name.ToLower() == toolName.ToLower())
 				{
 					result = toolsObject[i];
 					break;
@@ -1581,9 +1581,9 @@ public class CharacterAction : MonoBehaviour
 		int result;
 		while (true)
 		{
-			if (i < ((Array)toolsObject).Length)
+			if (i < toolsObject.Length)
 			{
-				if (toolsObject[i] != null && ((UnityEngine.Object)toolsObject[i]).name.ToLower() == toolName.ToLower())
+				if (toolsObject[i] != null && toolsObject[i].name.ToLower() == toolName.ToLower())
 				{
 					result = i;
 					break;
@@ -1607,7 +1607,7 @@ public class CharacterAction : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator ThrowItemFromHand()
 	{
-		yield return (object)new WaitForSeconds(0.5f);
+		yield return new WaitForSeconds(0.5f);
 		UnityEngine.Object.Destroy(product);
 	}
 
@@ -1618,7 +1618,7 @@ public class CharacterAction : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator CloneItemFromBag(BagObjectItem item)
 	{
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		if (item.Name.ToLower() == "yam" || item.Name.ToLower() == "mushroom" || item.Name.ToLower() == "shoot")
 		{
 			if (item.Name.ToLower() == "yam")
@@ -1641,13 +1641,13 @@ public class CharacterAction : MonoBehaviour
 			}
 			yield break;
 		}
-		if (!((ItemObject)item).IsSpecial())
+		if (!item.IsSpecial())
 		{
 			if (item.objectType == GameLibery.ObjectType.Product)
 			{
 				for (int i = 0; i < objectLibery.Products.Length; i++)
 				{
-					if (((UnityEngine.Object)objectLibery.Products[i]).name.ToLower() == item.Name.ToLower())
+					if (objectLibery.Products[i].name.ToLower() == item.Name.ToLower())
 					{
 						product = (GameObject)UnityEngine.Object.Instantiate(objectLibery.Products[i], topHead.position, topHead.rotation);
 						product.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
@@ -1660,7 +1660,7 @@ public class CharacterAction : MonoBehaviour
 			{
 				for (int j = 0; j < objectLibery.Environments.Length; j++)
 				{
-					if (((UnityEngine.Object)objectLibery.Environments[j]).name.ToLower() == item.Name.ToLower())
+					if (objectLibery.Environments[j].name.ToLower() == item.Name.ToLower())
 					{
 						product = (GameObject)UnityEngine.Object.Instantiate(objectLibery.Environments[j], topHead.position, topHead.rotation);
 						product.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
@@ -1673,7 +1673,7 @@ public class CharacterAction : MonoBehaviour
 			{
 				for (int j = 0; j < objectLibery.Plants.Length; j++)
 				{
-					if (((UnityEngine.Object)objectLibery.Plants[j]).name.ToLower() == item.Name.ToLower())
+					if (objectLibery.Plants[j].name.ToLower() == item.Name.ToLower())
 					{
 						product = (GameObject)UnityEngine.Object.Instantiate(objectLibery.Plants[j], topHead.position, topHead.rotation);
 						product.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
@@ -1687,7 +1687,7 @@ public class CharacterAction : MonoBehaviour
 		{
 			for (int k = 0; k < objectLibery.Specials.Length; k++)
 			{
-				if (((UnityEngine.Object)objectLibery.Specials[k]).name.ToLower() == item.Name.ToLower())
+				if (objectLibery.Specials[k].name.ToLower() == item.Name.ToLower())
 				{
 					product = (GameObject)UnityEngine.Object.Instantiate(objectLibery.Specials[k], topHead.position, topHead.rotation);
 					product.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
