@@ -399,12 +399,12 @@ public class CharacterAction : MonoBehaviour
 			// transform.position returns a struct copy. Only x and z are copied from the house,
 			// and the copy is written back; the player's height is kept.
 			Vector3 position = transform.position;
-			float num = (position.x = x);
-			Vector3 vector = (transform.position = position);
+			position.x = x;
+			transform.position = position;
 			float z = house.position.z;
 			Vector3 position2 = transform.position;
-			float num2 = (position2.z = z);
-			Vector3 vector2 = (transform.position = position2);
+			position2.z = z;
+			transform.position = position2;
 			transform.rotation = house.rotation;
 			setNewCameraTransform = true;
 			if (PlayerPrefs.HasKey("giftItem"))
@@ -529,9 +529,9 @@ public class CharacterAction : MonoBehaviour
 					Debug.Log(RuntimeServices.op_Addition("getNewItem : ", getNewItem));
 					if (getNewItem)
 					{
-						bool flag = playerBag.AddTool(playerBag.GetCurrentTool());
-						Debug.Log(RuntimeServices.op_Addition("Add is ", flag));
-						if (flag)
+						bool added = playerBag.AddTool(playerBag.GetCurrentTool());
+						Debug.Log(RuntimeServices.op_Addition("Add is ", added));
+						if (added)
 						{
 							playerBag.selectSlot = -1;
 							playerBag.tmpSelectSlot = -1;
@@ -645,14 +645,14 @@ public class CharacterAction : MonoBehaviour
 			}
 			if (Application.loadedLevelName == "GamePlay")
 			{
-				float x2 = house.position.x;
-				Vector3 position3 = transform.position;
-				float num3 = (position3.x = x2);
-				Vector3 vector3 = (transform.position = position3);
-				float z2 = house.position.z;
-				Vector3 position4 = transform.position;
-				float num4 = (position4.z = z2);
-				Vector3 vector4 = (transform.position = position4);
+				float x = house.position.x;
+				Vector3 position = transform.position;
+				position.x = x;
+				transform.position = position;
+				float z = house.position.z;
+				Vector3 position2 = transform.position;
+				position2.z = z;
+				transform.position = position2;
 				transform.rotation = house.rotation;
 				setNewCameraTransform = true;
 				if (PlayerPrefs.HasKey("giftItem"))
@@ -704,15 +704,14 @@ public class CharacterAction : MonoBehaviour
 	{
 		getNewItem = true;
 		BagObjectItem bagObjectItem = new BagObjectItem();
-		string text = item.tag;
-		if (text == "Product")
+		if (item.tag == "Product")
 		{
 			Product productComponent = (item.GetComponent("Product") as Product);
 			bagObjectItem = new BagObjectItem(productComponent.ImageIndex, GameLibery.ObjectType.Product, item.name);
 			bagObjectItem.SetPriceSell(productComponent.GetPrice(), productComponent.GetSell());
 			bagObjectItem.setSpecial(productComponent.IsSpecial());
 		}
-		else if (text == "Environment")
+		else if (item.tag == "Environment")
 		{
 			Environment3D environment3D = (item.GetComponent("Environment3D") as Environment3D);
 			bagObjectItem = new BagObjectItem(environment3D.ImageIndex, GameLibery.ObjectType.Environment, item.name);
@@ -748,29 +747,27 @@ public class CharacterAction : MonoBehaviour
 		return flag;
 	}
 
-	public virtual void cloneTools(int toolType, float clonrTime)
+	public virtual void cloneTools(int toolType, float cloneTime)
 	{
 		// Index 0 (the hand) and -1 (name not found by GetIndexOfTool) spawn no model.
 		if (toolType <= 0)
 		{
 			return;
 		}
-		GameObject gameObject = null;
-		gameObject = (GameObject)UnityEngine.Object.Instantiate(toolsObject[toolType], hand.position, hand.rotation);
-		gameObject.transform.parent = hand;
+		GameObject toolModel = (GameObject)UnityEngine.Object.Instantiate(toolsObject[toolType], hand.position, hand.rotation);
+		toolModel.transform.parent = hand;
 		// ToolsCloneTime carries the lifetime for the held model, a little longer than the action
 		// delay.
-		ToolsCloneTime toolsCloneTime = (ToolsCloneTime)gameObject.AddComponent(typeof(ToolsCloneTime));
-		toolsCloneTime.time = clonrTime;
+		ToolsCloneTime toolsCloneTime = (ToolsCloneTime)toolModel.AddComponent(typeof(ToolsCloneTime));
+		toolsCloneTime.time = cloneTime;
 	}
 
-	public virtual void cloneTools(int toolType, float clonrTime, Quaternion rotation)
+	public virtual void cloneTools(int toolType, float cloneTime, Quaternion rotation)
 	{
 		if (toolType <= 0)
 		{
 			return;
 		}
-		GameObject gameObject = null;
 		if (toolsObject[toolType].name.ToLower().Contains("doghouse"))
 		{
 			try
@@ -783,11 +780,11 @@ public class CharacterAction : MonoBehaviour
 			{
 			}
 		}
-		gameObject = (GameObject)UnityEngine.Object.Instantiate(toolsObject[toolType], hand.position, rotation);
-		gameObject.name = gameObject.name.Replace("(Clone)", string.Empty);
-		gameObject.transform.parent = hand;
-		ToolsCloneTime toolsCloneTime = (ToolsCloneTime)gameObject.AddComponent(typeof(ToolsCloneTime));
-		toolsCloneTime.time = clonrTime;
+		GameObject toolModel = (GameObject)UnityEngine.Object.Instantiate(toolsObject[toolType], hand.position, rotation);
+		toolModel.name = toolModel.name.Replace("(Clone)", string.Empty);
+		toolModel.transform.parent = hand;
+		ToolsCloneTime toolsCloneTime = (ToolsCloneTime)toolModel.AddComponent(typeof(ToolsCloneTime));
+		toolsCloneTime.time = cloneTime;
 	}
 
 	/// <summary>
@@ -841,8 +838,8 @@ public class CharacterAction : MonoBehaviour
 					MineLand mineLand = (MineLand)interaction.InteractObject.GetComponent(typeof(MineLand));
 					if (!mineLand.IsDig() && playerTools.isToolsMode)
 					{
-						int currentTool2 = playerTools.GetCurrentTool();
-						if (currentTool2 == 4)
+						int currentTool = playerTools.GetCurrentTool();
+						if (currentTool == 4)
 						{
 							tools = "hoe";
 							StartCoroutine_Auto(Action(anim[1], delayHoeTime));
@@ -861,8 +858,8 @@ public class CharacterAction : MonoBehaviour
 					DirtMap dirtMap = (DirtMap)interaction.InteractObject.GetComponent("DirtMap");
 					if (playerTools.isToolsMode)
 					{
-						int currentTool3 = playerTools.GetCurrentTool();
-						if (currentTool3 == 0)
+						int currentTool = playerTools.GetCurrentTool();
+						if (currentTool == 0)
 						{
 							if (dirtMap.CurrentObject != null && (dirtMap.CurrentObject.tag == "Environment" || dirtMap.isRelatePlant()) && !dirtMap.isDeathPlant())
 							{
@@ -888,17 +885,17 @@ public class CharacterAction : MonoBehaviour
 								soundManager.Play(sound, toolsSound[10]);
 							}
 						}
-						else if (currentTool3 != 1)
+						else if (currentTool != 1)
 						{
-							if (currentTool3 != 2)
+							if (currentTool != 2)
 							{
-								if (currentTool3 != 3)
+								if (currentTool != 3)
 								{
-									if (currentTool3 != 4)
+									if (currentTool != 4)
 									{
-										if (currentTool3 != 5)
+										if (currentTool != 5)
 										{
-											if (currentTool3 != 6)
+											if (currentTool != 6)
 											{
 												if (dirtMap.CurrentObject == null)
 												{
@@ -1063,8 +1060,8 @@ public class CharacterAction : MonoBehaviour
 			// to place.
 			if (interaction.InteractObject != null && interaction.InteractObject.tag == "Grass")
 			{
-				DirtMap dirtMap2 = (DirtMap)interaction.InteractObject.GetComponent("DirtMap");
-				if (dirtMap2.CurrentObject == null)
+				DirtMap dirtMap = (DirtMap)interaction.InteractObject.GetComponent("DirtMap");
+				if (dirtMap.CurrentObject == null)
 				{
 					if (playerBag.GetCurrentTool().IsSpecial())
 					{
@@ -1128,13 +1125,12 @@ public class CharacterAction : MonoBehaviour
 		RaycastHit hitInfo = default(RaycastHit);
 		// Layer mask for the ray. 4 is bit 2 (1 << 2), so ~4 hits every layer except layer 2,
 		// Unity's built-in Ignore Raycast layer.
-		int num = 4;
-		num = ~num;
+		int layerMask = ~4;
 		Debug.DrawRay(transform.position, forward * 5, Color.red);
 		// Looks up to 5 units straight ahead of the player. Everything the player can interact
 		// with by facing it (well water, shops, help signs, mailbox, NPCs) is found by the
 		// collider name this ray hits.
-		if (Physics.Raycast(transform.position, forward, out hitInfo, 5f, num))
+		if (Physics.Raycast(transform.position, forward, out hitInfo, 5f, layerMask))
 		{
 			// Facing the well with tool 5 shows the water icon. Pressing A here refills the water
 			// count to 30.
@@ -1239,33 +1235,33 @@ public class CharacterAction : MonoBehaviour
 				{
 					// An NPC gives an item only when it is willing and the bag has a free slot.
 					// Otherwise the NPC only talks. The dialog is opened either way.
-					NPC nPC = (NPC)hitInfo.transform.GetComponent(typeof(NPC));
-					if (nPC.canGiveYouItem() && playerBag.itemCount < playerBag.BagSize)
+					NPC npc = (NPC)hitInfo.transform.GetComponent(typeof(NPC));
+					if (npc.canGiveYouItem() && playerBag.itemCount < playerBag.BagSize)
 					{
-						dialogBox.SetTextOnDialog(nPC.getGiveItemText(), 1);
-						GameObject item = nPC.GiveNPCItem();
+						dialogBox.SetTextOnDialog(npc.getGiveItemText(), 1);
+						GameObject item = npc.GiveNPCItem();
 						playerBag.AddItem(item);
 						soundManager.Play(sound, getItemSound);
 					}
 					else
 					{
-						dialogBox.SetTextOnDialog(nPC.responseTalk(), 1);
+						dialogBox.SetTextOnDialog(npc.responseTalk(), 1);
 					}
 					dialogBox.dialogEnabled = true;
 					dialogBox.SetShowHeartLevel(true);
 					dialogBox.setShowNPC(true);
-					SetNPCGraphic(nPC.aName);
-					dialogBox.SetHeartLevel(nPC.getRelationPoint());
+					SetNPCGraphic(npc.aName);
+					dialogBox.SetHeartLevel(npc.getRelationPoint());
 				}
 				if (hitInfo.transform.name == "Tida" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
 				{
-					NPC nPC2 = (NPC)hitInfo.transform.GetComponent(typeof(NPC));
-					dialogBox.SetTextOnDialog(nPC2.responseTalkTida(), 1);
+					NPC npc = (NPC)hitInfo.transform.GetComponent(typeof(NPC));
+					dialogBox.SetTextOnDialog(npc.responseTalkTida(), 1);
 					dialogBox.dialogEnabled = true;
 					dialogBox.SetShowHeartLevel(false);
 					dialogBox.setShowNPC(true);
-					SetNPCGraphic(nPC2.aName);
-					dialogBox.SetHeartLevel(nPC2.getRelationPoint());
+					SetNPCGraphic(npc.aName);
+					dialogBox.SetHeartLevel(npc.getRelationPoint());
 				}
 				// onShop stays set while the ray is on one of these objects. When the ray later
 				// misses, this flag makes the code reset the A-button icon.
@@ -1302,16 +1298,16 @@ public class CharacterAction : MonoBehaviour
 			}
 			else if (playerBag.GetCurrentTool() != null && !CheckAnimation() && hitInfo.transform.name == "NPC" && controller.getButton_A_up && !playerTools.showTools && !playerBag.showTools)
 			{
-				NPC nPC3 = (NPC)hitInfo.transform.GetComponent(typeof(NPC));
-				if (nPC3.isMeet)
+				NPC npc = (NPC)hitInfo.transform.GetComponent(typeof(NPC));
+				if (npc.isMeet)
 				{
 					// An accepted gift removes the selected bag item and switches back to tools. A
 					// refused gift keeps the item in hand and only shows the reject text.
-					if (nPC3.canGive())
+					if (npc.canGive())
 					{
 						StartCoroutine_Auto(Action(anim[8], delayItemTime));
 						StartCoroutine_Auto(ThrowItemFromHand());
-						dialogBox.SetTextOnDialog(nPC3.responseThank(playerBag.GetCurrentTool().GetName()), 1);
+						dialogBox.SetTextOnDialog(npc.responseThank(playerBag.GetCurrentTool().GetName()), 1);
 						playerBag.RemoveSelectItem();
 						selectedTools = true;
 						PlayerPrefs.SetInt("selectedTools", 1);
@@ -1321,17 +1317,17 @@ public class CharacterAction : MonoBehaviour
 						dialogBox.dialogEnabled = true;
 						dialogBox.SetShowHeartLevel(true);
 						dialogBox.setShowNPC(true);
-						SetNPCGraphic(nPC3.aName);
-						dialogBox.SetHeartLevel(nPC3.getRelationPoint());
+						SetNPCGraphic(npc.aName);
+						dialogBox.SetHeartLevel(npc.getRelationPoint());
 					}
 					else
 					{
-						dialogBox.SetTextOnDialog(nPC3.getRejectText(), 1);
+						dialogBox.SetTextOnDialog(npc.getRejectText(), 1);
 						dialogBox.dialogEnabled = true;
 						dialogBox.SetShowHeartLevel(true);
 						dialogBox.setShowNPC(true);
-						SetNPCGraphic(nPC3.aName);
-						dialogBox.SetHeartLevel(nPC3.getRelationPoint());
+						SetNPCGraphic(npc.aName);
+						dialogBox.SetHeartLevel(npc.getRelationPoint());
 					}
 				}
 			}
@@ -1347,8 +1343,8 @@ public class CharacterAction : MonoBehaviour
 					}
 					else
 					{
-						NPC nPC4 = (NPC)hitInfo.transform.GetComponent(typeof(NPC));
-						if (nPC4.isMeet)
+						NPC npc = (NPC)hitInfo.transform.GetComponent(typeof(NPC));
+						if (npc.isMeet)
 						{
 							toolsTypeIcon.texture = toolsType[14];
 						}
@@ -1403,20 +1399,19 @@ public class CharacterAction : MonoBehaviour
 	/// </summary>
 	public virtual void SetNPCGraphic(string name)
 	{
-		string text = name;
-		if (text == "NPC001")
+		if (name == "NPC001")
 		{
 			dialogBox.setNpcNum(4);
 		}
-		else if (text == "NPC002")
+		else if (name == "NPC002")
 		{
 			dialogBox.setNpcNum(5);
 		}
-		else if (text == "NPC003")
+		else if (name == "NPC003")
 		{
 			dialogBox.setNpcNum(6);
 		}
-		else if (text == "Tida")
+		else if (name == "Tida")
 		{
 			dialogBox.setNpcNum(8);
 		}
@@ -1703,7 +1698,7 @@ public class CharacterAction : MonoBehaviour
 	/// </summary>
 	public virtual void AddCountToolsAchievement(string achievementName)
 	{
-		int @int = PlayerPrefs.GetInt(achievementName);
-		PlayerPrefs.SetInt(achievementName, @int + 1);
+		int count = PlayerPrefs.GetInt(achievementName);
+		PlayerPrefs.SetInt(achievementName, count + 1);
 	}
 }
