@@ -366,11 +366,11 @@ public class PlayerTools : MonoBehaviour {
 				}else if( !isToolsMode  && (tmpIndex[1] != -1)){
 					
 					
-					BagObjectItem tmp2 = ItemInBag[ tmpIndex[1] ];
+					BagObjectItem item = ItemInBag[ tmpIndex[1] ];
 					
-					Seed tmp_Obj = OLibery.getObject(tmp2.ImageIndex, GameLibery.ObjectType.Seed).GetComponent(typeof(Seed)) as Seed;
+					Seed seed = OLibery.getObject(item.ImageIndex, GameLibery.ObjectType.Seed).GetComponent(typeof(Seed)) as Seed;
 		
-					string seedMessage = Seed.createSeedMessage(tmp_Obj);
+					string seedMessage = Seed.createSeedMessage(seed);
 					
 					dialogBox.SetTextOnDialog(seedMessage,0);
 					
@@ -389,10 +389,10 @@ public class PlayerTools : MonoBehaviour {
 		return false;
 	}
 	
-	public void RemoveTool(string Rname){
+	public void RemoveTool(string toolName){
 		for(var i=0; i<ToolsInBag.Count; i++)
 		{
-			if(ToolsInBag[i].Name.ToLower() == Rname.ToLower() )
+			if(ToolsInBag[i].Name.ToLower() == toolName.ToLower() )
 			{
 				ToolsInBag.RemoveAt(i);
 				
@@ -413,10 +413,10 @@ public class PlayerTools : MonoBehaviour {
 		return false;
 	}
 	
-	public void RemoveItem(string Bname){
+	public void RemoveItem(string itemName){
 		for(var i=0; i<ItemInBag.Count; i++)
 		{
-			if(ItemInBag[i].Name == Bname)
+			if(ItemInBag[i].Name == itemName)
 			{
 				ItemInBag.RemoveAt(i);
 				
@@ -432,7 +432,7 @@ public class PlayerTools : MonoBehaviour {
 		}
 	}
 
-	public bool  AddTool ( BagObjectItem item, int itemAmout  ){
+	public bool  AddTool ( BagObjectItem item, int itemAmount  ){
 		
 		
 		if( ItemInBag.Count < BagSize || ItemInBag.Exists(b => b.GetName() == item.Name))
@@ -442,11 +442,11 @@ public class PlayerTools : MonoBehaviour {
 			for(var i=0; i<ItemInBag.Count; i++)
 			{
 				Debug.Log(ItemInBag[i].GetName());
-				if(item.Name == ((ItemObject)ItemInBag[i]).GetName() )
+				if(item.Name == ItemInBag[i].GetName() )
 				{
 					
 					int tmpVal = ItemInBag[i].GetAmount();
-					ItemInBag[i].SetAmount(tmpVal+itemAmout);
+					ItemInBag[i].SetAmount(tmpVal+itemAmount);
 					should_be_break = true;
 					break;
 					

@@ -85,9 +85,9 @@ public class ToolsHelp : MonoBehaviour {
 				if(playerTools.GetCurrentTool() < 7)
 					GUI.DrawTexture(imgBox, playerTools.Libery.ToolDetailImages[(playerTools.GetCurrentTool() != -1) ? playerTools.GetCurrentTool() : 0]);
 				else{
-					if( ((ItemObject)playerTools.GetCurrentToolObject()).GetName() == "Scarecrow")
+					if( playerTools.GetCurrentToolObject().GetName() == "Scarecrow")
 						GUI.DrawTexture(imgBox, playerTools.Libery.ToolDetailImages[7]);
-					if( ((ItemObject)playerTools.GetCurrentToolObject()).GetName() == "DogHouse")
+					if( playerTools.GetCurrentToolObject().GetName() == "DogHouse")
 						GUI.DrawTexture(imgBox, playerTools.Libery.ToolDetailImages[8]);
 				}
 			}else if(playerTools.GetCurrentItemIndex() != -1){
@@ -126,13 +126,13 @@ public class ToolsHelp : MonoBehaviour {
 				
 			}else if( playerTools.isToolsMode == true && playerTools.GetCurrentTool() >= 7)
 			{
-				if( ((ItemObject)playerTools.GetCurrentToolObject()).GetName() == "Scarecrow"){
+				if( playerTools.GetCurrentToolObject().GetName() == "Scarecrow"){
 					//ShowToolsHelp
 					msg = toolHelp.GetToolHelp( playerTools.ToolsInBag[playerTools.GetCurrentTool() ].Name);
 					message =  Localization.getString("tool",  "Scarecrow" , int.Parse( msg.getMessage()) );
 				}
 				
-				if( ((ItemObject)playerTools.GetCurrentToolObject()).GetName() == "DogHouse"){
+				if( playerTools.GetCurrentToolObject().GetName() == "DogHouse"){
 					//ShowToolsHelp
 					msg = toolHelp.GetToolHelp( playerTools.ToolsInBag[playerTools.GetCurrentTool() ].Name);
 					message =  Localization.getString("tool",  "DogHouse" , int.Parse( msg.getMessage()) );
@@ -144,10 +144,10 @@ public class ToolsHelp : MonoBehaviour {
 				
 				
 				
-				BagObjectItem tmp = playerTools.ItemInBag[ playerTools.GetCurrentItemIndex() ];
+				BagObjectItem item = playerTools.ItemInBag[ playerTools.GetCurrentItemIndex() ];
 				
-				Seed tmp_Obj = OLibery.getObject(tmp.ImageIndex, GameLibery.ObjectType.Seed).GetComponent(typeof(Seed)) as Seed;
-				message = Seed.createSeedMessage(tmp_Obj);
+				Seed seed = OLibery.getObject(item.ImageIndex, GameLibery.ObjectType.Seed).GetComponent(typeof(Seed)) as Seed;
+				message = Seed.createSeedMessage(seed);
 				
 				
 			}
