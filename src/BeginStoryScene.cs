@@ -76,7 +76,7 @@ public class BeginStoryScene : MonoBehaviour {
 		
 		if(!haveClick)
 		{
-			GUI.matrix = Matrix4x4.TRS(new Vector3((float)(0), (float)(0), 0), Quaternion.identity, new Vector3((float)Screen.width/1024, (float)Screen.width/1024, 1));
+			GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3((float)Screen.width/1024, (float)Screen.width/1024, 1));
 			
 			// haveClick hides the skip button and blocks repeat clicks until fadeIn resets it once
 			// the screen is fully clear.
@@ -92,7 +92,7 @@ public class BeginStoryScene : MonoBehaviour {
 		// Once count reaches 4 this branch runs every frame and starts a new LoadScene coroutine
 		// each time.
 		if(listDialog.Count > 0 && count <= 4){
-			GUI.matrix = Matrix4x4.TRS(new Vector3((float)(Screen.width/2), (float)Screen.height, 0), Quaternion.identity, new Vector3(ratio, ratio, 1));
+			GUI.matrix = Matrix4x4.TRS(new Vector3(Screen.width/2, Screen.height, 0), Quaternion.identity, new Vector3(ratio, ratio, 1));
 			GUI.DrawTexture(bgBox, bgDialog, ScaleMode.StretchToFill);
 			
 			if(!haveClick)

@@ -137,16 +137,16 @@ public class CharacterGUIControl : UnityEngine.MonoBehaviour
 		// by ratio through GUI.matrix, so on a 2048-wide screen ratio is 2 and a 40x40 icon draws
 		// 80x80.
 		ratio = (UnityEngine.Screen.width / 1024f);
-		buttonBox = new UnityEngine.Rect((float) 192, (float) 330, (float) 310, (float) 50);
-		moneyIcon = new UnityEngine.Rect((float) 232, (float) 50, (float) 40, (float) 40);
-		fameIcon = new UnityEngine.Rect((float) 232, (float) 110, (float) 40, (float) 40);
-		coopIcon = new UnityEngine.Rect((float) 232, (float) 170, (float) 40, (float) 40);
-		factIcon = new UnityEngine.Rect((float) 232, (float) 230, (float) 40, (float) 40);
-		infoBox = new UnityEngine.Rect((float) 182, (float) 0, (float) 330, (float) 330);
-		moneyBox = new UnityEngine.Rect((float) 282, (float) 50, (float) 200, (float) 40);
-		fameBox = new UnityEngine.Rect((float) 282, (float) 110, (float) 200, (float) 40);
-		coopBox = new UnityEngine.Rect((float) 282, (float) 170, (float) 200, (float) 40);
-		factoryBox = new UnityEngine.Rect((float) 282, (float) 230, (float) 200, (float) 40);
+		buttonBox = new UnityEngine.Rect(192, 330, 310, 50);
+		moneyIcon = new UnityEngine.Rect(232, 50, 40, 40);
+		fameIcon = new UnityEngine.Rect(232, 110, 40, 40);
+		coopIcon = new UnityEngine.Rect(232, 170, 40, 40);
+		factIcon = new UnityEngine.Rect(232, 230, 40, 40);
+		infoBox = new UnityEngine.Rect(182, 0, 330, 330);
+		moneyBox = new UnityEngine.Rect(282, 50, 200, 40);
+		fameBox = new UnityEngine.Rect(282, 110, 200, 40);
+		coopBox = new UnityEngine.Rect(282, 170, 200, 40);
+		factoryBox = new UnityEngine.Rect(282, 230, 200, 40);
 		// Open and closed vertical offsets, scaled like the layout. At ratio 1 the panel sits 180
 		// px down when shown and 150 px above the top when hidden, leaving the toggle button at y
 		// 330 peeking out.
@@ -172,7 +172,7 @@ public class CharacterGUIControl : UnityEngine.MonoBehaviour
 			// Origin is the horizontal screen centre, so Rect x values are offsets from a centre
 			// line that is 512 wide on the reference layout. Vertical position combines the slide
 			// (guiTrans) and the whole-panel drop (posAllY).
-			UnityEngine.GUI.matrix = UnityEngine.Matrix4x4.TRS(new UnityEngine.Vector3((UnityEngine.Screen.width / 2f), guiTrans + posAllY, (float) 0), UnityEngine.Quaternion.identity, new UnityEngine.Vector3(ratio, ratio, (float) 1));
+			UnityEngine.GUI.matrix = UnityEngine.Matrix4x4.TRS(new UnityEngine.Vector3((UnityEngine.Screen.width / 2f), guiTrans + posAllY, 0), UnityEngine.Quaternion.identity, new UnityEngine.Vector3(ratio, ratio, 1));
 			textStyle.normal.textColor = UnityEngine.Color.white;
 			if (!isShowInfo)
 			{
@@ -253,7 +253,7 @@ public class CharacterGUIControl : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual System.Collections.IEnumerator LoadScene(string scene)
 	{
-		yield return new UnityEngine.WaitForSeconds((float) 1);
+		yield return new UnityEngine.WaitForSeconds(1);
 		UnityEngine.Application.LoadLevel(scene);
 	}
 

@@ -136,7 +136,7 @@ public class ControlPanel : MonoBehaviour
 		
 		characterMotor = ((CharacterMotor)(GameObject.Find("Player").GetComponent(typeof(CharacterMotor))));
 
-		ratio = (float) Screen.width / 1024f;
+		ratio = Screen.width / 1024f;
 		buttonMenu = new Rect(290f, -100f, 70f, 70f);
 		buttonCapture = new Rect(110f, -100f, 70f, 70f);
 		buttonPurchase = new Rect(20f, -100f, 70f, 70f);		

@@ -16,8 +16,8 @@ public class EndGameAlerter : MonoBehaviour
 	public virtual void Awake()
 	{
 		{
-			dialogBox = (DialogBox)((UnityEngine.GameObject)GameObject.Find("DialogBox")).GetComponent(typeof(DialogBox));
-			timeMg = (TimeManager)((UnityEngine.GameObject)GameObject.Find("Time")).GetComponent(typeof(TimeManager));
+			dialogBox = (DialogBox)GameObject.Find("DialogBox").GetComponent(typeof(DialogBox));
+			timeMg = (TimeManager)GameObject.Find("Time").GetComponent(typeof(TimeManager));
 			showText = null;
 		}
 	}
@@ -28,7 +28,7 @@ public class EndGameAlerter : MonoBehaviour
 	/// </summary>
 	public virtual void TryAlert(int year)
 	{
-			OrderManager orderManager = (OrderManager)((UnityEngine.GameObject)GameObject.Find("OrderManager")).GetComponent(typeof(OrderManager));
+			OrderManager orderManager = (OrderManager)GameObject.Find("OrderManager").GetComponent(typeof(OrderManager));
 			if (!orderManager.IsLoaded())
 			{
 				// Player fame is read from the order manager below, so its data must be loaded

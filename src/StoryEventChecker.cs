@@ -15,9 +15,9 @@ public class StoryEventChecker : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		timeMg = (TimeManager)((UnityEngine.GameObject)GameObject.FindGameObjectWithTag("TimeManager")).GetComponent(typeof(TimeManager));
-		dataManager = (DataManager)((UnityEngine.GameObject)this.gameObject).GetComponent(typeof(DataManager));
-		dialog = (DialogBox)((UnityEngine.GameObject)GameObject.Find("DialogBox")).GetComponent(typeof(DialogBox));
+		timeMg = (TimeManager)GameObject.FindGameObjectWithTag("TimeManager").GetComponent(typeof(TimeManager));
+		dataManager = (DataManager)this.gameObject.GetComponent(typeof(DataManager));
+		dialog = (DialogBox)GameObject.Find("DialogBox").GetComponent(typeof(DialogBox));
 	}
 	/**
 	 * This method is use to load a story event. It will search for the story event with the given date
