@@ -47,7 +47,7 @@ public class AniFadeOutAndDestory : MonoBehaviour {
 				float a = Mathf.Lerp(1,0, curFadeOut/fadeTime);
 				var tempColor = objectRenderer.renderer.material.color;
 				
-				objectRenderer.renderer.material.color = tempColor = new Color(tempColor.r, tempColor.g, tempColor.b, a);
+				objectRenderer.renderer.material.color = new Color(tempColor.r, tempColor.g, tempColor.b, a);
 				
 				if(objectRenderer.renderer.material.color.a <= 0)
 				{

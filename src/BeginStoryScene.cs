@@ -175,8 +175,7 @@ public class BeginStoryScene : MonoBehaviour {
 		for(int i=0;i<childCount;i++)
 		{
 			string text = Localization.getString("BeginStory", "begining"+(num-1), i+1);
-			int newtime = 10;
-			dialogObj = new DialogNotification(text, newtime);
+			dialogObj = new DialogNotification(text, 10);
 			listDialog.Add(dialogObj);
 		}	
 		
@@ -214,7 +213,7 @@ public class BeginStoryScene : MonoBehaviour {
 			var value = fadescreen.color.a - Time.deltaTime * 0.5f;
 
 			var temp = fadescreen.color;
-			fadescreen.color = temp = new Color(temp.r, temp.g, temp.b, value);
+			fadescreen.color = new Color(temp.r, temp.g, temp.b, value);
 			
 			if(sound.volume < 1)
 				sound.volume = sound.volume + Time.deltaTime;
@@ -234,7 +233,7 @@ public class BeginStoryScene : MonoBehaviour {
 			var value = fadescreen.color.a + Time.deltaTime * 0.5f;
 
 			var temp = fadescreen.color;
-			fadescreen.color = temp = new Color(temp.r, temp.g, temp.b, value);
+			fadescreen.color = new Color(temp.r, temp.g, temp.b, value);
 			
 			// Music fades only after it has started playing from the second image on.
 			if(num > 2){

@@ -196,7 +196,6 @@ public class CharacterGUIControl : UnityEngine.MonoBehaviour
 				if (orderManager.playerOrder.hasCooperativeOrder())
 				{
 					int amount;
-					amount = default(int);
 					// Progress is capped at the required amount, so a warehouse holding 12 against
 					// an order of 10 shows "10/10".
 					if (orderManager.getItemCountInWarehouse(orderManager.playerOrder.currentCoopOrder) > orderManager.playerOrder.getAmountByLevel(orderManager.playerOrder.currentCoopOrder, PlayerOrder.OrderType.Cooperative))
@@ -220,7 +219,6 @@ public class CharacterGUIControl : UnityEngine.MonoBehaviour
 				if (orderManager.playerOrder.hasFactoryOrder())
 				{
 					int amount;
-					amount = default(int);
 					if (orderManager.getItemCountInWarehouse(orderManager.playerOrder.currentFacOrder) > orderManager.playerOrder.getAmountByLevel(orderManager.playerOrder.currentFacOrder, PlayerOrder.OrderType.Factory))
 					{
 						amount = orderManager.playerOrder.getAmountByLevel(orderManager.playerOrder.currentFacOrder, PlayerOrder.OrderType.Factory);
@@ -325,9 +323,7 @@ public class CharacterGUIControl : UnityEngine.MonoBehaviour
 		gameLibery = (GameLibery) UnityEngine.GameObject.Find("GameLibery").GetComponent(typeof(GameLibery));
 		UnityEngine.Texture2D tmp;
 		tmp = null;
-		string lowerName;
-		lowerName = productName.ToLower();
-		switch (lowerName)
+		switch (productName.ToLower())
 		{
 			case "corn":
 			{

@@ -72,7 +72,6 @@ public class EndGameAlerter : MonoBehaviour
                         // change.
                         PlayerPrefs.SetInt("LoadCartoon", year);
                         showText = null;
-                        showText2 = null;
                         showText2 = Localization.getString("endGameCondition", unlockers[i].getYear().ToString(), 4);
                         if (unlockers[i].getFameNeed() <= orderManager.playerOrder.getPlayerFame())
                         {

@@ -174,8 +174,7 @@ public class HowToPlayScene : MonoBehaviour {
 	public virtual void AddDialog(string page){
 		int 	t = Localization.getChildNodeCount ("HowTo", page);
 		for (int i = 0; i < t; i++) {
-			string text = null;
-			text = Localization.getString ("HowTo", page, (i + 1));
+			string text = Localization.getString ("HowTo", page, (i + 1));
 			dialog.Add (text);
 		}
 	}
