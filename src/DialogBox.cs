@@ -20,9 +20,9 @@ public class DialogBox : MonoBehaviour
     Rect button2 = new Rect();
 	Rect heartBox = new Rect();
 	Rect npcBox = new Rect();
-	Rect napNameBox = new Rect();
+	Rect npcNameBox = new Rect();
     string dialog;
-    bool closed;
+    bool showGUI;
     private DialogNotification dialogObj;
 	List<DialogNotification> listDialog = new List<DialogNotification>();
 	bool showHeartLevel;
@@ -70,7 +70,7 @@ public class DialogBox : MonoBehaviour
 		heartBox.y = -bgBox.height - 64;
 		
 		npcBox = new Rect(-(bgBox.width / 2)+20, -bgBox.height - 210, 220, 220);
-		napNameBox = new Rect(npcBox.x,npcBox.y+npcBox.height-42,200,64);
+		npcNameBox = new Rect(npcBox.x,npcBox.y+npcBox.height-42,200,64);
     }
     public virtual void Update()
     {
@@ -129,7 +129,7 @@ public class DialogBox : MonoBehaviour
 			{	
 				GUI.DrawTexture(npcBox, NPC[NPCNum]);
 				Debug.Log(Localization.getString("NpcName","name",NPCNum));
-				GUI.Label(napNameBox,Localization.getString("NpcName","name",NPCNum),npcNameStyle);
+				GUI.Label(npcNameBox,Localization.getString("NpcName","name",NPCNum),npcNameStyle);
 			}
 			if(showHeartLevel){
 				// One heart image per 5 levels, e.g. level 12 draws heart[2]; heart must hold
@@ -194,12 +194,12 @@ public class DialogBox : MonoBehaviour
 
     public virtual void SetShowGUI(bool flag)
     {
-        closed = flag;
+        showGUI = flag;
     }
 
     public virtual bool GetShowGUI()
     {
-        return closed;
+        return showGUI;
     }
 	
 	public virtual void SetShowHeartLevel(bool flag)

@@ -159,12 +159,12 @@ public class HowToPlayScene : MonoBehaviour {
 		AddDialog (pageDialog);
 	}
 
-	public virtual IEnumerator setSubPage(int aPage , string aSubPage){
+	public virtual IEnumerator setSubPage(int aPage , string pageDialog){
 		yield return new WaitForSeconds(.75f);
 		subPage = aPage;
 		fadeout = false;
 		fadein = true;
-		AddDialog(aSubPage);
+		AddDialog(pageDialog);
 	}
 
 	/// <summary>
@@ -172,8 +172,8 @@ public class HowToPlayScene : MonoBehaviour {
 	/// or -1 when the section is not found, and the loop then adds nothing.
 	/// </summary>
 	public virtual void AddDialog(string page){
-		int 	t = Localization.getChildNodeCount ("HowTo", page);
-		for (int i = 0; i < t; i++) {
+		int 	count = Localization.getChildNodeCount ("HowTo", page);
+		for (int i = 0; i < count; i++) {
 			string text = Localization.getString ("HowTo", page, (i + 1));
 			dialog.Add (text);
 		}

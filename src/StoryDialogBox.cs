@@ -18,7 +18,7 @@ public class StoryDialogBox : MonoBehaviour
 	protected Rect button = new Rect();
 	protected string dialog;
 	protected List<DialogNotification> listDialog = new List<DialogNotification>();
-	bool closed;
+	bool showGUI;
 
 	public virtual void Awake() {}
 	public virtual void Start() {}
@@ -51,6 +51,6 @@ public class StoryDialogBox : MonoBehaviour
 
 	public virtual void SetShowGUI(bool flag)
 	{
-		closed = flag;
+		showGUI = flag;
 	}
 }

@@ -91,10 +91,10 @@ public class StoryEventChecker : MonoBehaviour
         {
             // Day, season and year form a key, so each date is checked only once, even across
             // saves via SaveTime.
-            string getTimeString = timeMg.getDay() + ":" + timeMg.getSeason().ToLower() + ":" + timeMg.getYear();
-            if (timeMg.lastCheckStory != getTimeString)
+            string dateKey = timeMg.getDay() + ":" + timeMg.getSeason().ToLower() + ":" + timeMg.getYear();
+            if (timeMg.lastCheckStory != dateKey)
             {
-                timeMg.lastCheckStory = getTimeString;
+                timeMg.lastCheckStory = dateKey;
                 timeMg.SaveTime();
                 // Special events are checked before stories. If both match, the later LoadLevel
                 // call decides which scene loads.

@@ -152,9 +152,9 @@ public class StoryEventPlayer : StoryDialogBox
 				count += story.ChildNodes.Count;
 				for(int j = 0; j < story.ChildNodes.Count; j++) {
 					Pages.Add(LoadPage(story.ChildNodes[j], name));
-					List<string> temp = Pages[j].getTexts();
-				    for(int k = 0; k < temp.Count; k++){
-						SetTextOnDialog(temp[k], count--);
+					List<string> texts = Pages[j].getTexts();
+				    for(int k = 0; k < texts.Count; k++){
+						SetTextOnDialog(texts[k], count--);
 					}
 				}
 			}

@@ -11,23 +11,23 @@ public class GameEvent : TimeDate
 	protected bool ignoreTime;
 	protected String onScene;
 	protected String name;
-	private bool ey;
+	private bool initialized;
 
 	public GameEvent()
 	{
-		// ey is false on every new instance, so this always runs.
-		if (ey) return;
+		// initialized is false on every new instance, so this always runs.
+		if (initialized) return;
 		this.ignoreTime = true;
-		ey = true;
+		initialized = true;
 	}
 
 	public GameEvent(String n, String scene, TimeDate time)
 		: base(time)
 	{
-		if (!ey)
+		if (!initialized)
 		{
 			this.ignoreTime = true;
-			ey = true;
+			initialized = true;
 		}
 		// A dated event always compares days. The other constructors leave ignoreTime true.
 		this.ignoreTime = false;
@@ -37,10 +37,10 @@ public class GameEvent : TimeDate
 
 	public GameEvent(String n, String scene)
 	{
-		if (!ey)
+		if (!initialized)
 		{
 			this.ignoreTime = true;
-			ey = true;
+			initialized = true;
 		}
 		this.onScene = scene;
 		this.name = n;
@@ -48,10 +48,10 @@ public class GameEvent : TimeDate
 
 	public GameEvent(String n)
 	{
-		if (!ey)
+		if (!initialized)
 		{
 			this.ignoreTime = true;
-			ey = true;
+			initialized = true;
 		}
 		this.name = n;
 	}
@@ -151,21 +151,21 @@ public class GameMessageEvent : GameEvent
 public class StoryEvent : GameEvent
 {
     protected List<Texture2D> storyImage;
-	private bool ez;
+	private bool initialized;
 
 	public StoryEvent()
 	{
-		// ez is false on every new instance, so the list is always created.
-		if (ez) return;
+		// initialized is false on every new instance, so the list is always created.
+		if (initialized) return;
         storyImage = new List<Texture2D>();
-		ez = true;
+		initialized = true;
 	}
 
 	public StoryEvent(String name): base(name)
 	{
-		if (ez) return;
+		if (initialized) return;
         storyImage = new List<Texture2D>();
-		ez = true;
+		initialized = true;
 	}
 
 	public virtual void AddImage(Texture2D image)
