@@ -321,56 +321,55 @@ public class CharacterGUIControl : UnityEngine.MonoBehaviour
 		// Looked up by name on every call, and this runs up to twice per OnGUI pass while the
 		// panel is shown.
 		gameLibery = (GameLibery) UnityEngine.GameObject.Find("GameLibery").GetComponent(typeof(GameLibery));
-		UnityEngine.Texture2D tmp;
-		tmp = null;
+		UnityEngine.Texture2D image = null;
 		switch (productName.ToLower())
 		{
 			case "corn":
 			{
-				tmp = gameLibery.ProductImages[1];
+				image = gameLibery.ProductImages[1];
 				break;
 			}
 			case "longbean":
 			{
-				tmp = gameLibery.ProductImages[2];
+				image = gameLibery.ProductImages[2];
 				break;
 			}
 			case "calabash":
 			{
-				tmp = gameLibery.ProductImages[3];
+				image = gameLibery.ProductImages[3];
 				break;
 			}
 			case "kale":
 			{
-				tmp = gameLibery.ProductImages[4];
+				image = gameLibery.ProductImages[4];
 				break;
 			}
 			case "chilli":
 			{
-				tmp = gameLibery.ProductImages[5];
+				image = gameLibery.ProductImages[5];
 				break;
 			}
 			case "eggplant":
 			{
-				tmp = gameLibery.ProductImages[6];
+				image = gameLibery.ProductImages[6];
 				break;
 			}
 			case "lettuce":
 			{
-				tmp = gameLibery.ProductImages[7];
+				image = gameLibery.ProductImages[7];
 				break;
 			}
 			case "tomato":
 			{
-				tmp = gameLibery.ProductImages[8];
+				image = gameLibery.ProductImages[8];
 				break;
 			}
 			case "carrot":
 			{
-				tmp = gameLibery.ProductImages[9];
+				image = gameLibery.ProductImages[9];
 				break;
 			}
 		}
-		return tmp;
+		return image;
 	}
 }

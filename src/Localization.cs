@@ -201,7 +201,7 @@ public class Localization : MonoBehaviour {
 	/// <summary>
 	/// This fills the caller's id list with the ids of matching children and always returns null.
 	/// </summary>
-	public static System.Object getID (string type, string name, string childNode , List<string> id)
+	public static System.Object getID (string type, string name, string childNode , List<string> ids)
 	{
 		root = xmlDoc.FirstChild;
 		bool showTextType = false;
@@ -212,7 +212,7 @@ public class Localization : MonoBehaviour {
 				if(root.ChildNodes[i].Name != "#comment" && root.ChildNodes[i].Attributes["name"].Value.ToLower() == name.ToLower()){	
 					for (int j = 0;j< root.ChildNodes [i].ChildNodes.Count ; j++)
 						if (root.ChildNodes [i].ChildNodes [j].Name.ToLower () == childNode)
-							id.Add (root.ChildNodes [i].ChildNodes [j].Attributes ["id"].Value);
+							ids.Add (root.ChildNodes [i].ChildNodes [j].Attributes ["id"].Value);
 				}			
 			}else if (showTextType == true){
 				showTextType = false;			

@@ -12,11 +12,11 @@ public static class SetXMLReader
     public static Dictionary<string, string> ReadDataSet(string xmlDataSet)
     {
         var dataSetDictionary = new Dictionary<string, string>();
-        string[] dataSet = xmlDataSet.Split(new[]{","[0]});
+        string[] dataSet = xmlDataSet.Split(new[]{','});
         for (int i = 0; i <= dataSet.Length - 1; i++)
         {
-            var allElement = GetNewElement(dataSet[i]);
-            dataSetDictionary.Add(allElement.Key, allElement.Value);
+            var entry = GetNewElement(dataSet[i]);
+            dataSetDictionary.Add(entry.Key, entry.Value);
         }
         return dataSetDictionary;
     }
