@@ -1,6 +1,6 @@
-// The farm and village scene, GamePlay. Its objects come in groups, each in its own method, so a
-// later job adds its objects in a method of its own. The managers stand before DataManager, whose
-// Awake loads them; the farm's tiles need the managers that DirtMap.Awake looks up.
+// The farm and village scene, GamePlay. Its objects come in groups, each in its own method. The
+// managers stand before DataManager, whose Awake loads them; the farm's tiles need the managers
+// that DirtMap.Awake looks up.
 using System;
 using System.Linq;
 using UnityEngine;
