@@ -46,11 +46,11 @@ public class Localization : MonoBehaviour {
 	public static string getString (string type, string name, int id)
 	{
 		root = xmlDoc.FirstChild;
-		bool showTextType = false;
+		bool inTypeRun = false;
 		
 		for(int i = 0; i < root.ChildNodes.Count; i++){				
 			if(root.ChildNodes[i].Name.ToLower() == type.ToLower()){
-				showTextType = true;
+				inTypeRun = true;
 				// Inside a type run the name is never "#comment", so this check never fails. A
 				// comment placed between sections ends the run instead.
 				if(root.ChildNodes[i].Name != "#comment" && root.ChildNodes[i].Attributes["name"].Value.ToLower() == name.ToLower()){	
@@ -62,10 +62,10 @@ public class Localization : MonoBehaviour {
 						}
 					}
 				}			
-			}else if (showTextType == true){
+			}else if (inTypeRun == true){
 				// Leaving a matching run without a hit means the name is not present, so it
 				// returns null rather than scanning on.
-				showTextType = false;
+				inTypeRun = false;
 				
 				return null;
 			}
@@ -78,11 +78,11 @@ public class Localization : MonoBehaviour {
 	public static string getString (string type, string name, string id)
 	{
 		root = xmlDoc.FirstChild;
-		bool showTextType = false;
+		bool inTypeRun = false;
 		
 		for(int i = 0; i < root.ChildNodes.Count; i++){				
 			if(root.ChildNodes[i].Name.ToLower() == type.ToLower()){
-				showTextType = true;
+				inTypeRun = true;
 				if(root.ChildNodes[i].Name != "#comment" && root.ChildNodes[i].Attributes["name"].Value.ToLower() == name.ToLower()){	
 					for (int j = 0;j<root.ChildNodes [i].ChildNodes.Count;j++){
 						
@@ -92,8 +92,8 @@ public class Localization : MonoBehaviour {
 						}
 					}
 				}			
-			}else if (showTextType == true){
-				showTextType = false;
+			}else if (inTypeRun == true){
+				inTypeRun = false;
 				
 				return null;
 			}
@@ -106,11 +106,11 @@ public class Localization : MonoBehaviour {
 	public static string getString (string type, string name, string childNode , string id)
 	{
 		root = xmlDoc.FirstChild;
-		bool showTextType = false;
+		bool inTypeRun = false;
 		
 		for(int i = 0; i < root.ChildNodes.Count; i++){				
 			if(root.ChildNodes[i].Name.ToLower() == type.ToLower()){
-				showTextType = true;
+				inTypeRun = true;
 				if(root.ChildNodes[i].Name != "#comment" && root.ChildNodes[i].Attributes["name"].Value.ToLower() == name.ToLower()){	
 					for (int j = 0;j<root.ChildNodes [i].ChildNodes.Count;j++){
 						
@@ -122,8 +122,8 @@ public class Localization : MonoBehaviour {
 						}
 					}
 				}			
-			}else if (showTextType == true){
-				showTextType = false;
+			}else if (inTypeRun == true){
+				inTypeRun = false;
 				
 				return null;
 			}
@@ -140,16 +140,16 @@ public class Localization : MonoBehaviour {
 	public static int getChildNodeCount (string type, string name)
 	{
 		root = xmlDoc.FirstChild;
-		bool showTextType = false;
+		bool inTypeRun = false;
 		
 		for(int i = 0; i < root.ChildNodes.Count; i++){				
 			if(root.ChildNodes[i].Name.ToLower() == type.ToLower()){
-				showTextType = true;
+				inTypeRun = true;
 				if(root.ChildNodes[i].Name != "#comment" && root.ChildNodes[i].Attributes["name"].Value.ToLower() == name.ToLower()){	
 					return root.ChildNodes[i].ChildNodes.Count;
 				}			
-			}else if (showTextType == true){
-				showTextType = false;
+			}else if (inTypeRun == true){
+				inTypeRun = false;
 				
 				return 0;
 			}
@@ -171,11 +171,11 @@ public class Localization : MonoBehaviour {
 	public static string getStringBGM (string type, string name, int id)
 	{
 		root = xmlDoc.FirstChild;
-		bool showTextType = false;
+		bool inTypeRun = false;
 		
 		for(int i = 0; i < root.ChildNodes.Count; i++){				
 			if(root.ChildNodes[i].Name.ToLower() == type.ToLower()){
-				showTextType = true;
+				inTypeRun = true;
 				if(root.ChildNodes[i].Name != "#comment" && root.ChildNodes[i].Attributes["name"].Value.ToLower() == name.ToLower()){	
 					for (int j = 0;j<root.ChildNodes [i].ChildNodes.Count;j++){
 						
@@ -187,8 +187,8 @@ public class Localization : MonoBehaviour {
 						}
 					}
 				}			
-			}else if (showTextType == true){
-				showTextType = false;
+			}else if (inTypeRun == true){
+				inTypeRun = false;
 				
 				return null;
 			}
@@ -204,18 +204,18 @@ public class Localization : MonoBehaviour {
 	public static System.Object getID (string type, string name, string childNode , List<string> ids)
 	{
 		root = xmlDoc.FirstChild;
-		bool showTextType = false;
+		bool inTypeRun = false;
 		
 		for(int i = 0; i < root.ChildNodes.Count; i++){				
 			if(root.ChildNodes[i].Name.ToLower() == type.ToLower()){
-				showTextType = true;
+				inTypeRun = true;
 				if(root.ChildNodes[i].Name != "#comment" && root.ChildNodes[i].Attributes["name"].Value.ToLower() == name.ToLower()){	
 					for (int j = 0;j< root.ChildNodes [i].ChildNodes.Count ; j++)
 						if (root.ChildNodes [i].ChildNodes [j].Name.ToLower () == childNode)
 							ids.Add (root.ChildNodes [i].ChildNodes [j].Attributes ["id"].Value);
 				}			
-			}else if (showTextType == true){
-				showTextType = false;			
+			}else if (inTypeRun == true){
+				inTypeRun = false;			
 				return null;
 			}
 		}		
