@@ -3,7 +3,6 @@ using UnityEngine;
 [System.Serializable]
 public class ForestDirtMap : MonoBehaviour {
 	
-	private DirtMap dirt;
 	public int index;
 	
 	private ForestLibery forestLibery;
@@ -11,13 +10,10 @@ public class ForestDirtMap : MonoBehaviour {
 	public int objectIndex = -1;
 	private string season;
 	private GameObject CurrentObject;
-	private GameObject[] childObject;
 	
 	private bool isRandom = false;
 	private int lastRandomDate = -1;
 	public float dropDelay = 0.6f;
-	private GameObject dropObject;
-	private float curDropDelay = -1;
 	
 	public virtual void Awake(){
 		forestLibery = (ForestLibery) GameObject.FindGameObjectWithTag("ForestLibery").GetComponent(typeof(ForestLibery));

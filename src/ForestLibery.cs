@@ -47,7 +47,7 @@ public class ForestLibery : MonoBehaviour {
 			
 		}catch(IndexOutOfRangeException)
 		{
-			Debug.LogError("Product that you want is unavailable. Season = "+season.ToString()+", Index = "+index);
+			Debug.LogError("Product that you want is unavailable. Season = "+season+", Index = "+index);
 			
 			return null;
 		}
@@ -66,7 +66,6 @@ public class ForestLibery : MonoBehaviour {
 		
 		if(statXml != null)
 		{
-			int tCon = 0;
 			Product tmp_prod = null;
 			
 			GameObject tmp_Obj = null;
@@ -93,7 +92,6 @@ public class ForestLibery : MonoBehaviour {
 						
 						SummerStat.Add(statXml.Products[j]);
 						
-						tCon++;
 					}
 				}
 			}
@@ -126,7 +124,6 @@ public class ForestLibery : MonoBehaviour {
 						
 						WinterStat.Add(statXml.Products[j]);
 						
-						tCon++;
 					}
 				}
 			}
@@ -158,7 +155,6 @@ public class ForestLibery : MonoBehaviour {
 						
 						RainyStat.Add(statXml.Products[j]);
 						
-						tCon++;
 					}
 				}
 			}

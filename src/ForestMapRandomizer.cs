@@ -17,7 +17,7 @@ public class ForestMapRandomizer : MonoBehaviour{
 		// Seeds exactly randomCount plots when no saved state was loaded; otherwise it only
 		// rebuilds the plots already restored by LoadForestMap, which must run before Start for
 		// isLoaded to be true.
-		ForestLibery forestLibery = (ForestLibery)GameObject.FindGameObjectWithTag("ForestLibery").GetComponent(typeof(ForestLibery)) as ForestLibery;
+		ForestLibery forestLibery = (ForestLibery)GameObject.FindGameObjectWithTag("ForestLibery").GetComponent(typeof(ForestLibery));
 		if (isLoaded == false) {
 			placeCount = randomCount;
 			// randomCount may equal the plot count, and then every plot is seeded.
@@ -56,9 +56,9 @@ public class ForestMapRandomizer : MonoBehaviour{
 	//Clear all Randomizer XML Data
 	public static void ClearAllRandomizerXml ()
 	{
-		TextAsset resTreeStart = (TextAsset)Resources.Load (DataPath.LandIDMappingPath);
+		TextAsset idMappingText = (TextAsset)Resources.Load (DataPath.LandIDMappingPath);
 		System.Xml.XmlDocument mapperxml = new System.Xml.XmlDocument ();
-		mapperxml.LoadXml (resTreeStart.text);
+		mapperxml.LoadXml (idMappingText.text);
 		// If no "Randomizer" child exists, the loop below walks the root's own children instead.
 		System.Xml.XmlNode idMapNode = mapperxml.FirstChild;
 		for (int i = 0; i < idMapNode.ChildNodes.Count; i++) {
@@ -73,8 +73,8 @@ public class ForestMapRandomizer : MonoBehaviour{
 			// rest.
 			try
 			{
-				int farmRandomizerIndex = int.Parse(idMapNode.ChildNodes[i].InnerText);
-				string path = DataPath.ForestPath + "Randomizer-" + farmRandomizerIndex + ".xml";
+				int randomizerIndex = int.Parse(idMapNode.ChildNodes[i].InnerText);
+				string path = DataPath.ForestPath + "Randomizer-" + randomizerIndex + ".xml";
 				System.IO.File.Delete(path);
 			} catch (System.Exception e) {
 				Debug.Log("ClearAllFarmXml() > " + e);

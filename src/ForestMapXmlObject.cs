@@ -58,9 +58,9 @@ public class ForestMapXmlObject
 		objectIndex= index;
 	}
 	
-	public void SetRandom(bool @bool)
+	public void SetRandom(bool random)
 	{
-		isRandom = @bool;
+		isRandom = random;
 	}
 	
 	public void SetLastRandomDate(int date)
