@@ -10,12 +10,6 @@ public class MineLandController : MonoBehaviour{
 	private int lastRandomDate;
 	private MineLandCollection mineLandCollection;
 	private TimeManager timeM;
-	private bool isLoaded;
-	private List<int> selectLand;
-	
-	public MineLandController(){
-		selectLand = new List<int>();
-	}
 	
 	// Use this for initialization
 	public virtual void Start (){
@@ -38,15 +32,15 @@ public class MineLandController : MonoBehaviour{
 		}
 	}
 	
-	private MineLand[] Shuffle(MineLand[] arrayx){
-		for (int i = arrayx.Length - 1; i > 0; i--) {
+	private MineLand[] Shuffle(MineLand[] lands){
+		for (int i = lands.Length - 1; i > 0; i--) {
 			// Fisher–Yates shuffle; the int Range leaves out its maximum, so n is at most i.
 			int n = Random.Range(0, i + 1);
-			MineLand temp = arrayx[i];
-			arrayx[i] = arrayx[n];
-			arrayx[n] = temp;
+			MineLand temp = lands[i];
+			lands[i] = lands[n];
+			lands[n] = temp;
 		}
-		return arrayx;	
+		return lands;	
 	}
 	
 	//-----------------
@@ -54,10 +48,10 @@ public class MineLandController : MonoBehaviour{
 	//-----------------
 	public virtual void CreateStartXML ()
 	{
-		TextAsset resTreeStart = (TextAsset)Resources.Load ("XML/GameSetting/MineLandStart");
-		System.Xml.XmlDocument mapperxml = new System.Xml.XmlDocument ();
-		mapperxml.LoadXml (resTreeStart.text);
-		mapperxml.Save (DataPath.MineLandPath);
+		TextAsset startText = (TextAsset)Resources.Load ("XML/GameSetting/MineLandStart");
+		System.Xml.XmlDocument startXml = new System.Xml.XmlDocument ();
+		startXml.LoadXml (startText.text);
+		startXml.Save (DataPath.MineLandPath);
 	}
 	
 	public virtual void Reload ()
@@ -76,7 +70,6 @@ public class MineLandController : MonoBehaviour{
 	}
 	
 	public virtual void Load (){
-		mineLandCollection = new MineLandCollection();
 		if(!System.IO.File.Exists(DataPath.MineLandPath)){
 			CreateStartXML();
 		}
