@@ -21,8 +21,8 @@ public class NPC : MonoBehaviour
 	
 	private Quaternion startRotation;
 	
-	private NPCManager npcm;
-	private TimeManager TimeMg;
+	private NPCManager npcManager;
+	private TimeManager timeManager;
 	private DialogBox dialogBox;
 	
 	private GameObject gcChecker;
@@ -32,11 +32,11 @@ public class NPC : MonoBehaviour
 	{
 		gcChecker = GameObject.Find("GameCenterChecker");
 		achievementChecker = (AchievementChecker)gcChecker.GetComponent(typeof(AchievementChecker));
-		npcm = (NPCManager)GameObject.Find("DataManager").GetComponent(typeof(NPCManager));
-		TimeMg = (TimeManager)GameObject.FindGameObjectWithTag("TimeManager").GetComponent(typeof(TimeManager));
+		npcManager = (NPCManager)GameObject.Find("DataManager").GetComponent(typeof(NPCManager));
+		timeManager = (TimeManager)GameObject.FindGameObjectWithTag("TimeManager").GetComponent(typeof(TimeManager));
 		dialogBox = (DialogBox)GameObject.Find("DialogBox").GetComponent(typeof(DialogBox));
 		NPC npc = (NPC)gameObject.GetComponent(typeof(NPC));
-		npcm.LoadNPC(npc);
+		npcManager.LoadNPC(npc);
 		
 		// Stores the starting facing so Update can restore it once the dialog closes.
 		startRotation = new Quaternion(transform.rotation.x,transform.rotation.y,transform.rotation.z,transform.rotation.w);
@@ -55,7 +55,7 @@ public class NPC : MonoBehaviour
 			talk = talkTexts[idx];
 		}
 		else{
-			npcm.SaveRelation((NPC)gameObject.GetComponent(typeof(NPC)));
+			npcManager.SaveRelation((NPC)gameObject.GetComponent(typeof(NPC)));
 			talk = firstTalk;
 		}
 		return talk;
@@ -71,11 +71,11 @@ public class NPC : MonoBehaviour
 	{
 		LookAtPlayer();
 		// The gift date is stamped even for disliked products, so any gift uses up the day.
-		lastGiveDate = TimeMg.AsTimeDate();
+		lastGiveDate = timeManager.AsTimeDate();
 		for(int i = 0; i < likeProducts.Count; i++){
 			if(productName.ToLower() == likeProducts[i].getProductName().ToLower()){
 				UpRelation(productName);
-				npcm.SaveRelation((NPC)gameObject.GetComponent(typeof(NPC)));
+				npcManager.SaveRelation((NPC)gameObject.GetComponent(typeof(NPC)));
 				return thankTexts[likeProducts[i].getThankIndex()];
 			}
 		}
@@ -85,7 +85,7 @@ public class NPC : MonoBehaviour
 	public virtual void UpRelation(string productName)
 	{
 		for(int i = 0; i < likeProducts.Count; i++){
-			// Points are only added while still below maxHeartValue, and line 91 caps the total,
+			// Points are only added while still below maxHeartValue, and the check below caps the total,
 			// so it never exceeds the cap. With cap 100, 95 plus a gift worth 10 becomes 100.
 			if(productName.ToLower() == likeProducts[i].getProductName().ToLower() && relationPoint < maxHeartValue){
 				relationPoint = relationPoint + likeProducts[i].getPoint();
@@ -97,7 +97,7 @@ public class NPC : MonoBehaviour
 				}
 			}
 		}
-		npcm.SaveRelation((NPC)gameObject.GetComponent(typeof(NPC)));
+		npcManager.SaveRelation((NPC)gameObject.GetComponent(typeof(NPC)));
 	}
 	
 	public virtual void CheckForReportFriendlyAchievement()
@@ -151,7 +151,7 @@ public class NPC : MonoBehaviour
 	public virtual bool canGive()
 	{
 		// One gift per game day, and only after the first meeting.
-		bool flag = !lastGiveDate.IsEquals(TimeMg.AsTimeDate());
+		bool flag = !lastGiveDate.IsEquals(timeManager.AsTimeDate());
 		if(flag){
 			flag = isMeet;
 		}
@@ -161,15 +161,15 @@ public class NPC : MonoBehaviour
 	{
 		bool flag = false;
 		// Needs the top heart tier and no item already given today; heartValues must not be empty.
-		if(relationPoint >= heartValues[heartValues.Count-1] && !lastNPCGiveDate.IsEquals(TimeMg.AsTimeDate()))
+		if(relationPoint >= heartValues[heartValues.Count-1] && !lastNPCGiveDate.IsEquals(timeManager.AsTimeDate()))
 			flag = true;
 		return flag;
 	}
 	
 	public virtual GameObject GiveNPCItem()
 	{
-		lastNPCGiveDate = TimeMg.AsTimeDate();
-		npcm.SaveRelation((NPC)gameObject.GetComponent(typeof(NPC)));
+		lastNPCGiveDate = timeManager.AsTimeDate();
+		npcManager.SaveRelation((NPC)gameObject.GetComponent(typeof(NPC)));
 		return npcItem;
 	}
 	
@@ -201,9 +201,9 @@ public class NPC : MonoBehaviour
 	{
 		return lastGiveDate;
 	}
-	public virtual void setLastGiveDate(TimeDate lgd)
+	public virtual void setLastGiveDate(TimeDate date)
 	{
-		lastGiveDate = lgd;
+		lastGiveDate = date;
 	}
 	
 	public virtual List<string> getTalkText()
@@ -254,9 +254,9 @@ public class NPC : MonoBehaviour
 	{
 		return npcItem;
 	}
-	public virtual void setName(string ame)
+	public virtual void setName(string npcName)
 	{
-		Name = ame;
+		Name = npcName;
 	}
 	public virtual void setGiveItemText(string txt)
 	{

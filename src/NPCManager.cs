@@ -13,9 +13,9 @@ public class NPCManager : MonoBehaviour {
 	private int maxHeartValue;
 	
 	// *** LOGIC MANAGE ****/
-	private GameLibery Libery;
-	private ObjectLibery ObjLibery;
-	private TimeManager TimeMg;	// manage date and time of whole game. (we need date logic to get and save NPCRelation's xml) 
+	private GameLibery gameLibery;
+	private ObjectLibery objectLibery;
+	private TimeManager timeManager;	// manage date and time of whole game. (we need date logic to get and save NPCRelation's xml) 
 	
 	public NPCManager() {
 		xmlDoc = new XmlDocument();
@@ -28,9 +28,9 @@ public class NPCManager : MonoBehaviour {
 		// This runs before the tagged managers are looked up, so heartValues and maxHeartValue are
 		// ready before any LoadNPC call.
 		LoadShareNPCVariable();	// the content or NPCData.xml is shared with all NPC
-		TimeMg = (TimeManager)GameObject.FindGameObjectWithTag("TimeManager").GetComponent(typeof(TimeManager));
-		Libery = (GameLibery) GameObject.FindGameObjectWithTag("GameLibery").GetComponent(typeof(GameLibery));	// Get GameLibery
-		ObjLibery = (ObjectLibery) GameObject.FindGameObjectWithTag("ObjectLibery").GetComponent(typeof(ObjectLibery));
+		timeManager = (TimeManager)GameObject.FindGameObjectWithTag("TimeManager").GetComponent(typeof(TimeManager));
+		gameLibery = (GameLibery) GameObject.FindGameObjectWithTag("GameLibery").GetComponent(typeof(GameLibery));	// Get GameLibery
+		objectLibery = (ObjectLibery) GameObject.FindGameObjectWithTag("ObjectLibery").GetComponent(typeof(ObjectLibery));
 	} 
 	
 	// Get Relation point, Last give date with each NPC
@@ -41,33 +41,33 @@ public class NPCManager : MonoBehaviour {
 		// Load NPCRelation.xml and get all Element Node.
 		try{
 			xmlDoc.Load(DataPath.RelationPath);
-			XmlNode Child = xmlDoc.FirstChild;
+			XmlNode relationRoot = xmlDoc.FirstChild;
 			// The child order under each NPC node is fixed: [0] last give date, [1] last NPC give
 			// date, [2] relation points, [3] IsMeet. SaveRelation writes the nodes in this same
 			// order.
-			for(int i = 0; i < Child.ChildNodes.Count; i++){
+			for(int i = 0; i < relationRoot.ChildNodes.Count; i++){
 				
 				// NPCRelation have child nodes are NPC name.xml. We get it one by one.
-				if(Child.ChildNodes[i].Attributes["name"].Value == npc.aName){
+				if(relationRoot.ChildNodes[i].Attributes["name"].Value == npc.aName){
 			
 					// each NPC name.xml has child node including lastDate gift to each npc, Value of relation.
 					// today we already gave npc a gift => yesterday value should have changed, so we get info in 0,1 index
 					
 					// we get date info
-					XmlNode chilTemp = Child.ChildNodes[i].ChildNodes[0];
-					TimeDate date = new TimeDate(int.Parse(chilTemp.Attributes["day"].Value), 
-						chilTemp.Attributes["season"].Value, int.Parse(chilTemp.Attributes["year"].Value));
+					XmlNode dateNode = relationRoot.ChildNodes[i].ChildNodes[0];
+					TimeDate date = new TimeDate(int.Parse(dateNode.Attributes["day"].Value), 
+						dateNode.Attributes["season"].Value, int.Parse(dateNode.Attributes["year"].Value));
 					npc.setLastGiveDate (date);
 					
-					chilTemp = Child.ChildNodes[i].ChildNodes[1];
-					npc.setLastNPCGiveDate(new TimeDate(int.Parse(chilTemp.Attributes["day"].Value), 
-						chilTemp.Attributes["season"].Value, int.Parse(chilTemp.Attributes["year"].Value)));
+					dateNode = relationRoot.ChildNodes[i].ChildNodes[1];
+					npc.setLastNPCGiveDate(new TimeDate(int.Parse(dateNode.Attributes["day"].Value), 
+						dateNode.Attributes["season"].Value, int.Parse(dateNode.Attributes["year"].Value)));
 					
 					// we get Relation value.
-					npc.setRelationPoint(int.Parse(Child.ChildNodes[i].ChildNodes[2].InnerText));
+					npc.setRelationPoint(int.Parse(relationRoot.ChildNodes[i].ChildNodes[2].InnerText));
 					
 					// get variable for determining the first time meet with npc
-					npc.isMeet = (Child.ChildNodes[i].ChildNodes[3].InnerText.ToLower() == "true") ? true : false;
+					npc.isMeet = relationRoot.ChildNodes[i].ChildNodes[3].InnerText.ToLower() == "true";
 				}
 			}
 		}
@@ -228,7 +228,7 @@ public class NPCManager : MonoBehaviour {
 
 				// npc image
 				childNode = node.ChildNodes[i].ChildNodes[2];
-				npc.setNPCItem(ObjLibery.getObject(int.Parse(childNode.Attributes["imageIndex"].Value), 
+				npc.setNPCItem(objectLibery.getObject(int.Parse(childNode.Attributes["imageIndex"].Value), 
 				                                   GameLibery.convertToType (childNode.Attributes["objectType"].Value)));
 				
 				// greeting

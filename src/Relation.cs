@@ -6,9 +6,9 @@ public class Relation  {
 	private string Name;
 	private int RelationPoint;
 
-	public Relation(string na, int rePoint){
-		this.Name = na;
-		this.RelationPoint = rePoint;
+	public Relation(string name, int relationPoint){
+		this.Name = name;
+		this.RelationPoint = relationPoint;
 	}
 	
 	public virtual string getName ()
