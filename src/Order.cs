@@ -52,8 +52,8 @@ public class Order{
 	public virtual void setAmount(int lvl,int amount){
 		this.amountOnLevel[lvl] = amount;
 	}
-	public virtual void setReword(int lvl,int reword){
-		this.rewordOnLevel[lvl] = reword;
+	public virtual void setReward(int lvl,int reward){
+		this.rewordOnLevel[lvl] = reward;
 	}
 	public virtual void setPenalty(int lvl,int penalty){
 		this.penaltyOnLevel[lvl] = penalty;
@@ -100,10 +100,10 @@ public class Order{
 		return this.amountOnLevel[this.amountOnLevel.Count-1];
 	}
 	
-	public virtual int getReword(int lvl){
+	public virtual int getReward(int lvl){
 		return this.rewordOnLevel[lvl-1];
 	}
-	public virtual int getMaxReword(){
+	public virtual int getMaxReward(){
 		return this.rewordOnLevel[this.rewordOnLevel.Count-1];
 	}
 	
@@ -124,7 +124,7 @@ public class Order{
 		this.amountOnLevel.Add(val);
 	}
 	
-	public virtual void AddReword(int val){
+	public virtual void AddReward(int val){
 		this.rewordOnLevel.Add(val);
 	}
 	

@@ -182,7 +182,7 @@ public class OrderManager : MonoBehaviour
 			total = (int)(total * cooperativeMoneyRatio);
 		else
 			total = (int)(total * factoryMoneyRatio);
-		int reward = playerOrder.getRewordByLevel (ord, type);
+		int reward = playerOrder.getRewardByLevel (ord, type);
 		
 		string message = orderStorage.getCompleteOrderText (type);
 		message = message.Replace ("{money}", total.ToString ());

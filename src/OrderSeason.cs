@@ -12,9 +12,9 @@ public class OrderSeason{
 	public OrderSeason(){
 		this.orders = new List<Order>();
 	}
-	public OrderSeason(GameLibery.Season sea){
+	public OrderSeason(GameLibery.Season season){
 		this.orders = new List<Order>();
-		this.season = sea;
+		this.season = season;
 	}
 
 	#region Method

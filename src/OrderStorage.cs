@@ -122,7 +122,6 @@ public class OrderStorage {
 	/// calling this twice duplicates the thresholds.
 	/// </summary>
 	public virtual void Load(){
-		OrderStorage ots = this;
 		TextAsset textAsset = (TextAsset) Resources.Load(DataPath.OrdersPath); 
 		XmlDocument xmlDoc = new XmlDocument();
 		xmlDoc.XmlResolver = null;
@@ -149,9 +148,9 @@ public class OrderStorage {
 					this.FameCoopUpLevel.Add(int.Parse(meta.ChildNodes[j].InnerText));
 				}
 			}else if(meta.Name == "FactoryOrders"){
-				this.facOrder = ots.LoadOrderGroup(meta);
+				this.facOrder = this.LoadOrderGroup(meta);
 			}else if(meta.Name == "CooperativeOrders"){
-				this.cooperOrder = ots.LoadOrderGroup(meta);
+				this.cooperOrder = this.LoadOrderGroup(meta);
 			}
 		}
 		
@@ -190,27 +189,25 @@ public class OrderStorage {
 	/// Expects one wrapper element whose children are the season groups.
 	/// </summary>
 	private OrderGroup LoadOrderGroup(XmlNode group){
-		OrderStorage ots=this;
-		OrderGroup ng = new OrderGroup();
+		OrderGroup orderGroup = new OrderGroup();
 		
-		XmlNode seasonGrs = group.FirstChild;
-		for(int j=0;j<seasonGrs.ChildNodes.Count;j++){
-			ng.AddOrder(ots.LoadSeasonGroup(seasonGrs.ChildNodes[j]));
+		XmlNode seasonGroups = group.FirstChild;
+		for(int j=0;j<seasonGroups.ChildNodes.Count;j++){
+			orderGroup.AddOrder(this.LoadSeasonGroup(seasonGroups.ChildNodes[j]));
 		}
-		return ng;
+		return orderGroup;
 	}
 	
-	private OrderSeason LoadSeasonGroup(XmlNode groupS){
-		OrderStorage ots = this;
-		OrderSeason os = new OrderSeason(GameLibery.convertSeason(groupS.Attributes["name"].Value));
+	private OrderSeason LoadSeasonGroup(XmlNode seasonNode){
+		OrderSeason os = new OrderSeason(GameLibery.convertSeason(seasonNode.Attributes["name"].Value));
 		
 		// Reads only the first child as the Orders list.
-		XmlNode orders = groupS.FirstChild;
-		List<Order> orss = new List<Order>();
+		XmlNode orders = seasonNode.FirstChild;
+		List<Order> orderList = new List<Order>();
 		for(int j=0;j<orders.ChildNodes.Count;j++){
-			orss.Add(ots.LoadOrders(orders.ChildNodes[j]));
+			orderList.Add(this.LoadOrders(orders.ChildNodes[j]));
 		}
-		os.setOrders(orss);
+		os.setOrders(orderList);
 		
 		return os;
 	}
@@ -235,7 +232,7 @@ public class OrderStorage {
 				}
 			}else if(name == "rewordOnLevel"){
 				for(int l=0;l<meta.ChildNodes.Count;l++){
-					nOrder.AddReword(int.Parse(meta.ChildNodes[l].InnerText));
+					nOrder.AddReward(int.Parse(meta.ChildNodes[l].InnerText));
 				}
 			}else if(name == "penaltyOnLevel"){
 				for(int l=0;l<meta.ChildNodes.Count;l++){

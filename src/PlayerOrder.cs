@@ -79,17 +79,17 @@ public class PlayerOrder{
 	/// the adjustment.
 	/// </summary>
 	public virtual int completeFactoryOrder(){
-		int reword = this.getRewordByLevel(this.currentFacOrder, OrderType.Factory); //Get Reword
+		int reward = this.getRewardByLevel(this.currentFacOrder, OrderType.Factory); //Get Reward
 		isSendFacOrder = true;
-		AdjustPlayerFame(reword);
+		AdjustPlayerFame(reward);
 		this.currentFacOrder=null;
-		return reword;
+		return reward;
 	}
 	public virtual int completeCooperativeOrder(){
-		int reword = this.getRewordByLevel(this.currentCoopOrder, OrderType.Cooperative);//Get Reword
-		AdjustPlayerFame(reword);
+		int reward = this.getRewardByLevel(this.currentCoopOrder, OrderType.Cooperative);//Get Reward
+		AdjustPlayerFame(reward);
 		this.currentCoopOrder=null;
-		return reword;
+		return reward;
 	}
 	
 	
@@ -209,18 +209,18 @@ public class PlayerOrder{
 		}
 	}
 	
-	public virtual int getRewordByLevel(Order order, OrderType orType){
+	public virtual int getRewardByLevel(Order order, OrderType orType){
 		if(orType == OrderType.Cooperative){
 			try{
-				return order.getReword(this.coopLevel);
+				return order.getReward(this.coopLevel);
 			}catch(System.ArgumentOutOfRangeException){
-				return order.getMaxReword();
+				return order.getMaxReward();
 			}
 		}else{
 			try{
-				return order.getReword(this.facLevel);
+				return order.getReward(this.facLevel);
 			}catch(System.ArgumentOutOfRangeException){
-				return order.getMaxReword();
+				return order.getMaxReward();
 			}
 		}
 	}
