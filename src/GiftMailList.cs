@@ -20,9 +20,9 @@ public class GiftMailList : MonoBehaviour
 		// On first run, seeds the save file from the bundled XML resource; an existing file is
 		// never overwritten.
 		if(!System.IO.File.Exists(DataPath.GiftListMailPath)){
-			TextAsset _textAsset = (TextAsset)Resources.Load("XML/GameSetting/ListMailGift");
+			TextAsset textAsset = (TextAsset)Resources.Load("XML/GameSetting/ListMailGift");
 			XmlDocument doc = new XmlDocument();
-			doc.LoadXml(_textAsset.text);
+			doc.LoadXml(textAsset.text);
 			doc.Save(DataPath.GiftListMailPath);
 		}
 	}
@@ -73,10 +73,10 @@ public class GiftMailList : MonoBehaviour
 			doc.Load(DataPath.GiftListMailPath);
 			
 			XmlElement root = doc.DocumentElement;
-			XmlElement one = doc.CreateElement("listmail");
-			one.SetAttribute("id", "1");
-			one.InnerText = index;
-			root.AppendChild(one);
+			XmlElement entry = doc.CreateElement("listmail");
+			entry.SetAttribute("id", "1");
+			entry.InnerText = index;
+			root.AppendChild(entry);
 			doc.Save(DataPath.GiftListMailPath);
 		}
 	}

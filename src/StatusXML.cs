@@ -28,10 +28,10 @@ public class StatusXml
 	public void ReadStatData(string path)
 	{
 		// Resources.Load takes a path without file extension; if nothing is found the cast yields
-		// null and Xmtext.text throws.
-		TextAsset Xmtext = (TextAsset)Resources.Load(path);
+		// null and textAsset.text throws.
+		TextAsset textAsset = (TextAsset)Resources.Load(path);
 		XmlDocument doc = new XmlDocument();
-		doc.LoadXml(Xmtext.text);
+		doc.LoadXml(textAsset.text);
 		// Takes the first child of the document as the root, so an XML declaration placed before
 		// the root element would be picked instead.
 		XmlNode root = doc.ChildNodes[0];
@@ -207,16 +207,16 @@ public class StatusObject
 	public int price;
 	public int sell;
 	public StatusObject(){}
-	public StatusObject(string nam, int price, int sell)
+	public StatusObject(string name, int price, int sell)
 	{
-		Name = nam;
+		Name = name;
 		this.price = price;
 		this.sell = sell;
 	}
-	public StatusObject(string objectName, string nam, int price, int sell)
+	public StatusObject(string objectName, string name, int price, int sell)
 	{
 		this.objectName = objectName;
-		Name = nam;
+		Name = name;
 		this.price = price;
 		this.sell = sell;
 	}
