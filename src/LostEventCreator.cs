@@ -31,18 +31,18 @@ public class LostEventCreator : MonoBehaviour {
 	    if (canChance()) {
 	        currentLostEvent = null;
 	        LostEvent tryLostEvent = RandomLoseEvent();
-	        bool notBlockItemInFarm = false;
+	        bool anyFarmDamaged = false;
 	        if (tryLostEvent.IsOccur()) {
 	            currentLostEvent = tryLostEvent;
 	            GameObject[] farms = GameObject.FindGameObjectsWithTag("GridMapGenerator");
 	            for (int i = 0; i < farms.Length; i++) {
 	                FarmMapGeneratorTool fmg = (FarmMapGeneratorTool)farms[i].GetComponent(typeof(FarmMapGeneratorTool));
 	                if (!fmg.hasBlockOfLost(tryLostEvent.solveObjectName)) {
-	                    notBlockItemInFarm |= fmg.DestroyFarm(currentLostEvent.GetDestoryPercent());
+	                    anyFarmDamaged |= fmg.DestroyFarm(currentLostEvent.GetDestoryPercent());
 	                }
 	            }
 
-	            if (notBlockItemInFarm) {
+	            if (anyFarmDamaged) {
 	                timeM.SetLostEventCooldown(tryLostEvent.timeDelay);
 	                // The hint text must parse as an integer, or this throws.
 	                dialogBox.SetTextOnDialog(Localization.getString("lostEvent", currentLostEvent.getLEName(), int.Parse(currentLostEvent.getLEHint())), GameLibery.DIALOG_BOUNDS);
@@ -51,7 +51,7 @@ public class LostEventCreator : MonoBehaviour {
 	            }else
 	                Debug.Log("Has a block item or no plant in that farm..");
 	        }
-	        return notBlockItemInFarm;
+	        return anyFarmDamaged;
 	    }
 	    return false;
 	}
@@ -71,17 +71,17 @@ public class LostEventCreator : MonoBehaviour {
 	}
 	
 	public virtual LostEvent GetCurrentEvent(){
-	    return (LostEvent)currentLostEvent;
+	    return currentLostEvent;
 	}
 	
 	public virtual void Load(){
 	    if (!DataPath.isLoaded) {
 	        DataPath.SetDataPath();
 	    }
-	    TextAsset resTreeStart = (TextAsset)Resources.Load(DataPath.LostEventPath);
-	    System.Xml.XmlDocument treeData = new System.Xml.XmlDocument();
-	    treeData.LoadXml(resTreeStart.text);
-	    System.Xml.XmlNode lostEventNode = treeData.FirstChild;
+	    TextAsset settingAsset = (TextAsset)Resources.Load(DataPath.LostEventPath);
+	    System.Xml.XmlDocument settingXml = new System.Xml.XmlDocument();
+	    settingXml.LoadXml(settingAsset.text);
+	    System.Xml.XmlNode lostEventNode = settingXml.FirstChild;
 	    for (int i = 0; i < lostEventNode.ChildNodes.Count; i++) {
 	        System.Xml.XmlNode farmLostNode = lostEventNode.ChildNodes[i];
 	        if (farmLostNode.Name == "FarmLost") {

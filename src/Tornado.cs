@@ -33,9 +33,9 @@ public class Tornado {
 		return this.destoryRange;
 	}
 
-	public virtual void setDestoryRange(int atleast,int extreamly){
-		destoryRange[0] = atleast;
-		destoryRange[1] = extreamly;
+	public virtual void setDestoryRange(int min,int max){
+		destoryRange[0] = min;
+		destoryRange[1] = max;
 	}
 
 	public virtual int getChance(){

@@ -34,10 +34,10 @@ public class TornadoGenerator : MonoBehaviour {
 				if(tornados[i].season.ToString().ToLower()==currentSeason.ToLower()){
 				
 					if(canCast(tornados[i].chance)&&!dialogBox.dialogEnabled){
-						FarmMapGeneratorTool tmp = (FarmMapGeneratorTool)farm.GetComponent(typeof(FarmMapGeneratorTool));
+						FarmMapGeneratorTool farmMap = (FarmMapGeneratorTool)farm.GetComponent(typeof(FarmMapGeneratorTool));
 						// All Farm plots turn back to Dirt before the damage roll.
-						tmp.SwitchAllTo(GameLibery.DirtMode.Farm, GameLibery.DirtMode.Dirt);
-						tmp.DestroyFarm(tornados[i].GetDestoryPercent());
+						farmMap.SwitchAllTo(GameLibery.DirtMode.Farm, GameLibery.DirtMode.Dirt);
+						farmMap.DestroyFarm(tornados[i].GetDestoryPercent());
 						timeM.SetLostEventCooldown(tornados[i].tornadoDelay);
 						tornadoText = Localization.getString("tornado",currentSeason,tornadoHint);
 						dialogBox.SetTextOnDialog(tornadoText,GameLibery.WINDOW_BOUNDS);
@@ -51,19 +51,19 @@ public class TornadoGenerator : MonoBehaviour {
 	} 
 	
 	private bool canCast(int chance){
-		int txt = Random.Range(0,100);
+		int roll = Random.Range(0,100);
 		// chance is a percentage, 0 to 100.
-		return txt<chance;
+		return roll<chance;
 	}
 	
 	public virtual void LoadTornadoSetting(){
 		if(!DataPath.isLoaded){
 			DataPath.SetDataPath();
 		}
-		TextAsset resTreeStart = (TextAsset)Resources.Load (DataPath.LostEventPath);
-		System.Xml.XmlDocument treeData = new System.Xml.XmlDocument();
-		treeData.LoadXml(resTreeStart.text);
-		System.Xml.XmlNode lostEventNode = treeData.FirstChild;
+		TextAsset settingAsset = (TextAsset)Resources.Load (DataPath.LostEventPath);
+		System.Xml.XmlDocument settingXml = new System.Xml.XmlDocument();
+		settingXml.LoadXml(settingAsset.text);
+		System.Xml.XmlNode lostEventNode = settingXml.FirstChild;
 		for(int index = 0; index < lostEventNode.ChildNodes.Count; index ++){
 			System.Xml.XmlNode tornadosNode = lostEventNode.ChildNodes[index];
 			if(tornadosNode.Name == "Tornados"){
