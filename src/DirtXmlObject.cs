@@ -81,10 +81,10 @@ public class DirtXmlCollection
 				reader.Close();
 				//Ok,Then do Read Job
 				stream = new FileStream(path, FileMode.Open);
-				DirtXmlCollection orders = serializer.Deserialize(stream) as DirtXmlCollection;
+				DirtXmlCollection dirts = serializer.Deserialize(stream) as DirtXmlCollection;
 				stream.Close();
 				
-				return orders;
+				return dirts;
 			}catch (IOException) {
 				Debug.Log ("Dirt data file not found at \""+path+"\"");
 				return null;

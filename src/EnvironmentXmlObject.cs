@@ -50,10 +50,10 @@ public class EnvironmentXmlCollection
 			reader.Close();
 			//Ok,Then do Read Job
 			stream = new FileStream(path, FileMode.Open);
-			EnvironmentXmlCollection orders = serializer.Deserialize(stream) as EnvironmentXmlCollection;
+			EnvironmentXmlCollection environments = serializer.Deserialize(stream) as EnvironmentXmlCollection;
 			stream.Close();
 
-			return orders;
+			return environments;
 		}catch (IOException) {
 			Debug.Log ("Environment data file not found at \""+path+"\"");
 			return null;

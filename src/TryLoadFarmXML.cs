@@ -58,9 +58,8 @@ public class TryLoadFarmXML : MonoBehaviour
         forestMapXmlCollection = new Dictionary<string, ForestMapXmlCollection>();
         foreach (var path in forestPath)
         {
-            ForestMapXmlCollection newAdd = new ForestMapXmlCollection();
-            newAdd = ForestMapXmlCollection.LoadForestMap(path.Value);
-            forestMapXmlCollection.Add(path.Key, newAdd);
+            ForestMapXmlCollection forestMap = ForestMapXmlCollection.LoadForestMap(path.Value);
+            forestMapXmlCollection.Add(path.Key, forestMap);
         }
     }
 
