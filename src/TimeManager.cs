@@ -116,17 +116,17 @@ public class TimeManager : MonoBehaviour
     /// </summary>
     public virtual int getProductPrice(int index)
     {
-        ObjectLibery tmpObj = (ObjectLibery)GameObject.Find("ObjectLibery").GetComponent(typeof(ObjectLibery));
-        GameObject theSelectVegetable = tmpObj.Specials[index];
-        Environment3D tmpEnv = (Environment3D)theSelectVegetable.GetComponent(typeof(Environment3D));
-        return tmpEnv.Price;
+        ObjectLibery library = (ObjectLibery)GameObject.Find("ObjectLibery").GetComponent(typeof(ObjectLibery));
+        GameObject special = library.Specials[index];
+        Environment3D specialEnv = (Environment3D)special.GetComponent(typeof(Environment3D));
+        return specialEnv.Price;
     }
     public virtual int getProductSell(int index)
     {
-        ObjectLibery tmpObj = (ObjectLibery)GameObject.Find("ObjectLibery").GetComponent(typeof(ObjectLibery));
-        GameObject theSelectVegetable = tmpObj.Specials[index];
-        Environment3D tmpEnv = (Environment3D)theSelectVegetable.GetComponent(typeof(Environment3D));
-        return tmpEnv.Sell;
+        ObjectLibery library = (ObjectLibery)GameObject.Find("ObjectLibery").GetComponent(typeof(ObjectLibery));
+        GameObject special = library.Specials[index];
+        Environment3D specialEnv = (Environment3D)special.GetComponent(typeof(Environment3D));
+        return specialEnv.Sell;
     }
 
     // Update is called once per frame
@@ -163,10 +163,8 @@ public class TimeManager : MonoBehaviour
                 if (day == 14 && PlayerPrefs.HasKey("LogInFB"))
                 {
                     dialogBox.SetTextOnDialog(dialogXML.tEgg, 1);
-                    Warehouse warehouse = null;
-                    WarehouseItem newItem = null;
-                    warehouse = (Warehouse)GameObject.Find("Warehouse").GetComponent(typeof(Warehouse));
-                    newItem = new WarehouseItem(1, GameLibery.ObjectType.Special, 1, "GoldenEgg");
+                    Warehouse warehouse = (Warehouse)GameObject.Find("Warehouse").GetComponent(typeof(Warehouse));
+                    WarehouseItem newItem = new WarehouseItem(1, GameLibery.ObjectType.Special, 1, "GoldenEgg");
                     newItem.SetPriceSell(getProductPrice(1), getProductSell(1));
                     newItem.setSpecial(true);
                     warehouse.AddTool(newItem);
@@ -387,19 +385,19 @@ public class TimeManager : MonoBehaviour
     public virtual string getClockHour()
     {
         string clock = null;
-        int dumb;//hour
+        int hour;
         // Every 30 seconds of time is one hour, starting from 06:00. For example, time 270 gives
         // 270/30+6, which is 15, so "15".
-        dumb = (int)((time / 30) + 6);
+        hour = (int)((time / 30) + 6);
 
-        dumb %= 24;
-        if (dumb < 10)
-            clock = "0" + dumb;
-        else clock = "" + dumb;
+        hour %= 24;
+        if (hour < 10)
+            clock = "0" + hour;
+        else clock = "" + hour;
 
         return clock;
     }
-    public virtual int getClockHourInt() { int dumb = (int)((time / 30) + 6); dumb %= 24; return dumb; }
+    public virtual int getClockHourInt() { int hour = (int)((time / 30) + 6); hour %= 24; return hour; }
     public virtual int getDateGetMail()
     {
         return dateGetMail;
