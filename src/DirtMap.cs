@@ -165,16 +165,16 @@ public class DirtMap : MonoBehaviour {
 	public virtual void InsertSeed(Seed seed){
 		if(transform.childCount == 0){
 			
-			GameObject tempObj  = Libery.Seeds[seed.ImageIndex];
+			GameObject seedPrefab  = Libery.Seeds[seed.ImageIndex];
 			
 			TimeManager timeM = (TimeManager)GameObject.Find("Time").GetComponent(typeof(TimeManager));
-			Seed tempObj2 = (Seed)tempObj.GetComponent(typeof(Seed));
+			Seed prefabSeed = (Seed)seedPrefab.GetComponent(typeof(Seed));
 			
 			// Sets the plant day on the library prefab before cloning, so the new instance carries
 			// the day it was planted.
-			tempObj2.SetPlantDay(timeM.getDay());
+			prefabSeed.SetPlantDay(timeM.getDay());
 			
-			CurrentObject = (GameObject)Object.Instantiate(tempObj,transform.position,Quaternion.identity);
+			CurrentObject = (GameObject)Object.Instantiate(seedPrefab,transform.position,Quaternion.identity);
 			
 			CurrentObject.name = CurrentObject.name.Replace("(Clone)",string.Empty);
 			CurrentObject.transform.parent = transform;
@@ -323,15 +323,15 @@ public class DirtMap : MonoBehaviour {
 			switch (objectType){
 			case GameLibery.ObjectType.Plant:
 				if(isRelatePlant() && !isDeathPlant()){
-					GameObject inst = GetProduct();
-					GameObject tempObj = (GameObject)Object.Instantiate(inst, mp, Quaternion.identity);
-					tempObj.name = tempObj.name.Replace("(Clone)", string.Empty);
+					GameObject productPrefab = GetProduct();
+					GameObject product = (GameObject)Object.Instantiate(productPrefab, mp, Quaternion.identity);
+					product.name = product.name.Replace("(Clone)", string.Empty);
 					int amount = 0;
 	
 					
 					// Per-crop harvest counters are stored in PlayerPrefs and unlock that crop's
 					// achievement once they reach SystemLib.harvest.
-					switch(tempObj.name.ToLower()) {
+					switch(product.name.ToLower()) {
 						
 						case "corn":
 						amount = PlayerPrefs.GetInt("CornAmount");
@@ -400,40 +400,40 @@ public class DirtMap : MonoBehaviour {
 					
 					// Every harvest also raises the total counter, checked against
 					// SystemLib.allHavest, whether or not the bag then accepts the item.
-					int amount2 = PlayerPrefs.GetInt("ProductAmount");
-					PlayerPrefs.SetInt("ProductAmount",amount2 + 1);
+					int totalAmount = PlayerPrefs.GetInt("ProductAmount");
+					PlayerPrefs.SetInt("ProductAmount",totalAmount + 1);
 					if(PlayerPrefs.GetInt("ProductAmount") >= SystemLib.allHavest)
 						CheckAndReportAchievement("th.co.dralano.countrylife.harvestmaster");
 				
-					if(playerBag.AddItem(tempObj)){
+					if(playerBag.AddItem(product)){
 						Debug.Log("Add complete!!");
 						RemoveCurrentObject();
-						Destroy(tempObj);
+						Destroy(product);
 					}
 					else{
 						Debug.Log("False!!");
-						Destroy(tempObj);
+						Destroy(product);
 					}
 
 				}
 				break;
 			case GameLibery.ObjectType.Environment:
-				GameObject inst2 = GetProduct();
-				GameObject tempObj2 = (GameObject)Object.Instantiate(inst2,mp, Quaternion.identity); 
-				tempObj2.name = tempObj2.name.Replace("(Clone)",string.Empty);
-				Debug.Log("Remove " + tempObj2.name);
+				GameObject placed = GetProduct();
+				GameObject decoration = (GameObject)Object.Instantiate(placed,mp, Quaternion.identity); 
+				decoration.name = decoration.name.Replace("(Clone)",string.Empty);
+				Debug.Log("Remove " + decoration.name);
 				
-				if(tempObj2.name.ToLower() == "doghouse")
-					tempObj2.transform.GetChild(0).GetChild(0).animation.playAutomatically = false;//For dog idle 
+				if(decoration.name.ToLower() == "doghouse")
+					decoration.transform.GetChild(0).GetChild(0).animation.playAutomatically = false;//For dog idle 
 
-				if(playerBag.AddItem(tempObj2)){ 
+				if(playerBag.AddItem(decoration)){ 
 					Debug.Log("Add complete!!");
 					RemoveCurrentObject();
-					Destroy(tempObj2);
+					Destroy(decoration);
 				}
 				else{
 					Debug.Log("False!!");
-					Destroy(tempObj2);
+					Destroy(decoration);
 				}
 				
 				break;
@@ -444,7 +444,6 @@ public class DirtMap : MonoBehaviour {
 		if(action == "getTool"){
 			PlayerTools playerTools = (PlayerTools)GameObject.Find("PlayerTools").GetComponent(typeof(PlayerTools));
 			
-			Agricultural agri = (Agricultural) GetProduct().GetComponent(typeof(Agricultural));
 			GameObject inst = GetProduct();
 			if(inst.name.ToLower() == "scarecrow")
 				playerTools.ToolsInBag.Add(new Agricultural(7, 1, "Scarecrow"));
@@ -513,8 +512,6 @@ public class DirtMap : MonoBehaviour {
 			InsertEnvironment(chrAction.GetTool("scarecrow"));
 		
 		if(action.ToLower() == "doghouse" && CurrentObject == null){
-			GameObject tempObj = chrAction.GetTool("doghouse");
-			
 			InsertEnvironment(chrAction.GetTool("doghouse"));
 		}
 	}
@@ -544,8 +541,8 @@ public class DirtMap : MonoBehaviour {
 				if(CurrentObject == null){
 					// The seed is built from the chosen index and plant type; InsertSeed then uses
 					// a library prefab, not this object.
-					Seed tempObj = new Seed(index,plantType,2,0);
-					InsertSeed(tempObj);
+					Seed seed = new Seed(index,plantType,2,0);
+					InsertSeed(seed);
 				}
 			}
 		}
