@@ -22,10 +22,9 @@ public class GUIController : MonoBehaviour
 		if (GUILayout.Button("GO!") && int.TryParse(days, out passDays))
 		{
 			GameObject[] arr = GameObject.FindGameObjectsWithTag("GridMapGenerator");
-			int len = arr.Length;
-			for (int i = 0; i < len; ++i)
+			for (int i = 0; i < arr.Length; ++i)
 			{
-				FarmMapGeneratorTool item = (FarmMapGeneratorTool)((UnityEngine.GameObject)arr[i]).GetComponent(typeof(FarmMapGeneratorTool));
+				FarmMapGeneratorTool item = (FarmMapGeneratorTool)arr[i].GetComponent(typeof(FarmMapGeneratorTool));
 				item.GoFuture(passDays);
 				item.SaveGridMapData();
 			}
@@ -33,10 +32,9 @@ public class GUIController : MonoBehaviour
 		if (GUILayout.Button("Save data"))
 		{
 			GameObject[] arr = GameObject.FindGameObjectsWithTag("GridMapGenerator");
-			int len = arr.Length;
-			for (int i = 0; i < len; ++i)
+			for (int i = 0; i < arr.Length; ++i)
 			{
-				FarmMapGeneratorTool item = (FarmMapGeneratorTool)((UnityEngine.GameObject)arr[i]).GetComponent(typeof(FarmMapGeneratorTool));
+				FarmMapGeneratorTool item = (FarmMapGeneratorTool)arr[i].GetComponent(typeof(FarmMapGeneratorTool));
 				item.SaveGridMapData();
 			}
 		}

@@ -70,7 +70,7 @@ public class TryLoadFarmXML : MonoBehaviour
     public virtual void BuildFarmDataSet()
     {
         var setData = string.Empty;
-        char split = ","[0];
+        char split = ',';
 
         var tmpAsset = Resources.Load(documentPath + "DirtGen-44") as TextAsset;
         setData += "{DirtGen-44[" + tmpAsset.text + "]}" + split;
