@@ -383,9 +383,9 @@ public class DataManager : MonoBehaviour {
 
     public virtual void LoadWarehouse() {
 
-        GameObject pb = GameObject.FindGameObjectWithTag("Warehouse");
-        if (pb != null) {
-            warehouse = (Warehouse)pb.GetComponent(typeof(Warehouse));
+        GameObject wh = GameObject.FindGameObjectWithTag("Warehouse");
+        if (wh != null) {
+            warehouse = (Warehouse)wh.GetComponent(typeof(Warehouse));
             warehouse.LoadWarehouseItem();
         }
         else
@@ -510,9 +510,9 @@ public class DataManager : MonoBehaviour {
 
     public virtual void SaveWarehouse() {
         if (warehouse == null) {
-            GameObject pb = GameObject.FindGameObjectWithTag("Warehouse");
-            if (pb != null)
-                warehouse = (Warehouse)pb.GetComponent(typeof(Warehouse));
+            GameObject wh = GameObject.FindGameObjectWithTag("Warehouse");
+            if (wh != null)
+                warehouse = (Warehouse)wh.GetComponent(typeof(Warehouse));
             else
                 return;
         }
