@@ -88,11 +88,11 @@ public class Seed : ItemObject {
 		return "Seed name: "+objLib.Seeds[imageIndex].name+"\n"+"Plant in season: "+seed.season+"";
 	}
 	
-	public static string createSeedMessage(Seed sed){
+	public static string createSeedMessage(Seed seed){
 		string msg = Localization.getString("seed","#matching",1);
 		// GetName must hold an integer key for the localized name.
-		msg = msg.Replace("{name}",Localization.getString("seed",sed.GetIDName(),int.Parse(sed.GetName())));
-		msg = msg.Replace("{season}",Localization.getString("season",sed.season.ToString(),1));
+		msg = msg.Replace("{name}",Localization.getString("seed",seed.GetIDName(),int.Parse(seed.GetName())));
+		msg = msg.Replace("{season}",Localization.getString("season",seed.season.ToString(),1));
 		return msg;
 	}
 }
