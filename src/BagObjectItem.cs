@@ -9,30 +9,30 @@ public class BagObjectItem : ItemObject
 	public int amount;
 	
 	/// <summary>
-	/// fc is always false when a constructor begins, so each constructor first writes the defaults
+	/// initialized is always false when a constructor begins, so each constructor first writes the defaults
 	/// None, Perennial and amount 1, then overwrites what its arguments supply.
 	/// </summary>
-	private bool fc = false;
+	private bool initialized = false;
 	
 	public BagObjectItem()
 	{
-		if (!fc)
+		if (!initialized)
 		{
 			objectType = GameLibery.ObjectType.None;
 			plantType = GameLibery.PlantType.Perennial;
 			amount = 1;
-			fc = true;
+			initialized = true;
 		}
 	}
 	
 	public BagObjectItem (int imageIndex, GameLibery.ObjectType objectType, String nam)
 	{
-		if (!fc)
+		if (!initialized)
 		{
 			this.objectType = GameLibery.ObjectType.None;
 			plantType = GameLibery.PlantType.Perennial;
 			amount = 1;
-			fc = true;
+			initialized = true;
 		}
 		this.SetIndex(imageIndex);
 		this.objectType = objectType;
@@ -40,12 +40,12 @@ public class BagObjectItem : ItemObject
 	}
 	public BagObjectItem (int imageIndex, GameLibery.ObjectType objectType, GameLibery.PlantType plantType, String nam)
 	{
-		if (!fc)
+		if (!initialized)
 		{
 			this.objectType = GameLibery.ObjectType.None;
 			this.plantType = GameLibery.PlantType.Perennial;
 			amount = 1;
-			fc = true;
+			initialized = true;
 		}
 		this.SetIndex(imageIndex);
 		this.objectType = objectType;
@@ -54,12 +54,12 @@ public class BagObjectItem : ItemObject
 	}
 	public BagObjectItem (int imageIndex, GameLibery.ObjectType objectType, GameLibery.PlantType plantType, int amount, String nam)
 	{
-		if (!fc)
+		if (!initialized)
 		{
 			this.objectType = GameLibery.ObjectType.None;
 			this.plantType = GameLibery.PlantType.Perennial;
 			this.amount = 1;
-			fc = true;
+			initialized = true;
 		}
 		this.SetIndex(imageIndex);
 		this.objectType = objectType;
@@ -69,12 +69,12 @@ public class BagObjectItem : ItemObject
 	}
 	public BagObjectItem (BagObjectItemXml bagXml)
 	{
-		if (!fc)
+		if (!initialized)
 		{
 			objectType = GameLibery.ObjectType.None;
 			plantType = GameLibery.PlantType.Perennial;
 			amount = 1;
-			fc = true;
+			initialized = true;
 		}
 		// Assigns ImageIndex directly where the other constructors call SetIndex, and also copies
 		// price, sell and the special flag from the saved data.

@@ -11,22 +11,22 @@ public class WarehouseItem : ItemObject
     public GameLibery.ObjectType objectType;
     public GameLibery.PlantType plantType;
     public int amount;
-    private bool lr;
+    private bool initialized;
 
     public WarehouseItem(){}
 
     /// <summary>
-    /// The block guarded by lr sets the defaults: type None, plant type Perennial, amount 1. The
+    /// The block guarded by initialized sets the defaults: type None, plant type Perennial, amount 1. The
     /// arguments then overwrite them, so constructors without an amount give a stack of 1.
     /// </summary>
     public WarehouseItem(int imageIndex, GameLibery.ObjectType objectType, string nam)
     {
-        if (!this.lr)
+        if (!this.initialized)
         {
             this.objectType = GameLibery.ObjectType.None;
             this.plantType = GameLibery.PlantType.Perennial;
             this.amount = 1;
-            this.lr = true;
+            this.initialized = true;
         }
         this.SetIndex(imageIndex);
         this.objectType = objectType;
@@ -35,12 +35,12 @@ public class WarehouseItem : ItemObject
 
     public WarehouseItem(int imageIndex, GameLibery.ObjectType objectType, GameLibery.PlantType plantType, string nam)
     {
-        if (!this.lr)
+        if (!this.initialized)
         {
             this.objectType = GameLibery.ObjectType.None;
             this.plantType = GameLibery.PlantType.Perennial;
             this.amount = 1;
-            this.lr = true;
+            this.initialized = true;
         }
         this.SetIndex(imageIndex);
         this.objectType = objectType;
@@ -50,12 +50,12 @@ public class WarehouseItem : ItemObject
 
     public WarehouseItem(int imageIndex, GameLibery.ObjectType objectType, int amount, string nam)
     {
-        if (!this.lr)
+        if (!this.initialized)
         {
             this.objectType = GameLibery.ObjectType.None;
             this.plantType = GameLibery.PlantType.Perennial;
             this.amount = 1;
-            this.lr = true;
+            this.initialized = true;
         }
         this.SetIndex(imageIndex);
         this.objectType = objectType;
@@ -65,12 +65,12 @@ public class WarehouseItem : ItemObject
 
     public WarehouseItem(int imageIndex, GameLibery.ObjectType objectType, GameLibery.PlantType plantType, int amount, string nam)
     {
-        if (!this.lr)
+        if (!this.initialized)
         {
             this.objectType = GameLibery.ObjectType.None;
             this.plantType = GameLibery.PlantType.Perennial;
             this.amount = 1;
-            this.lr = true;
+            this.initialized = true;
         }
         this.SetIndex(imageIndex);
         this.objectType = objectType;
@@ -84,12 +84,12 @@ public class WarehouseItem : ItemObject
     /// </summary>
     public WarehouseItem(WarehouseObjectXml item)
     {
-        if (!this.lr)
+        if (!this.initialized)
         {
             this.objectType = GameLibery.ObjectType.None;
             this.plantType = GameLibery.PlantType.Perennial;
             this.amount = 1;
-            this.lr = true;
+            this.initialized = true;
         }
         this.SetIndex(item.ImageIndex);
         this.objectType = item.objectType;
@@ -132,8 +132,7 @@ public class WarehouseItem : ItemObject
         Texture2D result;
         if (!this.isSpecial)
         {
-            GameLibery.ObjectType objectType = this.objectType;
-            switch (objectType)
+            switch (this.objectType)
             {
                 case GameLibery.ObjectType.Product:
                     result = this.Libery.ProductImages[this.ImageIndex];
@@ -167,8 +166,7 @@ public class WarehouseItem : ItemObject
         Texture2D result;
         if (!this.isSpecial)
         {
-            GameLibery.ObjectType objectType = this.objectType;
-            switch (objectType)
+            switch (this.objectType)
             {
                 case GameLibery.ObjectType.Product:
                     result = this.Libery.ProductDetailImages[this.ImageIndex];
