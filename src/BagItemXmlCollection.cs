@@ -59,10 +59,10 @@ public class BagItemXmlCollection
 			reader.Close();
 			//Ok,Then do Read Job
 			stream = new FileStream(path, FileMode.Open);
-			BagItemXmlCollection orders = serializer.Deserialize(stream) as BagItemXmlCollection;
+			BagItemXmlCollection bag = serializer.Deserialize(stream) as BagItemXmlCollection;
 			stream.Close();
 			
-			return orders;
+			return bag;
 		}catch (IOException) {
 			Debug.Log ("Bag data file not found at \""+path+"\"");
 			return null;

@@ -144,7 +144,6 @@ public class Warehouse : MonoBehaviour
     /// </summary>
     public virtual void RemoveSelectItem()
     {
-        var Warehouse = this;
         if (this.selectSlot != -1)
         {
             for (int i = 0; i < this.itemCount; i++)
@@ -159,7 +158,7 @@ public class Warehouse : MonoBehaviour
                     this.tmpSelectSlot = -1;
                     this.itemCount--;
                     this.tmpItem = null;
-                    Warehouse.SortItem();
+                    this.SortItem();
                     return;
                 }
             }
@@ -176,7 +175,6 @@ public class Warehouse : MonoBehaviour
     /// </summary>
     public virtual void RemoveItem(int index)
     {
-        var Warehouse = this;
         for (int i = 0; i < this.itemCount; i++)
         {
             if (i == index)
@@ -187,7 +185,7 @@ public class Warehouse : MonoBehaviour
                 this.isEmptySlot[i] = true;
                 this.itemCount--;
                 this.tmpItem = null;
-                Warehouse.SortItem();
+                this.SortItem();
                 return;
             }
         }
@@ -202,8 +200,7 @@ public class Warehouse : MonoBehaviour
     {
         for (int i = 0; i < this.itemCount; i++)
         {
-            var flag = this.isEmptySlot[i] && i != this.BagSize - 1;
-            if (flag)
+            if (this.isEmptySlot[i] && i != this.BagSize - 1)
             {
                 for (int j = i + 1; j <= this.itemCount; j++)
                 {
@@ -230,19 +227,19 @@ public class Warehouse : MonoBehaviour
         bool result;
         if (itemTag == "Product")
         {
-            Product tmp = item.GetComponent("Product") as Product;
-            WarehouseItem tmpItem = new WarehouseItem(tmp.ImageIndex, GameLibery.ObjectType.Product, item.name);
-            tmpItem.SetPriceSell(tmp.GetPrice(), tmp.GetSell());
-            tmpItem.setSpecial(tmp.IsSpecial());
-            result = this.AddTool(tmpItem);
+            Product product = item.GetComponent("Product") as Product;
+            WarehouseItem stored = new WarehouseItem(product.ImageIndex, GameLibery.ObjectType.Product, item.name);
+            stored.SetPriceSell(product.GetPrice(), product.GetSell());
+            stored.setSpecial(product.IsSpecial());
+            result = this.AddTool(stored);
         }
         else if (itemTag == "Environment")
         {
-            Environment3D tmp2 = item.GetComponent("Environment3D") as Environment3D;
-            WarehouseItem tmpItem2 = new WarehouseItem(tmp2.ImageIndex, GameLibery.ObjectType.Environment, item.name);
-            tmpItem2.SetPriceSell(tmp2.GetPrice(), tmp2.GetSell());
-            tmpItem2.setSpecial(tmp2.IsSpecial());
-            result = this.AddTool(tmpItem2);
+            Environment3D env = item.GetComponent("Environment3D") as Environment3D;
+            WarehouseItem stored = new WarehouseItem(env.ImageIndex, GameLibery.ObjectType.Environment, item.name);
+            stored.SetPriceSell(env.GetPrice(), env.GetSell());
+            stored.setSpecial(env.IsSpecial());
+            result = this.AddTool(stored);
         }
         else
         {
@@ -289,11 +286,11 @@ public class Warehouse : MonoBehaviour
     {
         if (this.CurrentTool == null)
         {
-            var tmp = new GameObject("CurrentTool");
-            tmp.transform.parent = this.transform;
-            WarehouseItem tmpItem = (WarehouseItem)tmp.AddComponent(typeof(WarehouseItem));
-            tmpItem.SetItem(item);
-            this.CurrentTool = tmpItem;
+            var holder = new GameObject("CurrentTool");
+            holder.transform.parent = this.transform;
+            WarehouseItem copy = (WarehouseItem)holder.AddComponent(typeof(WarehouseItem));
+            copy.SetItem(item);
+            this.CurrentTool = copy;
         }
         else
         {
@@ -337,10 +334,10 @@ public class Warehouse : MonoBehaviour
             this.isEmptySlot[i] = true;
         for (int j = 0; j < this.BagSize; j++)
         {
-            GameObject tmp = new GameObject(Boo.Lang.Runtime.RuntimeServices.op_Addition("boi", j));
-            tmp.transform.parent = this.transform;
-            WarehouseItem tmpItem = (WarehouseItem)tmp.AddComponent(typeof(WarehouseItem));
-            this.ItemInWarehouse.Add(tmpItem);
+            GameObject newItem = new GameObject(Boo.Lang.Runtime.RuntimeServices.op_Addition("boi", j));
+            newItem.transform.parent = this.transform;
+            WarehouseItem item = (WarehouseItem)newItem.AddComponent(typeof(WarehouseItem));
+            this.ItemInWarehouse.Add(item);
         }
         this.bagXml = new WarehouseXmlCollection();
         this.storePath = DataPath.WarehousePath;
@@ -357,8 +354,8 @@ public class Warehouse : MonoBehaviour
         bagXml.BagItems = new List<WarehouseObjectXml>();
         for (int i = 0; i < this.itemCount; i++)
         {
-            var tmpItem = (WarehouseItem)this.ItemInWarehouse[i].GetComponent(typeof(WarehouseItem));
-            bagXml.BagItems.Add(new WarehouseObjectXml(tmpItem));
+            var slot = (WarehouseItem)this.ItemInWarehouse[i].GetComponent(typeof(WarehouseItem));
+            bagXml.BagItems.Add(new WarehouseObjectXml(slot));
         }
         bagXml.SaveWarehouseData(storePath);
     }
@@ -376,8 +373,7 @@ public class Warehouse : MonoBehaviour
             BagSize = saved.bagSize;
             this.SetLoadAttribute();
             selectSlot = saved.selectSlot;
-            var theCount = saved.itemCount;
-            for (int i = 0; i < theCount; i++)
+            for (int i = 0; i < saved.itemCount; i++)
                 this.AddTool(new WarehouseItem(saved.BagItems[i]));
             isLoaded = true;
         }

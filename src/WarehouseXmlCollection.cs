@@ -44,8 +44,8 @@ using UnityEngine;
 				
 				try {
 					
-					StreamReader nothing = new StreamReader(path);
-					nothing.Close();
+					StreamReader reader = new StreamReader(path);
+					reader.Close();
 					
 					
 					stream = new FileStream(path, FileMode.Open);
