@@ -409,7 +409,7 @@ public class PlayerWarehouse : UnityEngine.MonoBehaviour
 								// Selling opens with an amount of 1 and the localized detail text
 								// for the item. Setting isSell hides this panel from the next
 								// frame on.
-								selling.detail = (string)Localization.getString("ItemDetail", warehouse.tmpItem.GetName().ToLower(), 1);
+								selling.detail = Localization.getString("ItemDetail", warehouse.tmpItem.GetName().ToLower(), 1);
 								selling.isSell = true;
 								selling.productAmount = 1;
 								warehouse.SetSelectItem();
@@ -459,13 +459,13 @@ public class PlayerWarehouse : UnityEngine.MonoBehaviour
 			isStorePage1 = true;
 			loops = 0;
 			// This caps page1 at 20 items. Any items beyond that are shown on page2.
-			if (warehouse.itemCount <= 20)
+			if (warehouse.itemCount <= BAG_SIZE)
 			{
 				loops = warehouse.itemCount;
 			}
 			else
 			{
-				loops = 20;
+				loops = BAG_SIZE;
 			}
 			for (int i = 0; i < loops; i++)
 			{
@@ -502,15 +502,15 @@ public class PlayerWarehouse : UnityEngine.MonoBehaviour
 		else
 		{
 			isStorePage1 = false;
-			if (warehouse.itemCount > 20)
+			if (warehouse.itemCount > BAG_SIZE)
 			{
 				// Page2 draws storage items 20 and up into boxes 0 onward. It draws nothing when
 				// there are 20 or fewer items.
-				for (int i = 0; i < warehouse.itemCount - 20; i++)
+				for (int i = 0; i < warehouse.itemCount - BAG_SIZE; i++)
 				{
 					if (warehouse.tmpItem != null)
 					{
-						if (i + 20 == hoverItem)
+						if (i + BAG_SIZE == hoverItem)
 						{
 							UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(boxStorePosition[i].x, boxStorePosition[i].y, boxWidth, boxWidth), hoverImage);
 						}
@@ -519,16 +519,16 @@ public class PlayerWarehouse : UnityEngine.MonoBehaviour
 							UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(boxStorePosition[i].x, boxStorePosition[i].y, boxWidth, boxWidth), buttonImage);
 						}
 					}
-					if (UnityEngine.GUI.Button(new UnityEngine.Rect(boxStorePosition[i].x, boxStorePosition[i].y, boxWidth, boxWidth), warehouse.ItemInWarehouse[i + 20].GetImage(), warehouse.ButtonStyle))
+					if (UnityEngine.GUI.Button(new UnityEngine.Rect(boxStorePosition[i].x, boxStorePosition[i].y, boxWidth, boxWidth), warehouse.ItemInWarehouse[i + BAG_SIZE].GetImage(), warehouse.ButtonStyle))
 					{
 						if (!onSelectWarehouse && !onSelectBag)
 						{
 							onSelectBag = false;
 							onSelectWarehouse = true;
 						}
-						hoverItem = i + 20;
-						warehouse.tmpItem = warehouse.ItemInWarehouse[i + 20];
-						warehouse.hoverItem = warehouse.tmpSelectSlot = i + 20;
+						hoverItem = i + BAG_SIZE;
+						warehouse.tmpItem = warehouse.ItemInWarehouse[i + BAG_SIZE];
+						warehouse.hoverItem = warehouse.tmpSelectSlot = i + BAG_SIZE;
 					}
 				}
 			}
@@ -546,13 +546,13 @@ public class PlayerWarehouse : UnityEngine.MonoBehaviour
 		{
 			isStorePage1 = true;
 			loops = 0;
-			if (warehouse.itemCount <= 20)
+			if (warehouse.itemCount <= BAG_SIZE)
 			{
 				loops = warehouse.itemCount;
 			}
 			else
 			{
-				loops = 20;
+				loops = BAG_SIZE;
 			}
 			for (int i = 0; i < loops; i++)
 			{
@@ -562,11 +562,11 @@ public class PlayerWarehouse : UnityEngine.MonoBehaviour
 		else
 		{
 			isStorePage1 = false;
-			if (warehouse.itemCount > 20)
+			if (warehouse.itemCount > BAG_SIZE)
 			{
-				for (int i = 0; i < warehouse.itemCount - 20; i++)
+				for (int i = 0; i < warehouse.itemCount - BAG_SIZE; i++)
 				{
-					UnityEngine.GUI.Label(new UnityEngine.Rect(boxStorePosition[i].x, boxStorePosition[i].y, boxWidth, boxWidth), warehouse.ItemInWarehouse[i + 20].GetImage(), warehouse.ButtonStyle);
+					UnityEngine.GUI.Label(new UnityEngine.Rect(boxStorePosition[i].x, boxStorePosition[i].y, boxWidth, boxWidth), warehouse.ItemInWarehouse[i + BAG_SIZE].GetImage(), warehouse.ButtonStyle);
 				}
 			}
 		}
@@ -582,13 +582,13 @@ public class PlayerWarehouse : UnityEngine.MonoBehaviour
 		{
 			isStorePage1 = true;
 			loops = 0;
-			if (warehouse.itemCount <= 20)
+			if (warehouse.itemCount <= BAG_SIZE)
 			{
 				loops = warehouse.itemCount;
 			}
 			else
 			{
-				loops = 20;
+				loops = BAG_SIZE;
 			}
 			for (int i = 0; i < loops; i++)
 			{
@@ -598,11 +598,11 @@ public class PlayerWarehouse : UnityEngine.MonoBehaviour
 		else
 		{
 			isStorePage1 = false;
-			if (warehouse.itemCount > 20)
+			if (warehouse.itemCount > BAG_SIZE)
 			{
-				for (int i = 0; i < warehouse.itemCount - 20; i++)
+				for (int i = 0; i < warehouse.itemCount - BAG_SIZE; i++)
 				{
-					UnityEngine.GUI.Label(new UnityEngine.Rect(boxStorePosition[i].x, boxStorePosition[i].y, boxWidth, boxWidth), string.Empty + warehouse.ItemInWarehouse[i + 20].GetAmount(), warehouseAmountStyle);
+					UnityEngine.GUI.Label(new UnityEngine.Rect(boxStorePosition[i].x, boxStorePosition[i].y, boxWidth, boxWidth), string.Empty + warehouse.ItemInWarehouse[i + BAG_SIZE].GetAmount(), warehouseAmountStyle);
 				}
 			}
 		}
