@@ -201,9 +201,7 @@ public class BuyingItem  : MonoBehaviour {
 					GameLibery.ObjectType iType = shop.tmpItem.GetTypes();
 					GameLibery.PlantType pType = shop.tmpItem.GetPlantType();
 					int amount = productAmount;
-					// Needs shop.tmpItem to be an ItemObject; any other type makes this cast
-					// throw.
-					string name = ((ItemObject)shop.tmpItem).GetName();
+					string name = shop.tmpItem.GetName();
 					
 					
 					BagObjectItem item= new BagObjectItem(imageIndex, iType, pType, amount, name);

@@ -105,7 +105,7 @@ public class GiftShop : MonoBehaviour {
 		gcChecker = GameObject.Find("GameCenterChecker");
 		achievementChecker = (AchievementChecker) gcChecker.GetComponent(typeof(AchievementChecker));
 
-		ratio = Screen.height/768f;
+		ratio = Screen.height/heightRes;
 		centerX = 0;
 		centerY = 0;
 		// Window size comes from the 768 reference height: 0.65 × 768 = 499.2 units square, so
@@ -225,7 +225,7 @@ public class GiftShop : MonoBehaviour {
 					}
 					// Money display uses a top-centre pivot scaled to a 1024-wide layout, unlike
 					// the shop window, which is screen-centred and scaled by height.
-					GUI.matrix = Matrix4x4.TRS(new Vector3(Screen.width/2f, 0, 0), Quaternion.identity, new Vector3(Screen.width/1024f, Screen.width/1024f, 1));
+					GUI.matrix = Matrix4x4.TRS(new Vector3(Screen.width/2f, 0, 0), Quaternion.identity, new Vector3(Screen.width/widthRes, Screen.width/widthRes, 1));
 				
 					GUI.DrawTexture(moneyBox,moneyBG);
 					GUI.Box(moneyBox, "" + playerTools.money, moneyStyle);

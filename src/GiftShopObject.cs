@@ -41,10 +41,10 @@ public class GiftShopObject : MonoBehaviour{
 	public virtual void Start (){
 		// Copies the bundled default item list on first run so LoadGift has a file to read.
 		if(!System.IO.File.Exists(DataPath.GiftItemPath)){
-			TextAsset resTreeStart = (TextAsset)Resources.Load ("XML/GameSetting/GiftShopItem");
-			System.Xml.XmlDocument mapperxml = new System.Xml.XmlDocument ();
-			mapperxml.LoadXml (resTreeStart.text);
-			mapperxml.Save (DataPath.GiftItemPath);
+			TextAsset defaultItems = (TextAsset)Resources.Load ("XML/GameSetting/GiftShopItem");
+			System.Xml.XmlDocument itemsXml = new System.Xml.XmlDocument ();
+			itemsXml.LoadXml (defaultItems.text);
+			itemsXml.Save (DataPath.GiftItemPath);
 		}
 	}
 	
@@ -73,18 +73,18 @@ public class GiftShopObject : MonoBehaviour{
 			XmlElement price = xmlDocument.CreateElement("price");
 			price.InnerText = listItem[i].price.ToString();
 			
-			XmlElement dis1 = xmlDocument.CreateElement("description");
+			XmlElement descriptionTH = xmlDocument.CreateElement("description");
 			
-			dis1.InnerText = listItem[i].detailTH;
-			dis1.SetAttribute("lang", "TH");
-			XmlElement dis2 = xmlDocument.CreateElement("description");
-			dis2.InnerText = listItem[i].detailEN;
-			dis2.SetAttribute("lang", "EN");
+			descriptionTH.InnerText = listItem[i].detailTH;
+			descriptionTH.SetAttribute("lang", "TH");
+			XmlElement descriptionEN = xmlDocument.CreateElement("description");
+			descriptionEN.InnerText = listItem[i].detailEN;
+			descriptionEN.SetAttribute("lang", "EN");
 			
 			item.AppendChild(name);
 			item.AppendChild(price);
-			item.AppendChild(dis1);
-			item.AppendChild(dis2);
+			item.AppendChild(descriptionTH);
+			item.AppendChild(descriptionEN);
 			
 			rootElement.AppendChild(item);
 

@@ -243,8 +243,8 @@ public class SellingItem : MonoBehaviour {
 			if (GUI.Button (new Rect (confirmPos.x, confirmPos.y, confirmWidth, confirmHeight), "", buttonConfirm)) {
 				// Running total of units sold, not of sales, kept across sessions. It is saved
 				// before the threshold check reads it back.
-				int sellerLevelUp = PlayerPrefs.GetInt("SellerAmount");
-				PlayerPrefs.SetInt("SellerAmount", sellerLevelUp + productAmount);
+				int soldAmount = PlayerPrefs.GetInt("SellerAmount");
+				PlayerPrefs.SetInt("SellerAmount", soldAmount + productAmount);
 
 				if(PlayerPrefs.GetInt("SellerAmount") >= SystemLib.selling){
 					CheckAndReportAchievement("th.co.dralano.countrylife.sellermaster");

@@ -152,7 +152,7 @@ public class ShopToolsData : MonoBehaviour
         xmlDocument.LoadXml(asset.text);
         var xmlNode = xmlDocument.FirstChild;
         bool tools = false;
-        bool inTools = false;
+        bool nameMatched = false;
         for (int i = 0; i < xmlNode.ChildNodes.Count; i++)
         {
             if (string.Equals(xmlNode.ChildNodes[i].Name, "tools", StringComparison.OrdinalIgnoreCase))
@@ -166,8 +166,8 @@ public class ShopToolsData : MonoBehaviour
                         {
                             if (string.Equals(xmlNode.ChildNodes[i].ChildNodes[j].ChildNodes[k].Name, "objectname", StringComparison.OrdinalIgnoreCase) &&
                                 string.Equals(xmlNode.ChildNodes[i].ChildNodes[j].ChildNodes[k].InnerText, aName, StringComparison.OrdinalIgnoreCase))
-                                inTools = true;
-                            if (string.Equals(xmlNode.ChildNodes[i].ChildNodes[j].ChildNodes[k].Name, "price", StringComparison.OrdinalIgnoreCase) && inTools)
+                                nameMatched = true;
+                            if (string.Equals(xmlNode.ChildNodes[i].ChildNodes[j].ChildNodes[k].Name, "price", StringComparison.OrdinalIgnoreCase) && nameMatched)
                             {
                                 result = int.Parse(xmlNode.ChildNodes[i].ChildNodes[j].ChildNodes[k].InnerText);
                                 return result;
@@ -175,7 +175,7 @@ public class ShopToolsData : MonoBehaviour
                         }
                         // Cleared after each tool so a name match never pairs with the next tool's
                         // price.
-                        inTools = false;
+                        nameMatched = false;
                     }
                 }
             }
@@ -212,11 +212,11 @@ public class ShopToolsData : MonoBehaviour
     /// <summary>
     /// Names match ignoring case, and toolsCount drops once for each removed entry.
     /// </summary>
-    public virtual void RemoveTool(string Rname)
+    public virtual void RemoveTool(string toolName)
     {
         for (int i = 0; i < this.ToolsInShop.Count; i++)
         {
-            if (string.Equals(this.ToolsInShop[i].Name, Rname, StringComparison.OrdinalIgnoreCase))
+            if (string.Equals(this.ToolsInShop[i].Name, toolName, StringComparison.OrdinalIgnoreCase))
             {
                 this.ToolsInShop.RemoveAt(i);
                 this.toolsCount--;
