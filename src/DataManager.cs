@@ -196,10 +196,10 @@ public class DataManager : MonoBehaviour {
         // This branch runs when LoadFarm was never called. Generators are looked up on each call
         // and are not cached.
         if (gridGenerator == null) {
-            GameObject[] gg = GameObject.FindGameObjectsWithTag("GridMapGenerator");
-            if (gg.Length != 0) {
-                for (int i = 0; i < gg.Length; i++) {
-                    ((FarmMapGeneratorTool)gg[i].GetComponent(typeof(FarmMapGeneratorTool))).GoFuture(day);
+            GameObject[] generators = GameObject.FindGameObjectsWithTag("GridMapGenerator");
+            if (generators.Length != 0) {
+                for (int i = 0; i < generators.Length; i++) {
+                    ((FarmMapGeneratorTool)generators[i].GetComponent(typeof(FarmMapGeneratorTool))).GoFuture(day);
                 }
             }
             else {
@@ -350,13 +350,13 @@ public class DataManager : MonoBehaviour {
     public virtual void LoadFarm() {
 
         // The list is replaced on every load. Add followed by gridGenerator[i] keeps the index in
-        // step with gg.
+        // step with generators.
         gridGenerator = new List<FarmMapGeneratorTool>();
 
-        GameObject[] gg = GameObject.FindGameObjectsWithTag("GridMapGenerator");
-        if (gg.Length != 0) {
-            for (int i = 0; i < gg.Length; i++) {
-                gridGenerator.Add((FarmMapGeneratorTool)gg[i].GetComponent(typeof(FarmMapGeneratorTool)));
+        GameObject[] generators = GameObject.FindGameObjectsWithTag("GridMapGenerator");
+        if (generators.Length != 0) {
+            for (int i = 0; i < generators.Length; i++) {
+                gridGenerator.Add((FarmMapGeneratorTool)generators[i].GetComponent(typeof(FarmMapGeneratorTool)));
                 gridGenerator[i].LoadDirtMaps();
             }
         }
@@ -371,10 +371,10 @@ public class DataManager : MonoBehaviour {
         forestGenerator = new List<ForestMapRandomizer>();
 
         // Forest generators are optional, so none found is not logged.
-        GameObject[] gg = GameObject.FindGameObjectsWithTag("Randomizer");
-        if (gg.Length != 0) {
-            for (int i = 0; i < gg.Length; i++) {
-                forestGenerator.Add((ForestMapRandomizer)gg[i].GetComponent(typeof(ForestMapRandomizer)));
+        GameObject[] randomizers = GameObject.FindGameObjectsWithTag("Randomizer");
+        if (randomizers.Length != 0) {
+            for (int i = 0; i < randomizers.Length; i++) {
+                forestGenerator.Add((ForestMapRandomizer)randomizers[i].GetComponent(typeof(ForestMapRandomizer)));
                 forestGenerator[i].LoadForestMap();
             }
         }
@@ -471,10 +471,10 @@ public class DataManager : MonoBehaviour {
         // The list is built once and kept even when empty, so later saves do not search again.
         if (gridGenerator == null) {
             gridGenerator = new List<FarmMapGeneratorTool>();
-            GameObject[] gg = GameObject.FindGameObjectsWithTag("GridMapGenerator");
-            if (gg.Length != 0) {
-                for (int i = 0; i < gg.Length; i++) {
-                    gridGenerator.Add((FarmMapGeneratorTool)gg[i].GetComponent(typeof(FarmMapGeneratorTool)));
+            GameObject[] generators = GameObject.FindGameObjectsWithTag("GridMapGenerator");
+            if (generators.Length != 0) {
+                for (int i = 0; i < generators.Length; i++) {
+                    gridGenerator.Add((FarmMapGeneratorTool)generators[i].GetComponent(typeof(FarmMapGeneratorTool)));
                 }
             }
         }
@@ -490,10 +490,10 @@ public class DataManager : MonoBehaviour {
 
         if (forestGenerator == null) {
             forestGenerator = new List<ForestMapRandomizer>();
-            GameObject[] gg = GameObject.FindGameObjectsWithTag("Randomizer");
-            if (gg.Length != 0) {
-                for (int i = 0; i < gg.Length; i++) {
-                    forestGenerator.Add((ForestMapRandomizer)gg[i].GetComponent(typeof(ForestMapRandomizer)));
+            GameObject[] randomizers = GameObject.FindGameObjectsWithTag("Randomizer");
+            if (randomizers.Length != 0) {
+                for (int i = 0; i < randomizers.Length; i++) {
+                    forestGenerator.Add((ForestMapRandomizer)randomizers[i].GetComponent(typeof(ForestMapRandomizer)));
                 }
             }
 
