@@ -53,8 +53,8 @@ using UnityEngine;
 					// Try to open the file, it would crach is the file is not found
 					// This is a little bit hacky and could be avoided but is just the
 					// easiest code snippet to show it.
-					StreamReader probe = new StreamReader(path);
-					probe.Close();
+					StreamReader reader = new StreamReader(path);
+					reader.Close();
 					
 					// There is the file so we open it
 					stream = new FileStream(path, FileMode.Open);
